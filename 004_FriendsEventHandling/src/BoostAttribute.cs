@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BoostAttribute : MonoBehaviour {
+
+	public int boost;
+	public int diamonds;
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Subclass of Bs that adds no members of its own.
+/// </summary>
+public class MasterClientManager : Bs {
+	
+	
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MenuButton : MonoBehaviour {
+	public MenuButton()
+	{
+		
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Without a modifier this interface is internal to its assembly.
+/// </summary>
+interface ScreenHandlerInterface
+{
+	void Open();
+}
