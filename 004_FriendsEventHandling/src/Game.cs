@@ -1728,6 +1728,122 @@ public class Game : Bs
     }
   }
   
+  // Ends a team match, online as an RPC to all: team 1 red won, 0 blue won, 2 a tie.
+  [RPC]
+  public void Win(int team)
+  {
+    if (win)
+      return;
+    win = true;
+    
+    // The local player's team; offline its kills and deaths go to the account here (LobbyPlayer does it online).
+    bool red = player != null && player.red;
+    for (int i = 0; i < lobbyPlayers.Count; i++)
+    {
+      if (lobbyPlayers[i] != null && lobbyPlayers[i].photonView.isMine)
+        red = lobbyPlayers[i].GetTeam();
+    }
+    for (int i = 0; i < botDummys.Count; i++)
+    {
+      if (botDummys[i].isPlayer)
+      {
+        red = botDummys[i].red;
+        Account.Instance.SetKills(botDummys[i].GetKills());
+        Account.Instance.SetDeaths(botDummys[i].GetDeaths());
+      }
+    }
+    
+    if (team == 2)
+      Account.Instance.SetMatchResult(Account.MatchResult.Tie, 0);
+    else if ((team == 1) == red)
+      Account.Instance.SetMatchResult(Account.MatchResult.Victory, 0);
+    else
+      Account.Instance.SetMatchResult(Account.MatchResult.Defeat, 0);
+    
+    // Count the won games for the rating prompt, then go to the reward screen after a moment (online through OnLeftRoom).
+    if (Account.Instance.GetMatchResult() == Account.MatchResult.Victory)
+    {
+      PlayerPrefs.SetInt("GamesWon", PlayerPrefs.GetInt("GamesWon", 0) + 1);
+      PlayerPrefs.Save();
+    }
+    Account.Instance.SetRewardScreen(true);
+    Account.Instance.SetComingFromGame(true);
+    StartCoroutine(AddMethod(3f, () =>
+    {
+      if (PhotonNetwork.connected)
+        PhotonNetwork.LeaveRoom();
+      else
+        Application.LoadLevel("MainMenu");
+    }));
+  }
+  
+  // Ends a deathmatch, online as an RPC to all: the player (or bot) of that name won.
+  [RPC]
+  public void DMWin(string winnerName)
+  {
+    if (win)
+      return;
+    win = true;
+    
+    // The local player's score; its place is one more than the number of players who did better
+    // (more kills, then fewer deaths, then the later last kill, as DeathMatchWin ranks them).
+    string localName = "Player";
+    int kills = 0, deaths = 0, place = 1;
+    double lastKillTime = 0;
+    for (int i = 0; i < lobbyPlayers.Count; i++)
+    {
+      if (lobbyPlayers[i] != null && lobbyPlayers[i].photonView.isMine)
+      {
+        localName = lobbyPlayers[i].photonView.owner.name;
+        kills = lobbyPlayers[i].GetKills();
+        deaths = lobbyPlayers[i].GetDeaths();
+        lastKillTime = lobbyPlayers[i].GetLastKillTime();
+      }
+    }
+    for (int i = 0; i < botDummys.Count; i++)
+    {
+      if (botDummys[i].isPlayer)
+      {
+        kills = botDummys[i].GetKills();
+        deaths = botDummys[i].GetDeaths();
+        lastKillTime = botDummys[i].GetLastKillTime();
+        Account.Instance.SetKills(kills);
+        Account.Instance.SetDeaths(deaths);
+      }
+    }
+    for (int i = 0; i < lobbyPlayers.Count; i++)
+    {
+      if (lobbyPlayers[i] != null && !lobbyPlayers[i].photonView.isMine && (lobbyPlayers[i].GetKills() > kills || lobbyPlayers[i].GetKills() == kills &&
+        (lobbyPlayers[i].GetDeaths() < deaths || lobbyPlayers[i].GetDeaths() == deaths && lobbyPlayers[i].GetLastKillTime() > lastKillTime)))
+        place++;
+    }
+    for (int i = 0; i < botDummys.Count; i++)
+    {
+      if (!botDummys[i].isPlayer && (botDummys[i].GetKills() > kills || botDummys[i].GetKills() == kills &&
+        (botDummys[i].GetDeaths() < deaths || botDummys[i].GetDeaths() == deaths && botDummys[i].GetLastKillTime() > lastKillTime)))
+        place++;
+    }
+    
+    // Count the won games for the rating prompt, then go to the reward screen after a moment (online through OnLeftRoom).
+    if (winnerName == localName)
+    {
+      Account.Instance.SetMatchResult(Account.MatchResult.Victory, 1);
+      PlayerPrefs.SetInt("GamesWon", PlayerPrefs.GetInt("GamesWon", 0) + 1);
+      PlayerPrefs.Save();
+    }
+    else
+      Account.Instance.SetMatchResult(Account.MatchResult.Defeat, Mathf.Max(place, 2));
+    Account.Instance.SetRewardScreen(true);
+    Account.Instance.SetComingFromGame(true);
+    StartCoroutine(AddMethod(3f, () =>
+    {
+      if (PhotonNetwork.connected)
+        PhotonNetwork.LeaveRoom();
+      else
+        Application.LoadLevel("MainMenu");
+    }));
+  }
+  
   // Sets up the processes for the next host to run the game
   void OnMasterClientSwitched(PhotonPlayer newMasterClient)
   {

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MoveTrack : Bs {
 	public int currentTTIdx = 0, GearStatus = 0;
+	public static class GearState { public const int STEADY = 0, TRACK = 1; }	// GearStatus values Bot sets: stop, forward
 	public float speed = 40.0f, moveTick = 0.1f;
 	
 	void Update () {

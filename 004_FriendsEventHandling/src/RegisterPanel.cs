@@ -44,7 +44,7 @@ public class RegisterPanel : MonoBehaviour
                         PlayerPrefs.Save();
 
                         loginPanel.LoadPlayerLoginInfo();
-                        SoundManager.Instance.Play2DSound("Menu_Confirm", 0.7f);
+                        SoundManager.Instance.Play2DSound("Menu_Confirm", 0.7f, 1.0f);
                         popUp.SetActive(true);
                         panelManager.SetLoadingIcon(false);
                         panelManager.ignoreUpdate = true;

@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Start
+{
+	/// <summary>
+	/// Prefabs the game asks for by name (Resources.Load, PhotonNetwork.Instantiate) and the objects
+	/// the scenes share, built from the game's classes.
+	/// </summary>
+	public static class Prefabs
+	{
+		/// <summary>The tanks of the single-player garage (TankManager.singleplayerTanks).</summary>
+		public static readonly string[] SingleplayerTanks = { "T-70", "Panzer IV", "IS-1" };
+
+		/// <summary>Every tank model the game loads by name (the catalogue's tanks), with its Tank class.</summary>
+		public static readonly Dictionary<string, string> TankModels = new Dictionary<string, string>
+		{
+			{ "MKVI", "LightTank" }, { "T-70", "LightTank" }, { "M5_Stuart", "LightTank" }, { "Crusader", "LightTank" }, { "M24_Chaffee", "LightTank" },
+			{ "M15_42", "MediumTank" }, { "M4_Sherman", "MediumTank" }, { "Panzer IV", "MediumTank3" }, { "T-34", "MediumTank4" }, { "Panther", "MediumTank5" },
+			{ "KV-1", "HeavyTank" }, { "Churchill", "HeavyTank" }, { "IS-1", "HeavyTank" }, { "Tiger", "HeavyTank" }, { "IS-2", "HeavyTank" },
+		};
+
+		/// <summary>Names of the clips the code plays: menu sounds, match music, engine sounds per class prefix.</summary>
+		public static readonly string[] SoundClips =
+		{
+			"Menu_Confirm", "Menu_ItemBought", "Menu_ok01", "SuccesSound01",
+			"Ran - Tank Battle One Loop", "Ran - Tank Battle Two Loop",
+			"LT_EngStationary01", "LT_EngRunning01", "LT_EngDies01", "LT_EngRev01", "LT_EngRev02", "LT_EngRev03",
+			"Medium_EngStationary01", "Medium_EngRunning01", "Medium_EngDies01", "Medium_EngRev01", "Medium_EngRev02", "Medium_EngRev03",
+			"Heavy_EngStationary01", "Heavy_EngRunning01", "Heavy_EngDies01", "Heavy_EngRev01", "Heavy_EngRev02", "Heavy_EngRev03",
+		};
+
+		const int PopUpDepth = 100;
+
+		public static void RegisterAll()
+		{
+			Engine.RegisterPrefab("SoundManager", SoundManagerPrefab);
+			Engine.RegisterPrefab("ErrorPopUp", ErrorPopUpPrefab);
+			Engine.RegisterPrefab("ModalErrorPopUp", ModalErrorPopUpPrefab);
+			foreach (KeyValuePair<string, string> tank in TankModels)
+			{
+				string name = tank.Key, tankClass = tank.Value;
+				Engine.RegisterPrefab(name, () => TankModel(name, tankClass));
+			}
+		}
+
+		/// <summary>
+		/// The Account object with its Server, kept across loads: the one already alive, or a new one
+		/// pointed at the account server.
+		/// </summary>
+		public static Account AccountObject()
+		{
+			Account account = Object.FindObjectOfType<Account>();
+			if (account != null)
+				return account;
+			GameObject go = new GameObject("Account");
+			account = go.AddComponent<Account>();
+			account.accountServerAddress = Scenes.ServerAddress;
+			account.skins = new[] { MaterialNamed("Default"), MaterialNamed("Premium1"), MaterialNamed("Premium2") };
+			account.blackSkin = MaterialNamed("Black");
+			account.greySkin = MaterialNamed("Greyscale");
+			go.AddComponent<Server>();
+			Object.DontDestroyOnLoad(go);
+			return account;
+		}
+
+		static Material MaterialNamed(string name)
+		{
+			Material m = new Material(Shader.Find("Diffuse"));
+			m.name = name;
+			return m;
+		}
+
+		static GameObject SoundManagerPrefab()
+		{
+			GameObject go = new GameObject("SoundManager");
+			go.AddComponent<SoundManager>();
+			SoundRepository repository = go.AddComponent<SoundRepository>();
+			repository.soundEffectList = new List<AudioClip>();
+			foreach (string clip in SoundClips)
+				repository.soundEffectList.Add(AudioClip.Create(clip, 44100, 1, 44100, false, false));
+			return go;
+		}
+
+		/// <summary>The pop-up Account.CreateErrorPopUp shows: a message and a button that closes it.</summary>
+		static GameObject ErrorPopUpPrefab()
+		{
+			GameObject go = new GameObject("ErrorPopUp");
+			go.layer = Ui.NotificationLayer;
+			go.AddComponent<UIWidget>().depth = PopUpDepth;
+			Ui.Depth = PopUpDepth;
+			ErrorScript error = go.AddComponent<ErrorScript>();
+			// Account writes the message into the first label.
+			Ui.Label(go.transform, "Message", 0, 30, "=");
+			Ui.Sprite(go.transform, "Background", 0, 0);
+			Ui.Button(go.transform, "OkButton", 0, -90, "OK", error, "Close");
+			Ui.Depth = 1;
+			return go;
+		}
+
+		/// <summary>The pop-up that cannot be dismissed unless allowed; its button may open an address.</summary>
+		static GameObject ModalErrorPopUpPrefab()
+		{
+			GameObject go = new GameObject("ModalErrorPopUp");
+			go.layer = Ui.NotificationLayer;
+			go.AddComponent<UIWidget>().depth = PopUpDepth;
+			Ui.Depth = PopUpDepth;
+			ModalErrorScript error = go.AddComponent<ModalErrorScript>();
+			// Account writes the message into the first label.
+			Ui.Label(go.transform, "Message", 0, 30, "=");
+			Ui.Sprite(go.transform, "Background", 0, 0);
+			Ui.Button(go.transform, "OkButton", 0, -90, "OK", error, "OnButton");
+			Ui.Depth = 1;
+			return go;
+		}
+
+		/// <summary>A tank model as the garage shows it: the Tank of its class and the renderers TankManager recolours.</summary>
+		static GameObject TankModel(string name, string tankClass)
+		{
+			GameObject go = new GameObject(name);
+			go.AddComponent(tankClass);
+			foreach (string part in new[] { "Body", "Turret", "Lefttrack", "Righttrack" })
+			{
+				GameObject p = new GameObject(part);
+				p.transform.parent = go.transform;
+				p.AddComponent<MeshRenderer>();
+			}
+			return go;
+		}
+	}
+}

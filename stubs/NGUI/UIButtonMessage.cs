@@ -1,0 +1,63 @@
+// Stands in for NGUI's UIButtonMessage: on its trigger event (OnClick, OnPress, ...) it sends
+// functionName to the target object (itself when none) by SendMessage, with its own GameObject as
+// the argument.
+using UnityEngine;
+
+public class UIButtonMessage : MonoBehaviour
+{
+	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+
+	public GameObject target;
+	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
+	public bool includeChildren = false;
+
+	bool mStarted = false;
+
+	void OnEnable () { if (mStarted) OnHover(UICamera.IsHighlighted(gameObject)); }
+
+	void Start () { mStarted = true; }
+
+	void OnHover (bool isOver)
+	{
+		if (enabled)
+		{
+			if (((isOver && trigger == Trigger.OnMouseOver) ||
+				(!isOver && trigger == Trigger.OnMouseOut))) Send();
+		}
+	}
+
+	void OnPress (bool isPressed)
+	{
+		if (enabled)
+		{
+			if (((isPressed && trigger == Trigger.OnPress) ||
+				(!isPressed && trigger == Trigger.OnRelease))) Send();
+		}
+	}
+
+	void OnClick () { if (enabled && trigger == Trigger.OnClick) Send(); }
+
+	void OnDoubleClick () { if (enabled && trigger == Trigger.OnDoubleClick) Send(); }
+
+	void Send ()
+	{
+		if (string.IsNullOrEmpty(functionName)) return;
+		if (target == null) target = gameObject;
+
+		if (includeChildren)
+		{
+			Transform[] transforms = target.GetComponentsInChildren<Transform>();
+
+			for (int i = 0, imax = transforms.Length; i < imax; ++i)
+			{
+				Transform t = transforms[i];
+				t.gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		else
+		{
+			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+// Stands in for NGUI's UIDragScrollView: names the scroll view that dragging this object scrolls
+// (dragging itself is not simulated).
+using UnityEngine;
+
+public class UIDragScrollView : MonoBehaviour
+{
+	public UIScrollView scrollView;
+
+	void Start ()
+	{
+		if (scrollView == null) scrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
+	}
+}
