@@ -158,7 +158,7 @@ namespace Start
 
 		static bool Matches(GameObject go, string name)
 		{
-			if (go.name == name) return true;
+			if (go.name == name || go.name == name + "(Clone)") return true;
 			string path = PathOf(go);
 			return path == name || path.EndsWith("/" + name);
 		}
@@ -202,6 +202,14 @@ namespace Start
 		{
 			Print("scene " + Application.loadedLevelName);
 			var inControl = new HashSet<GameObject>();
+			// 3D tank models first, left to right as the camera sees them.
+			Camera cam = Camera.main;
+			foreach (GameObject go in Hierarchy().Where(g => g.activeInHierarchy && g.GetComponent<Tank>() != null)
+				.OrderBy(g => cam == null ? 0f : cam.WorldToScreenPoint(g.transform.position).x).ToList())
+			{
+				Print("tank " + PathOf(go) + " " + ModelPos(go) + TankState(go) + Quote(Skin(go)));
+				inControl.UnionWith(Walk(go.transform));
+			}
 			foreach (GameObject go in Hierarchy())
 			{
 				if (!go.activeInHierarchy) continue;
@@ -226,11 +234,36 @@ namespace Start
 				if (slider != null && slider.enabled) return "slider " + where + " " + slider.value.ToString("0.00", CultureInfo.InvariantCulture);
 				UIPopupList popup = go.GetComponent<UIPopupList>();
 				if (popup != null && popup.enabled) return "popup " + where + " " + Quote(popup.value);
-				if (go.GetComponent<UIButton>() != null || go.GetComponent<UIButtonMessage>() != null) return "button " + where + " " + Quote(Text(go));
+				UIButton button = go.GetComponent<UIButton>();
+				if (button != null || go.GetComponent<UIButtonMessage>() != null) return "button " + where + " " + Quote(Text(go)) + (button != null && !button.isEnabled ? " disabled" : "");
 				UILabel label = go.GetComponent<UILabel>();
 				if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) return "label " + where + " " + Quote(label.text);
 				return null;
 			}
+		}
+
+		/// <summary>Screen position of a 3D model as the main camera sees it.</summary>
+		static string ModelPos(GameObject go)
+		{
+			Camera cam = Camera.main;
+			if (cam == null) return "";
+			Vector3 p = cam.WorldToScreenPoint(go.transform.position);
+			return p.z <= 0 ? "(behind) " : "(" + Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y) + ") ";
+		}
+
+		/// <summary>A garage tank's state: owned, buyable (for sale) or locked.</summary>
+		static string TankState(GameObject go)
+		{
+			TankInfo info = go.GetComponent<TankInfo>();
+			if (info == null) return "";
+			return !info.Locked ? "owned " : info.Buy ? "buyable " : "locked ";
+		}
+
+		/// <summary>The material of a tank's body, as skins and the locked colours set it.</summary>
+		static string Skin(GameObject go)
+		{
+			Renderer body = go.GetComponentsInChildren<Renderer>().FirstOrDefault(r => r.name == "body");
+			return body == null || body.sharedMaterial == null ? "" : body.sharedMaterial.name;
 		}
 
 		/// <summary>The text of the first active label on or under a control.</summary>
@@ -252,9 +285,9 @@ namespace Start
 			if (go == null)
 			{
 				foreach (GUI.Entry e in GUI.Recorded)
-					if (e.kind == "Button" && e.text == name)
+					if (e.kind == "Button" && e.text.Trim() == name)
 					{
-						GUI.PendingClick = name;
+						GUI.PendingClick = e.text;
 						Settle(SettleFrames);
 						return;
 					}
@@ -361,6 +394,8 @@ namespace Start
 		void Find(string name)
 		{
 			GameObject go = FindActive(name, false) ?? Hierarchy().FirstOrDefault(g => Matches(g, name));
+			Type type = go == null ? typeof(Account).Assembly.GetTypes().FirstOrDefault(x => x.Name == name && x.IsAbstract && x.IsSealed) : null;
+			if (type != null) { FindStatic(type); return; }
 			if (go == null) { Print("no object " + name); return; }
 			Print(PathOf(go) + (go.activeInHierarchy ? "" : " (inactive)") + " position " + go.transform.position);
 			if (go.transform.childCount > 0)
@@ -382,7 +417,24 @@ namespace Start
 						catch { continue; }
 						Print("    " + p.Name + " = " + Format(v));
 					}
+					// Getters the game reads state through (Account.GetLoggedIn, GetPlayerMoney, ...).
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+						if (m.Name.StartsWith("Get") && m.GetParameters().Length == 0 && !m.IsSpecialName && (m.ReturnType.IsPrimitive || m.ReturnType == typeof(string)))
+							Print("    " + m.Name + "() = " + Format(m.Invoke(c, null)));
 				}
+			}
+		}
+
+		/// <summary>The public static state of a static class (find PhotonNetwork).</summary>
+		void FindStatic(Type type)
+		{
+			Print(type.Name + " (static)");
+			foreach (PropertyInfo p in type.GetProperties(BindingFlags.Static | BindingFlags.Public))
+			{
+				object v;
+				try { v = p.GetValue(null, null); }
+				catch { continue; }
+				Print("    " + p.Name + " = " + Format(v));
 			}
 		}
 

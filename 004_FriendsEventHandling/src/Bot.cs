@@ -275,13 +275,12 @@ public class Bot : Shared, IComparer<Bs>
                 startNode = _Game.Nodes[UnityEngine.Random.Range(0, _Game.Nodes.Count)];
                 for (int i = 0; i < _Game.CapturePoints.Count; ++i)
                 {
-                    // Capture point i is assumed to sit at Nodes[i]; the last matching point in
-                    // the list wins.
+                    // The last matching point in the list wins.
                     if (_Game.CapturePoints[i].red != red && !defenseCall)
-                        endNode = _Game.Nodes[i];
+                        endNode = _Game.CapturePoints[i];
                     else if (_Game.CapturePoints[i].red == red && defenseCall)
                     {
-                        endNode = _Game.Nodes[i];
+                        endNode = _Game.CapturePoints[i];
                         defenseCalled = true;
                     }
                 }

@@ -29,7 +29,7 @@ public class FRNotificationHandler : MonoBehaviour
 
     void Awake()
     {
-        m_prefab_notificationPopUp = (GameObject)Resources.Load("ChannelUserOptionsPopUp");
+        m_prefab_notificationPopUp = (GameObject)Resources.Load("FRNotificationPopUp");
         inputBlocker = (GameObject)Instantiate(Resources.Load("InputBlocker"), Vector3.zero, Quaternion.identity);
 
         m_grid.sorting = UIGrid.Sorting.Alphabetic;
@@ -39,12 +39,30 @@ public class FRNotificationHandler : MonoBehaviour
 
     void OnEnable()
     {
+        Account.Instance.onFriendsUpdatedEvent += ListenFriendsUpdated;
     }
 
 
     void OnDisable()
     {
+        Account.Instance.onFriendsUpdatedEvent -= ListenFriendsUpdated;
+    }
 
+    /// <summary>
+    /// The answers to the player's requests in the friends update become the notifications.
+    /// </summary>
+    void ListenFriendsUpdated(ref AccountFriendsUpdatedEvent e)
+    {
+        List<FriendNotification> answers = new List<FriendNotification>();
+        for (int i = 0; i < e.notifications.Count; i++)
+        {
+            FriendNotification notification = e.notifications[i] as FriendNotification;
+            if (notification != null && notification.SenderType == NotificationSenderType.Friends)
+            {
+                answers.Add(notification);
+            }
+        }
+        SetNotificationInfo(answers);
     }
     #endregion Unity Methods
 

@@ -93,6 +93,7 @@ public class IAPTest : MonoBehaviour {
 			m_licenses = WP8IAP.WP8IAP.GetLicenses();
 		}
 		
+		if(m_licenses != null)
 		foreach(ProductLicense license in m_licenses)
 		{
 			y += 50;

@@ -32,7 +32,7 @@ public abstract class IPopUp<T> : ICreateUIElement
 	protected Transform m_transTarget;
 
 	#region MonoBehaviour
-	void Awake()
+	protected virtual void Awake()
 	{
 		// Needs a UIRoot in the scene; without one the cast yields null and the .transform access
 		// throws.

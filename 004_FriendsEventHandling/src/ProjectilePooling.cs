@@ -87,7 +87,7 @@ public class ProjectilePooling : MonoBehaviour {
             }
         }
 
-        for (int i = 0; i < projectiles.Count; i++)
+        for (int i = projectiles.Count - 1; i >= 0; i--)
         {
             if (projectiles[i].gameObject != null && projectiles[i].photonView != null)
             {

@@ -222,13 +222,12 @@ public class Radar : MonoBehaviour {
                         }
                     }
                     if(this.lastPlayerCount < this.radarID.Count) {
-                        for(int i = this.game.players.Count-1; i >= 0; --i) {
-
-                            if(this.game.players[i].GetPlayerName() != null && !this.radarID.ContainsKey(this.game.players[i].GetPlayerName())) {
-                                Destroy(this.radarID[this.game.players[i].GetPlayerName()].gameObject);
-                                this.radarID.Remove(this.game.players[i].GetPlayerName());
+                        // Markers of players that are gone (and not fading out as dead) are removed.
+                        foreach(string markerName in new List<string>(this.radarID.Keys)) {
+                            if(!this.game.players.Exists(p => p != null && p.GetPlayerName() == markerName) && !this.deadPlayerNames.Contains(markerName)) {
+                                Destroy(this.radarID[markerName].gameObject);
+                                this.radarID.Remove(markerName);
                             }
-
                         }
                     }
                     // The count is stored after processing, so the same change is not handled

@@ -1240,6 +1240,7 @@ public class TankManager : MonoBehaviour
 						}
 					}
 					TankManager.Instance.SelectTank(this.lastSelected);
+					TankManager.Instance.tankSlider.select = this.lastSelected;
 					TankManager.Instance.tankSlider.SetPosition(this.lastSelected);
 					TankManager.Instance.UpdateTankUpgradeInfo(true, true);
 				}
@@ -1883,11 +1884,11 @@ public class TankManager : MonoBehaviour
 
 	public void Cancel()
 	{
-		this.selectedTank.DamageUpgrade = this.startUpgrades[0];
-		this.selectedTank.ArmorUpgrade = this.startUpgrades[1];
-		this.selectedTank.FireRateUpgrade = this.startUpgrades[2];
-		this.selectedTank.SpeedUpgrade = this.startUpgrades[3];
-		this.selectedTank.MobilityUpgrade = this.startUpgrades[4];
+		this.startUpgrades[0] = this.selectedTank.DamageUpgrade;
+		this.startUpgrades[1] = this.selectedTank.ArmorUpgrade;
+		this.startUpgrades[2] = this.selectedTank.FireRateUpgrade;
+		this.startUpgrades[3] = this.selectedTank.SpeedUpgrade;
+		this.startUpgrades[4] = this.selectedTank.MobilityUpgrade;
 		this.UpdateDamage(false);
 		this.UpdateArmour(false);
 		this.UpdateFireRate(false);

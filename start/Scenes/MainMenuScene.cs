@@ -7,7 +7,7 @@ namespace Start
 	/// The MainMenu scene, built from the game's classes with the references its scripts read, as the
 	/// engine's scene file would hold them. Each panel has its own builder; later work extends them.
 	/// </summary>
-	public class MainMenuScene
+	public partial class MainMenuScene
 	{
 		public Account account;
 		public Transform root;
@@ -55,11 +55,14 @@ namespace Start
 			BuildStartPanel();
 			BuildSettingsPanel();
 			panelManager.editPanel = Ui.Obj("EditPanel", root, 0, 0, false);
+			Ui.Label(panelManager.editPanel.transform, "Title", 0, 260, "EditControls");
+			Ui.Button(panelManager.editPanel.transform, "BackButton", -560, 300, "Back", undoManager, "Back");
 			BuildCreditsPanel();
 			BuildLoginPanel();
 			BuildRegisterPanel();
 			BuildGarage();
 			BuildLoadingScreens();
+			BuildMonetization();
 		}
 
 		/// <summary>The 3D side: the menu and garage backgrounds, cameras, the audio listener.</summary>
@@ -85,19 +88,19 @@ namespace Start
 		{
 			Transform panel = Ui.Obj("StartPanel", root, 0, 0, false).transform;
 			panelManager.startPanel = panel.gameObject;
-			Ui.Label(panel, "Title", 0, 260, "GameTitle");
+			Ui.Label(panel, "Title", 0, 260, "GameTitle").gameObject.AddComponent<FitFontToLabel>().ignoreUpdate = true;
 			Ui.Button(panel, "SinglePlayerButton", 0, 120, "SinglePlayer", panelManager, "SetSingleplayer");
 			Ui.Button(panel, "MultiplayerButton", 0, 30, "Multiplayer", panelManager, "SetMultiplayer");
 			Ui.Button(panel, "SettingsButton", 0, -60, "Settings", panelManager, "GoToSettings");
 			Ui.Button(panel, "CreditsButton", 0, -150, "Credits", panelManager, "GoToCredits");
 			VersionNumber version = Ui.Obj("Version", panel, 560, -330).AddComponent<VersionNumber>();
 			version.versionLabel = version.gameObject.AddComponent<UILabel>();
+			// Tapping the version opens the game's store page.
+			version.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 40, 1);
+			version.gameObject.AddComponent<UrlButton>();
+			version.gameObject.AddComponent<SetVersionAddress>();
 
-			Transform rating = Ui.Obj("Rating", panel, 0, 0, false).transform;
-			panelManager.rating = rating.gameObject.AddComponent<Rating>();
-			panelManager.rating.question = Ui.Label(rating, "Question", 0, 80, "RateQuestion");
-			Ui.MessageButton(rating, "StoreReviewButton", -150, -40, "RateGame", rating.gameObject, "ReadInput");
-			Ui.MessageButton(rating, "FeedbackButton", 150, -40, "Feedback", rating.gameObject, "ReadInput");
+			panelManager.rating = RatingPopUp(panel);
 		}
 
 		void BuildSettingsPanel()
@@ -109,6 +112,16 @@ namespace Start
 			s.graphicsButton = Ui.Button(panel, "GraphicsTab", -225, 280, "Graphics", s, "SetGraphicsPanel").gameObject;
 			s.soundButton = Ui.Button(panel, "SoundTab", 0, 280, "Sound", s, "SetSoundPanel").gameObject;
 			s.languageButton = Ui.Button(panel, "LanguageTab", 225, 280, "Language", s, "SetLanguagePanel").gameObject;
+			foreach (GameObject tab in new[] { s.controlButton, s.graphicsButton, s.soundButton, s.languageButton })
+			{
+				RadioButtonColor color = tab.AddComponent<RadioButtonColor>();
+				color.group = new List<RadioButtonColor>();
+				color.groupID = 1;
+				color.target = tab;
+				color.start = Color.white;
+				color.selected = new Color(1f, 0.8f, 0.3f);
+				color.startAsChecked = tab == s.controlButton;
+			}
 			s.leaveGameButton = Ui.Obj("LeaveGameButton", panel, 0, 0, false);
 			s.scoreButton = Ui.Obj("ScoreTab", panel, 0, 0, false);
 			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
@@ -170,8 +183,26 @@ namespace Start
 			Transform panel = Ui.Obj("CreditsPanel", root, 0, 0, false).transform;
 			panelManager.creditsPanel = panel.gameObject;
 			Ui.Label(panel, "Title", 0, 260, "Credits");
-			Ui.Label(panel, "Text", 0, 0, "CreditsText");
 			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
+			Ui.Button(panel, "WebsiteButton", 0, -250, "Website").gameObject.AddComponent<UrlButton>().address = "http://www.gamestudio.example";
+
+			// Two pages the AttributeHandler pages through.
+			AttributeHandler pages = panel.gameObject.AddComponent<AttributeHandler>();
+			GameObject team = Ui.Obj("TeamPage", panel);
+			GameObject thanks = Ui.Obj("ThanksPage", panel, 0, 0, false);
+			Ui.Label(team.transform, "Text", 0, 0, "CreditsText");
+			Ui.Label(thanks.transform, "Text", 0, 0, "CreditsThanks");
+			Attributes first = team.AddComponent<Attributes>();
+			Attributes second = Ui.Button(team.transform, "MoreButton", 0, -120, "More", pages, "Open").gameObject.AddComponent<Attributes>();
+			first.enableList = new List<GameObject> { team };
+			first.disableList = new List<GameObject> { thanks };
+			second.enableList = new List<GameObject> { thanks };
+			second.disableList = new List<GameObject> { team };
+			first.solidList = new List<GameObject>();
+			second.solidList = new List<GameObject>();
+			second.previous = first;
+			pages.current = first;
+			Ui.Button(thanks.transform, "PreviousButton", 0, -120, "Previous", pages, "Back");
 		}
 
 		void BuildLoginPanel()
@@ -243,10 +274,16 @@ namespace Start
 			GameObject tankCamera = Ui.Obj("TankCamera", garageWorld.transform);
 			tankCamera.AddComponent<Camera>();
 			panelManager.TankCamera = tankCamera;
+			CameraMovement view = GarageViews(tankCamera);
 			panelManager.menuGUITexture = Ui.Obj("MenuGUITexture", null);
-			panelManager.menuGUITexture.AddComponent<GUITexture>();
 			panelManager.garageGUITexture = Ui.Obj("GarageGUITexture", null, 0, 0, false);
-			panelManager.garageGUITexture.AddComponent<GUITexture>();
+			foreach (GameObject background in new[] { panelManager.menuGUITexture, panelManager.garageGUITexture })
+			{
+				FullScreenGUITexture full = background.AddComponent<FullScreenGUITexture>();
+				full.GUITex = background.AddComponent<GUITexture>();
+				full.texture = new Texture2D(2, 2);
+				full.texture.name = background.name;
+			}
 
 			Transform tankMenu = Ui.Obj("TankMenuPanel", root, 0, 0, false).transform;
 			panelManager.tankMenuPanel = tankMenu.gameObject;
@@ -259,7 +296,8 @@ namespace Start
 			tm.track = Ui.Obj("Track", garageWorld.transform);
 			tm.turnTable = Ui.Obj("TurnTable", garageWorld.transform).AddComponent<TankTurntable>();
 			tm.singleplayerTanks = new List<string>(Prefabs.SingleplayerTanks);
-			slider.slider = Ui.Obj("Slider", garageWorld.transform);
+			// The tanks stand on the track, which the garage hides while a panel shows one tank alone.
+			slider.slider = Ui.Obj("Slider", tm.track.transform);
 			slider.speed = 12f;
 			slider.snapFactor = 6f;
 			tm.tankTransforms = new List<Transform>();
@@ -277,22 +315,28 @@ namespace Start
 			tm.warningMessage = Ui.Warning(tankMenu, "WarningMessage", 0, -280);
 
 			BuildMenuPanel(tm);
+			Ui.Button(panelManager.menuPanel.transform, "LightButton", -520, 250, "Light", view, "ToLight");
+			Ui.Button(panelManager.menuPanel.transform, "MediumButton", -520, 180, "Medium", view, "ToMedium");
+			Ui.Button(panelManager.menuPanel.transform, "HeavyButton", -520, 110, "Heavy", view, "ToHeavy");
 			BuildMoneyPanel(tm);
 			BuildTankInfoPanel(tm);
 			BuildTankCustomPanel(tm);
-			panelManager.storePanel = Ui.Obj("StorePanel", tankMenu, 0, 0, false);
+			panelManager.storePanel = BuildStorePanel(tm);
 			panelManager.levelSelectPanel = Ui.Obj("LevelSelectPanel", root, 0, 0, false);
-			panelManager.rewardPanel = Ui.Obj("RewardPanel", tankMenu, 0, 0, false);
+			panelManager.rewardPanel = BuildRewardPanel(tm);
 		}
 
 		void BuildMenuPanel(TankManager tm)
 		{
 			Transform menu = Ui.Obj("MenuPanel", root, 0, 0, false).transform;
 			panelManager.menuPanel = menu.gameObject;
-			tm.selectButton = Ui.Button(menu, "SelectButton", 480, -290, "Select", panelManager, "GoToLevelSelect").gameObject;
+			UIButton select = Ui.Button(menu, "SelectButton", 480, -290, "Select", tm, "PrepareForGame");
+			Ui.OnClick(select, panelManager, "GoToLevelSelect");
+			tm.selectButton = select.gameObject;
 			tm.upgradeButton = Ui.Button(menu, "UpgradeButton", 0, -290, "Upgrade", tm, "ShowTankUpgradeInfo").gameObject;
-			UIButton customize = Ui.Button(menu, "CustomizationButton", -240, -290, "Customize", tm, "ShowTankCustomization");
-			Ui.OnClick(customize, panelManager, "OpenCustomization");
+			// The panel opens first: the skin buttons are set up under it while it is active.
+			UIButton customize = Ui.Button(menu, "CustomizationButton", -240, -290, "Customize", panelManager, "OpenCustomization");
+			Ui.OnClick(customize, tm, "ShowTankCustomization");
 			tm.customizationButton = customize.gameObject;
 			tm.shopButton = Ui.Button(menu, "ShopButton", -480, -290, "Shop", panelManager, "GoToStore").gameObject;
 			tm.unlockButton = Ui.Button(menu, "UnlockButton", 0, -290, "Unlock", tm, "BuyTank", false).gameObject;
@@ -316,7 +360,12 @@ namespace Start
 			tm.tankNameLabel = Ui.Label(info, "TankName", 0, 260, "=");
 			tm.tankUpgradeCountLabel = Ui.Label(info, "UpgradeCount", 300, 260, "=");
 			tm.completeCostLabel = Ui.Label(info, "CompleteCost", 300, -260, "=");
+			tm.tankPanel = GaragePanel(info.gameObject, tm);
+			Ui.Button(info, "CheckoutButton", 300, -310, "Checkout", tm, "Checkout");
+			Ui.Button(info, "CancelButton", 0, -310, "Cancel", tm, "Cancel");
+			Ui.Button(info, "BackButton", -560, 300, "Back", undoManager, "Back");
 			string[] stats = { "Fire", "Armour", "Reload", "Speed", "Mobility" };
+			UpgradeSkills[] skills = { UpgradeSkills.Damage, UpgradeSkills.Armour, UpgradeSkills.FireRate, UpgradeSkills.Speed, UpgradeSkills.Mobility };
 			for (int i = 0; i < stats.Length; i++)
 			{
 				float y = 180 - i * 80;
@@ -327,6 +376,8 @@ namespace Start
 				UISlider upgradeBar = Ui.Slider(info, n + "UpgradeSlider", 0, y - 20, 0);
 				UIButton minus = Ui.Button(info, n + "Minus", -150, y, "=-");
 				UIButton plus = Ui.Button(info, n + "Plus", 150, y, "=+");
+				UpgradeButton(minus, tm, skills[i], false);
+				UpgradeButton(plus, tm, skills[i], true);
 				switch (i)
 				{
 					case 0: tm.fireDmgLabel = value; tm.fireUpgradeLabel = upgrade; tm.fireSlider = bar; tm.fireUpgradeSlider = upgradeBar; tm.dmgMinButton = minus; tm.dmgPlusButton = plus; break;
@@ -342,15 +393,20 @@ namespace Start
 		{
 			Transform custom = Ui.Obj("TankCustomPanel", panelManager.tankMenuPanel.transform, 0, 0, false).transform;
 			panelManager.tankCustomPanel = custom.gameObject;
-			tm.SkinNameLabel = Ui.Label(custom, "SkinName", 0, 260, "=");
-			tm.SkinCostLabel = Ui.Label(custom, "SkinCost", 0, -200, "=");
-			tm.applyButton = Ui.Obj("ApplyButton", custom, 0, -260, false);
-			tm.skinContainer = Ui.Obj("SkinContainer", custom, 0, -260);
+			GaragePanel(custom.gameObject, tm);
+			Ui.Button(custom, "BackButton", -560, 300, "Back", undoManager, "Back");
+			tm.applyButton = Ui.Button(custom, "ApplyButton", 0, -260, "Apply", tm, "ApplyCustomization", false).gameObject;
+			tm.skinContainer = Ui.Obj("SkinContainer", custom, 0, -200, false);
+			tm.SkinNameLabel = Ui.Label(tm.skinContainer.transform, "SkinName", -250, 0, "=");
+			tm.SkinCostLabel = Ui.Label(tm.skinContainer.transform, "SkinCost", 0, 0, "=");
+			Ui.Button(tm.skinContainer.transform, "BuySkinButton", 250, 0, "BuySkin", tm, "BuySelectedSkin");
 			GameObject grid = Ui.Obj("SkinGrid", custom, 0, -120);
 			tm.skinGrid = grid.AddComponent<ResizableGrid>();
-			UIButton skin = Ui.Button(grid.transform, "DefaultSkin", 0, 0, null);
-			Ui.Sprite(skin.transform, "Sprite", 0, 0);
+			UIButton skin = Ui.Button(grid.transform, "DefaultSkin", 0, 0, null, tm, "ChangeSkin");
 			skin.gameObject.AddComponent<SkinButtonAttr>();
+			tm.skinGrid.useChildWidget = true;
+			tm.skinGrid.childWidget = skin.GetComponent<UISprite>();
+			tm.skinGrid.cellWidth = 220;
 			tm.defaultSkinButton = skin;
 		}
 	}

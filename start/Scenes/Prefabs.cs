@@ -16,7 +16,7 @@ namespace Start
 		public static readonly Dictionary<string, string> TankModels = new Dictionary<string, string>
 		{
 			{ "MKVI", "LightTank" }, { "T-70", "LightTank" }, { "M5_Stuart", "LightTank" }, { "Crusader", "LightTank" }, { "M24_Chaffee", "LightTank" },
-			{ "M15_42", "MediumTank" }, { "M4_Sherman", "MediumTank" }, { "Panzer IV", "MediumTank3" }, { "T-34", "MediumTank4" }, { "Panther", "MediumTank5" },
+			{ "M15_42", "MediumTank" }, { "M4_Sherman", "MediumTank3" }, { "Panzer IV", "MediumTank4" }, { "T-34", "MediumTank5" }, { "Panther", "MediumTank5" },
 			{ "KV-1", "HeavyTank" }, { "Churchill", "HeavyTank" }, { "IS-1", "HeavyTank" }, { "Tiger", "HeavyTank" }, { "IS-2", "HeavyTank" },
 		};
 
@@ -114,18 +114,33 @@ namespace Start
 			return go;
 		}
 
-		/// <summary>A tank model as the garage shows it: the Tank of its class and the renderers TankManager recolours.</summary>
+		/// <summary>
+		/// A tank model: the Tank of its class on the root and the parts the game finds by name (body
+		/// with its collider, turret, cannon and their LODs, fire point, tracks with MoveTrack, shadow),
+		/// with blank materials.
+		/// </summary>
 		static GameObject TankModel(string name, string tankClass)
 		{
 			GameObject go = new GameObject(name);
 			go.AddComponent(tankClass);
-			foreach (string part in new[] { "Body", "Turret", "Lefttrack", "Righttrack" })
-			{
-				GameObject p = new GameObject(part);
-				p.transform.parent = go.transform;
-				p.AddComponent<MeshRenderer>();
-			}
+			TankPart("body", go.transform).AddComponent<BoxCollider>().size = new Vector3(3, 1.5f, 5);
+			Transform turret = TankPart("turret", go.transform, 0, 1).transform;
+			Transform cannon = TankPart("cannon", turret, 0, 0, 1.5f).transform;
+			Ui.Obj("Firepoint", cannon).transform.localPosition = new Vector3(0, 0, 2);
+			foreach (string part in new[] { "turretLOD1", "turretLOD2", "cannonLOD1", "cannonLOD2", "TankShadow" })
+				TankPart(part, go.transform);
+			foreach (string part in new[] { "Lefttrack", "Righttrack", "LefttrackLOD", "RighttrackLOD" })
+				TankPart(part, go.transform, part.StartsWith("Left") ? -1.2f : 1.2f).AddComponent<MoveTrack>();
 			return go;
+		}
+
+		static GameObject TankPart(string name, Transform parent, float x = 0, float y = 0, float z = 0)
+		{
+			GameObject part = Ui.Obj(name, parent);
+			part.transform.localPosition = new Vector3(x, y, z);
+			// Skins paint every part but the tracks and the shadow, which keep their own.
+			part.AddComponent<MeshRenderer>().sharedMaterial = MaterialNamed(name.Contains("track") || name == "TankShadow" ? name : "Default");
+			return part;
 		}
 	}
 }

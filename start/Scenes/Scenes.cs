@@ -18,6 +18,7 @@ namespace Start
 		public static void RegisterAll()
 		{
 			Engine.RegisterScene("MainMenu", MainMenuScene.Build);
+			Engine.RegisterScene("Debug", DebugScene.Build);
 			Prefabs.RegisterAll();
 		}
 	}

@@ -481,6 +481,8 @@ namespace UnityEngine
 			Build(scenes[name]);
 			if (op != null) op.Complete();
 			SendToAll("OnLevelWasLoaded", SceneIndex(name));
+			// A level added while this one loaded (LoadLevelAdditive in an Awake) is there before any Start.
+			if (pendingLevel != null && pendingAdditive) LoadPendingLevel();
 		}
 
 		// ---------- Instantiate ----------

@@ -61,7 +61,8 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 					if (type.IsInstanceOfType(c)) list.Add(c);
 			}
-			return list.ToArray();
+			// An array of the asked type, as the engine gives, so callers may cast it (Camera[]).
+			Object[] found = (Object[])Array.CreateInstance(type, list.Count); list.CopyTo(found); return found;
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}

@@ -193,10 +193,10 @@ namespace AntiSpamSystem
 
             // All three filters always run, so a blocked message still counts toward the flood and
             // repeat history.
-            int points = 0;
-            points += FloodFilter();
-            points += SimilarityFilter(text);
-            points += WordFilter(text);
+            int flood = FloodFilter();
+            int similarity = SimilarityFilter(text);
+            int words = WordFilter(text);
+            int points = flood + similarity + words;
 
             if (points > 0)
             {
@@ -210,7 +210,11 @@ namespace AntiSpamSystem
                     banned = true;
                 }
 
-                // Any points block the message, and points accumulate without ever decaying.
+                // Any points block the message, and points accumulate without ever decaying. The
+                // player is told of the weightiest offence.
+                RaiseTheSpamErrorReceivedEvent(words >= SpammingPoints.Banned ? SpammingType.BlackWordError
+                    : words > 0 ? SpammingType.GreyWordError
+                    : similarity > 0 ? SpammingType.SimilarityError : SpammingType.FloodError);
                 return false;
             }
             else

@@ -28,9 +28,9 @@ namespace FriendsEventHandling
 
         }
 
-        void OnEnabled()
+        void OnEnable()
         {
-            // Removed again in OnDisabled; keep the two paired so no listener stays on the
+            // Removed again in OnDisable; keep the two paired so no listener stays on the
             // singleton.
             FriendsEventHandler.Instance.onFriendsUpdated += ListenFriendsUpdated;
 
@@ -40,7 +40,7 @@ namespace FriendsEventHandling
             UpdateGrid();
         }
 
-        void OnDisabled()
+        void OnDisable()
         {
             FriendsEventHandler.Instance.onFriendsUpdated -= ListenFriendsUpdated;
         }
@@ -62,7 +62,10 @@ namespace FriendsEventHandling
                 var item = UIButton.current.GetComponentInParent<BlockedUserItem>();
                 if (item != null)
                 {
-                    UnBlockUser(item.UserInfo.name);
+                    // SelectedBlockedUser opens the pop-up that asks before unblocking.
+                    BlockedUserEvent e;
+                    e.info = item.UserInfo;
+                    EventManager.HandleStruct<BlockedUserEvent>(typeof(BlockedUsersListing), e);
                 }
             }
         }
@@ -98,10 +101,16 @@ namespace FriendsEventHandling
 
         private void CreateBlockedUsersList()
         {
-            m_blockedUsers.Clear();
+            // The items of the last update are replaced.
+            for (int i = 0; i < m_items.Count; i++)
+            {
+                NGUITools.DestroyImmediate(m_items[i].gameObject);
+            }
+            m_items.Clear();
             for (int i = 0; i < m_blockedUsers.Count; i++)
             {
                 var element = CreateUIElement(prefab_blockedUserItem, m_grid.transform);
+                element.SetActive(true);
 
                 BlockedUserItem item = element.GetComponent<BlockedUserItem>();
 
@@ -132,9 +141,11 @@ namespace FriendsEventHandling
                 // 300 / 3 - 8 = 92.
                 c.GetComponent<UIWidget>().width = (int)(m_grid.GetComponent<UIWidget>().width / 3 - 8);
 
+                // The sized copy stays in the grid, inactive, as the template of the items.
                 prefab_blockedUserItem = c;
 
-                NGUITools.DestroyImmediate(c);
+                c.SetActive(false);
+                m_initializedOnce = true;
             }
         }
     }

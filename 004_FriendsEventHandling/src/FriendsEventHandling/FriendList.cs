@@ -73,15 +73,32 @@ namespace FriendsEventHandling
 		
 		public void UpdateGrid()
 		{
+			CreateFriendList();
 			// Repositions first so that the scrollbars reflect the new content size.
 			m_grid.Reposition();
 			m_scrollView.UpdateScrollbars();
+		}
+
+		/// <summary>
+		/// A friend's button blocks that friend; the next update moves them to the blocked list.
+		/// </summary>
+		public void OnClickBlock(GameObject go)
+		{
+			if(UIButton.current != null)
+			{
+				FriendItem item = UIButton.current.GetComponentInParent<FriendItem>();
+				if(item != null)
+					FriendsEventHandler.Instance.BlockUser(item.UserInfo.name);
+			}
 		}
 		#endregion FriendUpdates
 		
 		#region Creator
 		private void CreateFriendList()
 		{
+			// The items of the last update are replaced.
+			for(int i = 0; i < m_friendItems.Count; ++i)
+				NGUITools.DestroyImmediate(m_friendItems[i].gameObject);
 			m_friendItems.Clear();
 			// Sorted Friends by Favorites
 			for(int i = 0; i < m_favorites.Count; ++i)
@@ -92,7 +109,7 @@ namespace FriendsEventHandling
 				go.name = "1" + m_favorites[i].name;
 				FriendItem item = go.GetComponent<FriendItem>();
 				item.UserInfo = m_favorites[i];
-				item.FriendButton.onClick.Add(new EventDelegate(this, "OnClickUnBlock"));
+				item.FriendButton.onClick.Add(new EventDelegate(this, "OnClickBlock"));
 				
 				// Lets dragging an item scroll the list it sits in.
 				go.GetComponent<UIDragScrollView>().scrollView = m_scrollView;
@@ -106,7 +123,7 @@ namespace FriendsEventHandling
 
 				FriendItem item = go.GetComponent<FriendItem>();
 				item.UserInfo = m_friends[i];
-				item.FriendButton.onClick.Add(new EventDelegate(this, "OnClickUnBlock"));
+				item.FriendButton.onClick.Add(new EventDelegate(this, "OnClickBlock"));
 
 				go.GetComponent<UIDragScrollView>().scrollView = m_scrollView;
 				m_friendItems.Add(item);

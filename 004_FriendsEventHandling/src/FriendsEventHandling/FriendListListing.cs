@@ -29,14 +29,14 @@ namespace FriendsEventHandling
 		}
 		#endregion Testing
 		#region MonoBehaviour
-		void OnEnabled()
+		void OnEnable()
 		{
 			FriendsEventHandler.Instance.onFriendsUpdated += ListenFriendsUpdated;
 			GetConfirmedFriends(QueryManager.SendStruct<Friends>().friends);
 			UpdateGrid();
 		}
 		
-		void OnDisabled()
+		void OnDisable()
 		{
 			FriendsEventHandler.Instance.onFriendsUpdated -= ListenFriendsUpdated;
 		}

@@ -76,7 +76,8 @@ namespace FriendsEventHandling
 			FriendRequestsSent e;
 			e.sent = sortedList;
 
-			onSentFriendRequests(ref e);
+			if(onSentFriendRequests != null)
+				onSentFriendRequests(ref e);
 		}
 
 		private void RaiseTheReceivedFriendRequests(List<FriendNotification> sortedList)
@@ -84,7 +85,8 @@ namespace FriendsEventHandling
 			FriendRequestsReceived e;
 			e.received = sortedList;
 			
-			onReceivedFriendRequests(ref e);
+			if(onReceivedFriendRequests != null)
+				onReceivedFriendRequests(ref e);
 		}
 
 		private void RaiseTheFriendsUpdated(List<Friend> sortedList)
@@ -92,28 +94,33 @@ namespace FriendsEventHandling
 			Friends e;
 			e.friends = sortedList;
 
-			onFriendsUpdated(ref e);
+			if(onFriendsUpdated != null)
+				onFriendsUpdated(ref e);
 		}
 
 		private void RaiseTheFriendRequestResult(AccountFriendRequestResult e)
 		{
-			onAddFriendRequestResult(ref e);
+			if(onAddFriendRequestResult != null)
+				onAddFriendRequestResult(ref e);
 		}
 
 		private void RaiseTheFavoriteFriendResult(AccountFriendRequestResult e)
 		{
-			onFavoriteFriendResult(ref e);
+			if(onFavoriteFriendResult != null)
+				onFavoriteFriendResult(ref e);
 		}
 
 
 		private void RaiseTheBlockUserResult(AccountFriendRequestResult e)
 		{
-			onBlockUserResult(ref e);
+			if(onBlockUserResult != null)
+				onBlockUserResult(ref e);
 		}
 
 		private void RaiseTheRemoveFriendResult(AccountFriendRequestResult e)
 		{
-			onRemoveFriendResult(ref e);
+			if(onRemoveFriendResult != null)
+				onRemoveFriendResult(ref e);
 		}
 		#endregion RaiseEvents
 

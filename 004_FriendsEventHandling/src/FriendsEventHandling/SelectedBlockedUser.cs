@@ -10,8 +10,10 @@ namespace FriendsEventHandling
         private Friend m_friendInfo;
         private BlockedUserPopUp m_popUp;
 
-        private void Awake()
+        protected override void Awake()
         {
+            base.Awake();
+
             // Registered in Awake and removed in OnDestroy so events still arrive while disabled,
             // since CreatePopUp is what enables this.
             EventManager.RegisterStruct<BlockedUserEvent>(typeof(BlockedUsersListing), CreatePopUp);
@@ -40,7 +42,7 @@ namespace FriendsEventHandling
             // disabled state.
             if (m_popUp != null)
             {
-                NGUITools.DestroyImmediate(m_popUp);
+                NGUITools.DestroyImmediate(m_popUp.gameObject);
             }
 
             if (m_friendInfo != null)
@@ -53,8 +55,8 @@ namespace FriendsEventHandling
 
         protected override void CreatePopUp(ref BlockedUserEvent data)
         {
-            // Events that arrive while this object is active are ignored.
-            if (this.gameObject.activeSelf)
+            // Events that arrive while the pop-up is open are ignored.
+            if (enabled)
             {
                 return;
             }
@@ -76,7 +78,12 @@ namespace FriendsEventHandling
 
         private void HandleAddFriendRequestResult(ref AccountFriendRequestResult e)
         {
-            // A message is shown for either outcome, and the pop-up then closes either way.
+            // Only an unblock asked for here is answered: a message is shown for either outcome,
+            // and the pop-up then closes either way.
+            if (!enabled)
+            {
+                return;
+            }
             var text = e.successed ? "User is successfully unblocked." : "Unblocking failed.";
 
             Account.Instance.CreateErrorPopUp(text, string.Empty, true);

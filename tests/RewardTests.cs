@@ -1,0 +1,90 @@
+using Start;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class RewardTests
+	{
+		/// <summary>A new user registered and logged in: the garage with the starting 5000 gold and no diamonds.</summary>
+		static Host LoggedIn(string user)
+		{
+			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
+			host.Run("click MultiplayerButton");
+			host.Run("click RegisterButton");
+			host.Run("type RegisterPanel/Username " + user);
+			host.Run("type RegisterPanel/Email " + user + "@example.com");
+			host.Run("type RegisterPanel/Password secret");
+			host.Run("type RegisterPanel/ConfirmPassword secret");
+			host.Run("click RegisterPanel/RegisterButton");
+			host.Run("click PopUp/LoginButton");
+			Assert.Contains("MoneyPanel/Gold (1040,680) \"5000\"", host.Run("show"));
+			return host;
+		}
+
+		/// <summary>The MainMenu as a won match opens it: 3 kills, the whole match played.</summary>
+		static string AfterWonMatch(Host host)
+		{
+			Account.Instance.SetMatchResult(Account.MatchResult.Victory, 0);
+			Account.Instance.SetKills(3);
+			Account.Instance.SetProgress(1f);
+			Account.Instance.SetRewardScreen(true);
+			Account.Instance.SetComingFromGame(true);
+			host.Start("MainMenu");
+			return host.Run("show");
+		}
+
+		[Fact]
+		public void RewardEarningsArePaidIntoTheAccount()
+		{
+			Host host = LoggedIn("rewarded");
+			string shown = AfterWonMatch(host);
+			Assert.Contains("RewardPanel/Victory/Label (640,600) \"Victory\"", shown);
+			Assert.DoesNotContain("RewardPanel/Defeat", shown);
+			Assert.Contains("RewardPanel/KillBonusValue (790,520) \"30\"", shown);
+			Assert.Contains("RewardPanel/VictoryBonusValue (790,470) \"50\"", shown);
+			Assert.Contains("RewardPanel/ProgressBonusValue (790,420) \"100\"", shown);
+			Assert.Contains("RewardPanel/EarningsValue (790,270) \"180\"", shown);
+			host.Run("click ContinueButton");
+			shown = host.Run("show");
+			Assert.DoesNotContain("RewardPanel", shown);
+			Assert.Contains("MenuPanel/SelectButton", shown);
+			Assert.Contains("MoneyPanel/Gold (1040,680) \"5180\"", shown);
+		}
+
+		[Fact]
+		public void BoosterIsRefusedWithoutDiamonds()
+		{
+			Host host = LoggedIn("nodiamonds");
+			AfterWonMatch(host);
+			host.Run("click SmallBooster");
+			string shown = host.Run("show");
+			Assert.Contains("RewardPanel/PopUp/Message (640,420) \"You do not have enough diamonds.\"", shown);
+			Assert.Contains("RewardPanel/BoosterValue (790,320) \"0\"", shown);
+			host.Run("click PopUp/CloseButton");
+			host.Run("click ContinueButton");
+			shown = host.Run("show");
+			Assert.Contains("MoneyPanel/Gold (1040,680) \"5180\"", shown);
+			Assert.Contains("MoneyPanel/Diamonds (1240,680) \"0\"", shown);
+		}
+
+		[Fact]
+		public void StorePurchaseIsRefusedAsUnpaid()
+		{
+			Host host = LoggedIn("unpaid");
+			host.Run("click ShopButton");
+			host.Run("click StorePanel/Diamonds0");
+			string shown = host.Run("show");
+			Assert.Contains("ErrorPopUp(Clone)/Message (640,390) \"The purchase failed.\"", shown);
+			Assert.Contains("MoneyPanel/Diamonds (1240,680) \"0\"", shown);
+		}
+
+		[Fact]
+		public void WatchedVideoAddsADiamond()
+		{
+			Host host = LoggedIn("watcher");
+			host.Run("click ShopButton");
+			host.Run("click StorePanel/WatchAdButton");
+			Assert.Contains("MoneyPanel/Diamonds (1240,680) \"1\"", host.Run("show"));
+		}
+	}
+}
