@@ -86,12 +86,13 @@ namespace Start
 				case "hold": Key(words.Length > 1 ? words[1] : "", words.Length > 2 ? Number(words[2]) : 1f); break;
 				case "touch": Touch(words); break;
 				case "drag": Drag(words); break;
+				case "pinch": Pinch(words); break;
 				case "wait": Engine.Run(words.Length > 1 ? Number(words[1]) : 1f); Settle(0); break;
 				case "find": Find(rest); break;
 				case "quit": case "exit": Engine.QuitRequested = true; break;
 				default:
 					Print("unknown command: " + command);
-					Print("commands: show, click NAME, type NAME TEXT, submit NAME, key KEY, hold KEY SECONDS, touch X Y [SECONDS], drag X1 Y1 X2 Y2 SECONDS, wait SECONDS, find NAME, quit");
+					Print("commands: show, click NAME, type NAME TEXT, submit NAME, key KEY, hold KEY SECONDS, touch X Y [SECONDS], drag X1 Y1 X2 Y2 SECONDS, pinch X Y FROM TO SECONDS, wait SECONDS, find NAME, quit");
 					break;
 			}
 		}
@@ -214,6 +215,9 @@ namespace Start
 			{
 				if (!go.activeInHierarchy) continue;
 				if (inControl.Contains(go)) continue;
+				// NGUI draws no widget of a disabled panel.
+				UIPanel panel = go.GetComponentInParent<UIPanel>();
+				if (panel != null && !panel.enabled) continue;
 				string line = Describe(go);
 				if (line == null) continue;
 				Print(line);
@@ -237,7 +241,7 @@ namespace Start
 				UIButton button = go.GetComponent<UIButton>();
 				if (button != null || go.GetComponent<UIButtonMessage>() != null) return "button " + where + " " + Quote(Text(go)) + (button != null && !button.isEnabled ? " disabled" : "");
 				UILabel label = go.GetComponent<UILabel>();
-				if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) return "label " + where + " " + Quote(label.text);
+				if (label != null && label.isVisible && !string.IsNullOrEmpty(label.text)) return "label " + where + " " + Quote(label.text);
 				return null;
 			}
 		}
@@ -387,16 +391,45 @@ namespace Start
 			Settle(SettleFrames);
 		}
 
+		/// <summary>Two fingers side by side around X Y (the first lands a frame before the second), their distance going from FROM to TO pixels.</summary>
+		void Pinch(string[] words)
+		{
+			if (words.Length < 6) { Print("pinch X Y FROM TO SECONDS"); return; }
+			Vector2 centre = new Vector2(Number(words[1]), Number(words[2]));
+			float from = Number(words[3]), to = Number(words[4]);
+			int frames = Math.Max(1, (int)Math.Round(Number(words[5]) / Engine.FrameTime));
+			Input.SetTouch(0, centre - new Vector2(from / 2, 0));
+			Engine.Step();
+			for (int i = 0; i <= frames && !Engine.QuitRequested; i++)
+			{
+				Vector2 half = new Vector2(Mathf.Lerp(from, to, (float)i / frames) / 2, 0);
+				Input.SetTouch(0, centre - half);
+				Input.SetTouch(1, centre + half);
+				Engine.Step();
+			}
+			Input.SetTouch(0, null);
+			Input.SetTouch(1, null);
+			Engine.Step();
+			Settle(SettleFrames);
+		}
+
 		// ---------- find ----------
 
 		static readonly HashSet<Type> engineBases = new HashSet<Type> { typeof(UnityEngine.Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(object) };
 
 		void Find(string name)
 		{
-			GameObject go = FindActive(name, false) ?? Hierarchy().FirstOrDefault(g => Matches(g, name));
-			Type type = go == null ? typeof(Account).Assembly.GetTypes().FirstOrDefault(x => x.Name == name && x.IsAbstract && x.IsSealed) : null;
+			// Every active object of that name (a match has the BotDummy and the tank "Player"), else an inactive one.
+			List<GameObject> found = Hierarchy().Where(g => g.activeInHierarchy && Matches(g, name)).ToList();
+			if (found.Count == 0) found.AddRange(Hierarchy().Where(g => Matches(g, name)).Take(1));
+			Type type = found.Count == 0 ? typeof(Account).Assembly.GetTypes().FirstOrDefault(x => x.Name == name && x.IsAbstract && x.IsSealed) : null;
 			if (type != null) { FindStatic(type); return; }
-			if (go == null) { Print("no object " + name); return; }
+			if (found.Count == 0) { Print("no object " + name); return; }
+			foreach (GameObject go in found) FindOne(go);
+		}
+
+		void FindOne(GameObject go)
+		{
 			Print(PathOf(go) + (go.activeInHierarchy ? "" : " (inactive)") + " position " + go.transform.position);
 			if (go.transform.childCount > 0)
 				Print("  children: " + string.Join(", ", Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i).name)));
@@ -419,7 +452,7 @@ namespace Start
 					}
 					// Getters the game reads state through (Account.GetLoggedIn, GetPlayerMoney, ...).
 					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-						if (m.Name.StartsWith("Get") && m.GetParameters().Length == 0 && !m.IsSpecialName && (m.ReturnType.IsPrimitive || m.ReturnType == typeof(string)))
+						if (m.Name.StartsWith("Get") && m.GetParameters().Length == 0 && !m.IsSpecialName && (m.ReturnType.IsPrimitive || m.ReturnType.IsEnum || m.ReturnType == typeof(string)))
 							Print("    " + m.Name + "() = " + Format(m.Invoke(c, null)));
 				}
 			}

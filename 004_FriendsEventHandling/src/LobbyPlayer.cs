@@ -143,6 +143,11 @@ public class LobbyPlayer : Photon.MonoBehaviour {
 			}
 		}
 		
+		if (game == null)
+		{
+			return;
+		}
+		
 		if ((!tankCreated && game.gameStart == false) || !joinedGame)
 		{
 			spawnCheckTimer+=Time.deltaTime;

@@ -54,13 +54,12 @@ namespace Start
 			BuildLanguageSelection();
 			BuildStartPanel();
 			BuildSettingsPanel();
-			panelManager.editPanel = Ui.Obj("EditPanel", root, 0, 0, false);
-			Ui.Label(panelManager.editPanel.transform, "Title", 0, 260, "EditControls");
-			Ui.Button(panelManager.editPanel.transform, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BuildEditPanel();
 			BuildCreditsPanel();
 			BuildLoginPanel();
 			BuildRegisterPanel();
 			BuildGarage();
+			SocialScene.Build(this);
 			BuildLoadingScreens();
 			BuildMonetization();
 		}
@@ -125,6 +124,7 @@ namespace Start
 			s.leaveGameButton = Ui.Obj("LeaveGameButton", panel, 0, 0, false);
 			s.scoreButton = Ui.Obj("ScoreTab", panel, 0, 0, false);
 			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BuildRegionSelection(panel);
 
 			Transform control = Ui.Obj("ControlPanel", panel).transform;
 			s.controlPanel = control.gameObject;
@@ -322,7 +322,7 @@ namespace Start
 			BuildTankInfoPanel(tm);
 			BuildTankCustomPanel(tm);
 			panelManager.storePanel = BuildStorePanel(tm);
-			panelManager.levelSelectPanel = Ui.Obj("LevelSelectPanel", root, 0, 0, false);
+			panelManager.levelSelectPanel = BuildLevelSelectPanel();
 			panelManager.rewardPanel = BuildRewardPanel(tm);
 		}
 

@@ -37,6 +37,7 @@ namespace Start
 			Engine.RegisterPrefab("SoundManager", SoundManagerPrefab);
 			Engine.RegisterPrefab("ErrorPopUp", ErrorPopUpPrefab);
 			Engine.RegisterPrefab("ModalErrorPopUp", ModalErrorPopUpPrefab);
+			SocialScene.RegisterPrefabs();
 			foreach (KeyValuePair<string, string> tank in TankModels)
 			{
 				string name = tank.Key, tankClass = tank.Value;
@@ -131,6 +132,12 @@ namespace Start
 				TankPart(part, go.transform);
 			foreach (string part in new[] { "Lefttrack", "Righttrack", "LefttrackLOD", "RighttrackLOD" })
 				TankPart(part, go.transform, part.StartsWith("Left") ? -1.2f : 1.2f).AddComponent<MoveTrack>();
+			// In a match a living tank's body and turret are triggers that shells hit; the wreck makes them solid.
+			go.transform.Find("body").GetComponent<BoxCollider>().isTrigger = true;
+			BoxCollider top = turret.gameObject.AddComponent<BoxCollider>();
+			top.isTrigger = true;
+			top.size = new Vector3(2, 0.8f, 2.5f);
+			cannon.gameObject.AddComponent<BoxCollider>().enabled = false;
 			return go;
 		}
 

@@ -20,6 +20,8 @@ namespace Start
 			Engine.RegisterScene("MainMenu", MainMenuScene.Build);
 			Engine.RegisterScene("Debug", DebugScene.Build);
 			Prefabs.RegisterAll();
+			MapScene.RegisterAll();
+			OnlineScene.RegisterAll();
 		}
 	}
 }

@@ -40,6 +40,21 @@ namespace Start
 			return go;
 		}
 
+		/// <summary>Sets a field of a component, private ones too, as a scene file holds its serialized fields.</summary>
+		public static void Set(object target, string field, object value)
+		{
+			for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+				if (f != null)
+				{
+					f.SetValue(target, value);
+					return;
+				}
+			}
+			throw new System.ArgumentException(target.GetType().Name + " has no field " + field);
+		}
+
 		/// <summary>Widget depth given to what is built next (pop-ups build above the scene).</summary>
 		public static int Depth = 1;
 

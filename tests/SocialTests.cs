@@ -1,0 +1,145 @@
+using Start;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Global chat and friends, several users one after another in one program.</summary>
+	public class SocialTests
+	{
+		const string Notice = "ChatWindow/SpamNotice (320,150) ";
+
+		/// <summary>Registers and logs in a new user (logging out whoever was in).</summary>
+		static void NewUser(Host host, string user)
+		{
+			if (Account.Instance.GetLoggedIn())
+				host.Run("key Escape");
+			AccountTests.Register(host, user, user + "@example.org", "pw", "pw");
+			host.Run("click PopUp/LoginButton");
+		}
+
+		static void LogIn(Host host, string user)
+		{
+			host.Run("key Escape");
+			host.Run("type LoginPanel/Username " + user);
+			host.Run("type LoginPanel/Password pw");
+			host.Run("click LoginPanel/LoginButton");
+		}
+
+		static string Say(Host host, string text)
+		{
+			host.Run("type Typing " + text);
+			host.Run("submit Typing");
+			return host.Run("show");
+		}
+
+		/// <summary>The first user posts in the opened chat and logs out; the second comes in and sees it.</summary>
+		static Host PostedThenSecondUser(string first, string text, string second)
+		{
+			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
+			NewUser(host, first);
+			host.Run("click ChatButton");
+			Say(host, text);
+			NewUser(host, second);
+			return host;
+		}
+
+		[Fact]
+		public void TwoChatClientsExchangeAMessage()
+		{
+			Host host = PostedThenSecondUser("soc_ann", "hi from ann", "soc_ben");
+			string shown = host.Run("show");
+			Assert.Contains("ChatWindow/Channels (100,480) \"Global\\nTrade\"", shown);
+			Assert.Contains("soc_ann: hi from ann", shown);
+			Assert.Contains("soc_ben: hi ann", Say(host, "hi ann"));
+			LogIn(host, "soc_ann");
+			Assert.Contains("soc_ben: hi ann", host.Run("show"));
+		}
+
+		[Fact]
+		public void SpamRulesRefuseAndBan()
+		{
+			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
+			NewUser(host, "soc_spam");
+			host.Run("click ChatButton");
+			Assert.Contains("soc_spam: first", Say(host, "first"));
+			string shown = Say(host, "this message is forty characters long..");
+			Assert.Contains(Notice + "\"Message not sent.\"", shown);
+			Assert.DoesNotContain("soc_spam: this", shown);
+
+			Say(host, "second");
+			Say(host, "third");
+			Assert.Contains(Notice + "\"Too many messages: wait ", Say(host, "fourth"));
+			host.Run("wait 30");
+			Say(host, "same");
+			Say(host, "same");
+			Assert.Contains(Notice + "\"Do not send the same message again.\"", Say(host, "same"));
+			Assert.Contains(Notice + "\"Forbidden word: you are banned from the chat.\"", Say(host, "Shit"));
+			host.Run("wait 30");
+			shown = Say(host, "hello");
+			Assert.Contains(Notice + "\"Message not sent.\"", shown);
+			Assert.Contains("\"soc_spam: first\\nsoc_spam: second\\nsoc_spam: third\\nsoc_spam: same\\nsoc_spam: same\"", shown);
+		}
+
+		[Fact]
+		public void MutedUsersMessagesNoLongerShow()
+		{
+			Host host = PostedThenSecondUser("soc_loud", "noise", "soc_calm");
+			Assert.Contains("soc_loud: noise", host.Run("show"));
+			host.Run("click Users/soc_loud");
+			host.Run("click MuteButton");
+			string shown = host.Run("show");
+			Assert.DoesNotContain("soc_loud: noise", shown);
+			Assert.DoesNotContain("ChannelUserOptionsPopUp", shown);
+		}
+
+		/// <summary>The second user asks the first (met in the chat) for friendship; the first accepts.</summary>
+		static Host Friends(string first, string second)
+		{
+			Host host = PostedThenSecondUser(first, "hello", second);
+			host.Run("click Users/" + first);
+			host.Run("click AddFriendButton");
+			LogIn(host, first);
+			host.Run("click FriendsButton");
+			host.Run("click RequestsTab");
+			Assert.Contains("FriendRequests/Grid/" + second + "/ByUser", host.Run("show"));
+			host.Run("click AcceptButton");
+			host.Run("click FriendsTab");
+			Assert.Contains("FriendList/Grid/2" + second + "/Name", host.Run("show"));
+			LogIn(host, second);
+			host.Run("click FriendsButton");
+			return host;
+		}
+
+		[Fact]
+		public void RequestAcceptedSeenInBothListsWithTheToast()
+		{
+			Host host = Friends("soc_bob", "soc_eve");
+			string shown = host.Run("show");
+			System.IO.File.WriteAllText("/tmp/team/social/dbg.txt", shown);
+			Assert.Contains("FriendNotifications/Notification0 (840,610) \"soc_bob is your friend now.\"", shown);
+			Assert.Contains("FriendList/Grid/2soc_bob/Name (580,510) \"soc_bob\"", shown);
+			Assert.DoesNotContain("FriendRequests/Grid/", shown);
+		}
+
+		[Fact]
+		public void BlockAndUnblockThroughThePopUp()
+		{
+			Host host = Friends("soc_max", "soc_ida");
+			host.Run("click 2soc_max/BlockButton");
+			host.Run("click BlockedTab");
+			string shown = host.Run("show");
+			Assert.DoesNotContain("FriendList/Grid/2soc_max", shown);
+			Assert.Contains("BlockedUsers/Grid/BlockedUserItem(Clone)(Clone)/Name (1080,510) \"soc_max\"", shown);
+
+			host.Run("click BlockedUsers/Grid/BlockedUserItem(Clone)(Clone)/UnBlockButton");
+			Assert.Contains("BlockedUserPopUp(Clone)/Question (640,420) \"Unblock this user?\"", host.Run("show"));
+			host.Run("click BlockedUserPopUp(Clone)/UnBlockButton");
+			host.Run("click FriendsTab");
+			shown = host.Run("show");
+			Assert.Contains("ErrorPopUp(Clone)/Message (640,390) \"User is successfully unblocked.\"", shown);
+			Assert.DoesNotContain("BlockedUserPopUp", shown);
+			Assert.DoesNotContain("BlockedUsers/Grid/BlockedUserItem", shown);
+			Assert.Contains("FriendList/Grid/2soc_max/Name", shown);
+		}
+	}
+}
