@@ -115,7 +115,6 @@ namespace Game.Tests
 		{
 			Host host = Friends("soc_bob", "soc_eve");
 			string shown = host.Run("show");
-			System.IO.File.WriteAllText("/tmp/team/social/dbg.txt", shown);
 			Assert.Contains("FriendNotifications/Notification0 (840,610) \"soc_bob is your friend now.\"", shown);
 			Assert.Contains("FriendList/Grid/2soc_bob/Name (580,510) \"soc_bob\"", shown);
 			Assert.DoesNotContain("FriendRequests/Grid/", shown);

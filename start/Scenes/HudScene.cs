@@ -36,6 +36,8 @@ namespace Start
 			BuildGamePanel(hud);
 			BuildMenu(hud);
 			BuildChatWindow(hud);
+			if (Application.loadedLevelName == TutorialScene.Name)
+				TutorialScene.BuildHud(hud);
 		}
 
 		static void BuildGamePanel(Hud hud)
@@ -192,6 +194,10 @@ namespace Start
 			s.yInvert = Ui.Toggle(control, "InvertY", -300, 120, "InvertY");
 			s.d2Fire = Ui.Toggle(control, "DoubleTapToFire", -300, 60, "DoubleTapToFire");
 			s.dynPad = Ui.Toggle(control, "DynamicPad", -300, 0, "DynamicPad");
+			// No game code calls GamePanel.AnchorWidget/UnAnchorWidget; the pad option joins them: a
+			// dynamic pad leaves its anchors, so Hud can move it under the finger.
+			GamePanel gp = hud.gamePanel.GetComponent<GamePanel>();
+			s.dynPad.onChange.Add(new EventDelegate(() => { if (s.dynPad.value) gp.UnAnchorWidget(); else gp.AnchorWidget(); }));
 			s.camMov = Ui.Toggle(control, "CameraRotation", -300, -60, "CameraRotation");
 			s.aimXSens = Ui.Slider(control, "SensitivityX", 150, 140, 0.5f, s, "OnAimXChange");
 			s.aimXLabel = Ui.Label(control, "SensitivityXValue", 400, 140, "=");

@@ -50,12 +50,7 @@ namespace Start
 
 		static void Build()
 		{
-			GameObject camera = Ui.Obj("Main Camera", null);
-			camera.tag = "MainCamera";
-			camera.AddComponent<Camera>();
-			camera.AddComponent<AudioListener>();
-			camera.transform.position = new Vector3(0, 70, -160);
-			camera.transform.LookAt(Vector3.zero);
+			GameAndCamera(new Vector3(0, 70, -160));
 
 			// The ground (a T4M mesh in the game's maps), the border walls and four blocks in the middle.
 			Solid("Ground", null, new Vector3(0, -1, 0), new Vector3(2 * Half, 2, 2 * Half)).AddComponent<T4MObjSC>();
@@ -68,18 +63,6 @@ namespace Start
 				Solid("Block", "LevelAsset", at, new Vector3(10, 6, 10));
 			GameObject mill = Solid("Windmill", "LevelAsset", new Vector3(100, 4, 0), new Vector3(4, 8, 4));
 			Ui.Obj("Sails", mill.transform, 0, 5).AddComponent<MC_AutoRotate>().rotation = new Vector3(0, 0, 45);
-
-			GameObject go = Ui.Obj("Game", null);
-			PhotonView gameView = go.AddComponent<PhotonView>();
-			Game game = go.AddComponent<Game>();
-			OnlineScene.Observe(gameView, game);
-			game.mainCamera = camera;
-			game.fire = Engine.LoadPrefab("Fire");
-			game.bulletObject = Engine.LoadPrefab("Ball").GetComponent<Ball>();
-			game.playerPrefab = Engine.LoadPrefab("Player").GetComponent<Player>();
-			game.botDummyPrefab = Engine.LoadPrefab("BotDummy").GetComponent<BotDummy>();
-			for (int i = 0; i < game.trackTextures.Length; i++)
-				game.trackTextures[i] = new Texture2D(1, 1);
 
 			// Six spawns a team at its own end, twelve deathmatch spawns round the middle facing it.
 			for (int i = 0; i < 6; i++)
@@ -113,8 +96,32 @@ namespace Start
 			}
 		}
 
+		/// <summary>The scene camera looking at the middle and Game with its prefabs (the tutorial uses them too).</summary>
+		internal static Game GameAndCamera(Vector3 cameraAt)
+		{
+			GameObject camera = Ui.Obj("Main Camera", null);
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+			camera.AddComponent<AudioListener>();
+			camera.transform.position = cameraAt;
+			camera.transform.LookAt(Vector3.zero);
+
+			GameObject go = Ui.Obj("Game", null);
+			PhotonView gameView = go.AddComponent<PhotonView>();
+			Game game = go.AddComponent<Game>();
+			OnlineScene.Observe(gameView, game);
+			game.mainCamera = camera;
+			game.fire = Engine.LoadPrefab("Fire");
+			game.bulletObject = Engine.LoadPrefab("Ball").GetComponent<Ball>();
+			game.playerPrefab = Engine.LoadPrefab("Player").GetComponent<Player>();
+			game.botDummyPrefab = Engine.LoadPrefab("BotDummy").GetComponent<BotDummy>();
+			for (int i = 0; i < game.trackTextures.Length; i++)
+				game.trackTextures[i] = new Texture2D(1, 1);
+			return game;
+		}
+
 		/// <summary>A box that tanks and shells run into.</summary>
-		static GameObject Solid(string name, string tag, Vector3 position, Vector3 size)
+		internal static GameObject Solid(string name, string tag, Vector3 position, Vector3 size)
 		{
 			GameObject go = Ui.Obj(name, null);
 			if (tag != null)
@@ -125,7 +132,7 @@ namespace Start
 			return go;
 		}
 
-		static void SpawnPoint(string tag, bool red, Vector3 position, Quaternion rotation)
+		internal static void SpawnPoint(string tag, bool red, Vector3 position, Quaternion rotation)
 		{
 			Spawn spawn = Waypoint<Spawn>(tag, tag, position);
 			spawn.transform.rotation = rotation;

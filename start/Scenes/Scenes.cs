@@ -21,6 +21,7 @@ namespace Start
 			Engine.RegisterScene("Debug", DebugScene.Build);
 			Prefabs.RegisterAll();
 			MapScene.RegisterAll();
+			TutorialScene.Register();
 			OnlineScene.RegisterAll();
 		}
 	}

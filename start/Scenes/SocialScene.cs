@@ -32,7 +32,8 @@ namespace Start
 		public static void Build(MainMenuScene scene)
 		{
 			Transform menu = scene.panelManager.menuPanel.transform;
-			Ui.Obj("FriendsEventHandler", scene.root).AddComponent<FriendsEventHandler>();
+			// On the UI root, so the lists under it are gone before it when the scene is unloaded.
+			scene.root.gameObject.AddComponent<FriendsEventHandler>();
 			BuildChat(menu, scene.root);
 			BuildFriends(menu);
 		}
