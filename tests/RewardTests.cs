@@ -9,13 +9,7 @@ namespace Game.Tests
 		static Host LoggedIn(string user)
 		{
 			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
-			host.Run("click MultiplayerButton");
-			host.Run("click RegisterButton");
-			host.Run("type RegisterPanel/Username " + user);
-			host.Run("type RegisterPanel/Email " + user + "@example.com");
-			host.Run("type RegisterPanel/Password secret");
-			host.Run("type RegisterPanel/ConfirmPassword secret");
-			host.Run("click RegisterPanel/RegisterButton");
+			AccountTests.Register(host, user, user + "@example.org", "pw", "pw");
 			host.Run("click PopUp/LoginButton");
 			Assert.Contains("MoneyPanel/Gold (1040,680) \"5000\"", host.Run("show"));
 			return host;

@@ -236,10 +236,14 @@ namespace Start
 			return go;
 		}
 
+		/// <summary>
+		/// A camera of CamHolder: the camera object turns with the look, its pivot (the rot point that
+		/// Player places and keeps level each physics step) tilts, the camera sits on the pivot.
+		/// </summary>
 		static Camera CameraRig(string name, Transform holder, out Transform rotPoint)
 		{
-			rotPoint = Ui.Obj(name, holder).transform;
-			return Ui.Obj("Camera", Ui.Obj("Pivot", rotPoint).transform).AddComponent<Camera>();
+			rotPoint = Ui.Obj("Pivot", Ui.Obj(name, holder).transform).transform;
+			return Ui.Obj("Camera", rotPoint).AddComponent<Camera>();
 		}
 	}
 }

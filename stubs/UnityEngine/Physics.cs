@@ -209,41 +209,59 @@ namespace UnityEngine
 			foreach (Rigidbody r in bodies)
 				r.Integrate(dt);
 
+			// Each collider's body, trigger flag and bounds, read once a step (bounds are costly).
+			int n = colliders.Count;
+			Rigidbody[] body = new Rigidbody[n];
+			bool[] trigger = new bool[n];
+			Bounds[] box = new Bounds[n];
+			for (int i = 0; i < n; i++)
+			{
+				body[i] = colliders[i].attachedRigidbody;
+				trigger[i] = colliders[i].isTrigger;
+				box[i] = colliders[i].bounds;
+			}
+
 			Dictionary<long, Pair> collisions = new Dictionary<long, Pair>();
+			List<int> own = new List<int>();
 			foreach (Rigidbody r in bodies)
 			{
 				if (r.isKinematic)
 					continue;
-				foreach (Collider a in colliders)
+				own.Clear();
+				for (int i = 0; i < n; i++)
+					if (ReferenceEquals(body[i], r))
+						own.Add(i);
+				foreach (int i in own)
 				{
-					if (a.isTrigger || !ReferenceEquals(a.attachedRigidbody, r))
+					if (trigger[i])
 						continue;
-					foreach (Collider b in colliders)
+					for (int j = 0; j < n; j++)
 					{
-						if (b == a || b.isTrigger)
+						if (j == i || trigger[j] || ReferenceEquals(body[j], r))
 							continue;
-						Rigidbody rb = b.attachedRigidbody;
-						if (ReferenceEquals(rb, r))
-							continue;
-						if (Resolve(r, a, b, rb != null && !rb.isKinematic ? 0.5f : 1f))
-							collisions[Key(a, b)] = new Pair { a = a, b = b };
+						Vector3 push;
+						if (Resolve(r, box[i], box[j], body[j] != null && !body[j].isKinematic ? 0.5f : 1f, out push))
+							collisions[Key(colliders[i], colliders[j])] = new Pair { a = colliders[i], b = colliders[j] };
+						// The body moved: so did the bounds of all its colliders.
+						if (push != Vector3.zero)
+							foreach (int k in own)
+								box[k].center += push;
 					}
 				}
 			}
 
 			Dictionary<long, Pair> triggers = new Dictionary<long, Pair>();
-			foreach (Collider a in colliders)
+			for (int i = 0; i < n; i++)
 			{
-				Rigidbody ra = a.attachedRigidbody;
+				Rigidbody ra = body[i];
 				if (ra == null)
 					continue;
-				Bounds ba = a.bounds;
-				foreach (Collider b in colliders)
+				for (int j = 0; j < n; j++)
 				{
-					if (b == a || (!a.isTrigger && !b.isTrigger) || ReferenceEquals(b.attachedRigidbody, ra))
+					if (j == i || (!trigger[i] && !trigger[j]) || ReferenceEquals(body[j], ra))
 						continue;
-					if (Overlap(ba, b.bounds, 0f))
-						triggers[Key(a, b)] = new Pair { a = a, b = b };
+					if (Overlap(box[i], box[j], 0f))
+						triggers[Key(colliders[i], colliders[j])] = new Pair { a = colliders[i], b = colliders[j] };
 				}
 			}
 
@@ -256,10 +274,11 @@ namespace UnityEngine
 				m();
 		}
 
-		// Pushes body r (through its collider a) out of collider b; true while they touch.
-		static bool Resolve(Rigidbody r, Collider a, Collider b, float share)
+		// Pushes body r (through its collider with bounds ba) out of the collider with bounds bb;
+		// true while they touch. push is how far r moved.
+		static bool Resolve(Rigidbody r, Bounds ba, Bounds bb, float share, out Vector3 push)
 		{
-			Bounds ba = a.bounds, bb = b.bounds;
+			push = Vector3.zero;
 			float ox = Mathf.Min(ba.max.x - bb.min.x, bb.max.x - ba.min.x);
 			float oy = Mathf.Min(ba.max.y - bb.min.y, bb.max.y - ba.min.y);
 			float oz = Mathf.Min(ba.max.z - bb.min.z, bb.max.z - ba.min.z);
@@ -272,7 +291,8 @@ namespace UnityEngine
 				if (ox <= oy && ox <= oz) { n = new Vector3(ba.center.x < bb.center.x ? -1f : 1f, 0f, 0f); depth = ox; }
 				else if (oy <= oz) { n = new Vector3(0f, ba.center.y < bb.center.y ? -1f : 1f, 0f); depth = oy; }
 				else { n = new Vector3(0f, 0f, ba.center.z < bb.center.z ? -1f : 1f); depth = oz; }
-				r.transform.position += n * (depth * share);
+				push = n * (depth * share);
+				r.transform.position += push;
 				float vn = Vector3.Dot(r.velocity, n);
 				if (vn < 0f)
 					r.velocity -= n * vn;
