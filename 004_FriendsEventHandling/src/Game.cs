@@ -2070,6 +2070,7 @@ public class Game : Bs
     {
       Account.Instance.SetComingFromGame(true);
       Account.Instance.SetRewardScreen(false);
+      Account.Instance.SetMatchResult(Account.MatchResult.Defeat, 0);
       Application.LoadLevel("MainMenu");
     }
   }

@@ -452,7 +452,7 @@ public class TutorialScript : Bs {
 					case 6:
 						_Hud.fireButton.transform.parent.gameObject.SetActive(true);
 						
-						pArrows[9].gameObject.SetActive(false);
+						pArrows[3].gameObject.SetActive(false);
 						
 						// With no object list, state 6 never advances through this script's own
 						// check.

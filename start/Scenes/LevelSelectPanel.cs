@@ -36,7 +36,7 @@ namespace Start
 				level.supportDeathMatch = map.deathMatch;
 				Ui.Sprite(toggle.transform, "SelectToggle", 0, -40, "Checkmark");
 			}
-			Ui.Button(panel, "StartButton", 480, -290, "Play", levels, "StartGame");
+			Ui.Button(panel, "StartButton", 0, -200, "Play", levels, "StartGame");
 			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
 			return panel.gameObject;
 		}

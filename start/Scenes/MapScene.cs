@@ -29,8 +29,11 @@ namespace Start
 		/// <summary>Listed in the grid, switched off by LevelManager.</summary>
 		public const string ComingSoonMap = "CP_CountryTown";
 
-		// Half the side of the square map, the waypoint spacing, the capture points' distance from the centre.
-		const float Half = 120f, NodeStep = 40f, PointZ = 60f;
+		// Half the side of the square map and the waypoint spacing.
+		const float Half = 120f, NodeStep = 40f;
+
+		// The teams' capture points (bases).
+		static readonly Vector3 RedBase = new Vector3(-40, 0, 40), BlueBase = new Vector3(40, 0, -40);
 
 		public static void RegisterAll()
 		{
@@ -64,12 +67,14 @@ namespace Start
 			GameObject mill = Solid("Windmill", "LevelAsset", new Vector3(100, 4, 0), new Vector3(4, 8, 4));
 			Ui.Obj("Sails", mill.transform, 0, 5).AddComponent<MC_AutoRotate>().rotation = new Vector3(0, 0, 45);
 
-			// Six spawns a team at its own end, twelve deathmatch spawns round the middle facing it.
+			// Six spawns a team at its own end facing the other team's base, twelve deathmatch spawns
+			// round the middle facing it.
 			for (int i = 0; i < 6; i++)
-			{
-				SpawnPoint("spawn", true, new Vector3(-50 + 20 * i, 0, -Half + 20), Quaternion.identity);
-				SpawnPoint("spawn", false, new Vector3(-50 + 20 * i, 0, Half - 20), Quaternion.Euler(0, 180, 0));
-			}
+				foreach (bool red in new[] { true, false })
+				{
+					Vector3 at = new Vector3(-25 + 10 * i, 0, red ? 20 - Half : Half - 20);
+					SpawnPoint("spawn", red, at, Quaternion.LookRotation((red ? BlueBase : RedBase) - at));
+				}
 			for (int i = 0; i < 12; i++)
 			{
 				Quaternion facing = Quaternion.Euler(0, 30 * i, 0);
@@ -81,7 +86,7 @@ namespace Start
 			for (float x = -2 * NodeStep; x <= 2 * NodeStep; x += NodeStep)
 				for (float z = -2 * NodeStep; z <= 2 * NodeStep; z += NodeStep)
 					nodes.Add(Waypoint<Node>("Node", "Node", new Vector3(x, 0, z)));
-			List<Node> points = new List<Node> { CapturePointAt(true, -PointZ), CapturePointAt(false, PointZ) };
+			List<Node> points = new List<Node> { CapturePointAt(true, RedBase), CapturePointAt(false, BlueBase) };
 			foreach (Node node in nodes)
 			{
 				foreach (Node other in nodes)
@@ -151,10 +156,12 @@ namespace Start
 		}
 
 		/// <summary>A team's capture point: its area is a trigger (on Ignore Raycast, so sight passes) with a sign above.</summary>
-		static CapturePoint CapturePointAt(bool red, float z)
+		static CapturePoint CapturePointAt(bool red, Vector3 at)
 		{
-			CapturePoint point = Waypoint<CapturePoint>(red ? "RedCapturePoint" : "BlueCapturePoint", "CapturePoint", new Vector3(0, 0, z));
+			CapturePoint point = Waypoint<CapturePoint>(red ? "RedCapturePoint" : "BlueCapturePoint", "CapturePoint", at);
 			point.red = red;
+			// CapturePoint paints its owner's colour on this.
+			point.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
 			point.gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
 			BoxCollider area = point.gameObject.AddComponent<BoxCollider>();
 			area.isTrigger = true;

@@ -38,11 +38,7 @@ namespace Start
 		{
 			Transform panel = Ui.Obj("StorePanel", panelManager.tankMenuPanel.transform, 0, 0, false).transform;
 			StorePanel store = panel.gameObject.AddComponent<StorePanel>();
-			TankPanel tankPanel = panel.gameObject.AddComponent<TankPanel>();
-			tankPanel.tm = tm;
-			tankPanel.track = tm.track;
-			tankPanel.UICamera = tm.UICamera;
-			tankPanel.TankCamera = tm.TankCamera;
+			GaragePanel(panel.gameObject, tm);
 			Ui.Label(panel, "Title", 0, 260, "Shop");
 			Pack(panel, store, true, 0, 10, 0.99f, -300, 120);
 			Pack(panel, store, true, 1, 50, 3.99f, -300, 20);

@@ -15,8 +15,8 @@ namespace Start
 	{
 		public const string Name = "TutorialMission";
 
-		// Where the gate stands and the practice tanks wait.
-		const float GateZ = 200f, EnemyZ = 320f;
+		// Where the yard's wall with the gate stands and where the practice tanks wait behind it.
+		const float GateZ = 100f, EnemyZ = 230f;
 
 		public static void Register()
 		{
@@ -27,11 +27,11 @@ namespace Start
 		{
 			Game game = MapScene.GameAndCamera(new Vector3(0, 30, -40));
 			// The training ground, fenced all round.
-			MapScene.Solid("Ground", null, new Vector3(0, -1, 150), new Vector3(300, 2, 500)).AddComponent<T4MObjSC>();
+			MapScene.Solid("Ground", null, new Vector3(0, -1, 100), new Vector3(300, 2, 450)).AddComponent<T4MObjSC>();
 			MapScene.Solid("FenceBack", "LevelAsset", new Vector3(0, 10, -100), new Vector3(300, 20, 2));
-			MapScene.Solid("FenceFront", "LevelAsset", new Vector3(0, 10, 400), new Vector3(300, 20, 2));
-			MapScene.Solid("FenceLeft", "LevelAsset", new Vector3(-150, 10, 150), new Vector3(2, 20, 500));
-			MapScene.Solid("FenceRight", "LevelAsset", new Vector3(150, 10, 150), new Vector3(2, 20, 500));
+			MapScene.Solid("FenceFront", "LevelAsset", new Vector3(0, 10, 300), new Vector3(300, 20, 2));
+			MapScene.Solid("FenceLeft", "LevelAsset", new Vector3(-150, 10, 100), new Vector3(2, 20, 400));
+			MapScene.Solid("FenceRight", "LevelAsset", new Vector3(150, 10, 100), new Vector3(2, 20, 400));
 			MapScene.SpawnPoint("spawn", true, Vector3.zero, Quaternion.identity);
 
 			GameObject go = Ui.Obj("TutorialScript", null);
@@ -50,16 +50,17 @@ namespace Start
 			PointingArrow unused;
 			script.driveObjects = new[]
 			{
-				Mark("DriveMark1", new Vector3(0, 0, 30), "Untagged", true, out unused),
-				Mark("DriveMark2", new Vector3(0, 0, 60), "Untagged", true, out unused),
+				Mark("DriveMark1", new Vector3(0, 0, 25), "Untagged", true, out unused),
+				Mark("DriveMark2", new Vector3(0, 0, 50), "Untagged", true, out unused),
 			};
 
-			// Steps 3 and 4: cardboard tanks, each in a box that stops shells until its step.
-			script.targetObjects1 = new[] { Target("Target1", new Vector3(0, 0, 100), out arrows[2], out script.targetObject1Blocker) };
-			script.targetObjects2 = new[] { Target("Target2", new Vector3(30, 0, 150), out arrows[3], out script.targetObject2Blocker) };
+			// Steps 3 and 4: cardboard tanks in the yard, one near on the left and one farther on the
+			// right (still in the cannon's range), each in a box that stops shells until its step.
+			script.targetObjects1 = new[] { Target("Target1", new Vector3(-35, 0, GateZ - 15), out arrows[2], out script.targetObject1Blocker) };
+			script.targetObjects2 = new[] { Target("Target2", new Vector3(50, 0, GateZ - 12), out arrows[3], out script.targetObject2Blocker) };
 			script.pArrows = arrows;
 
-			// Step 5: the wall with the gate, opened by its animation; the battle trigger behind it.
+			// Step 5: the yard's wall with the gate, opened by its animation; the battle trigger behind it.
 			MapScene.Solid("WallLeft", "LevelAsset", new Vector3(-85, 4, GateZ), new Vector3(150, 8, 2));
 			MapScene.Solid("WallRight", "LevelAsset", new Vector3(85, 4, GateZ), new Vector3(150, 8, 2));
 			script.Face_Gate = MapScene.Solid("Face_Gate", "LevelAsset", new Vector3(0, 4, GateZ), new Vector3(20, 8, 2));
@@ -73,8 +74,8 @@ namespace Start
 			Ui.Label(trigger.transform, "Sign", 0, 6, "TutorialGate");
 			script.battleTrigger = new[] { trigger };
 
-			// Step 6: the practice tanks, hidden behind a wall until the gate opens.
-			script.practiceObjectViewBlocker = MapScene.Solid("PracticeBlocker", "LevelAsset", new Vector3(0, 4, EnemyZ - 20), new Vector3(120, 8, 2)).GetComponent<BoxCollider>();
+			// Step 6: the practice tanks, behind a wall until the gate opens.
+			script.practiceObjectViewBlocker = MapScene.Solid("PracticeBlocker", "LevelAsset", new Vector3(0, 4, EnemyZ - 30), new Vector3(120, 8, 2)).GetComponent<BoxCollider>();
 			string[] tanks = { "MKVI", "M15_42", "KV-1" };
 			script.practiceObjects = new TutorialObject[tanks.Length];
 			List<GameObject> exploders = new List<GameObject>();
@@ -83,7 +84,7 @@ namespace Start
 				TutorialBot bot = Enemy(tanks[i], new Vector3(-40 + 40 * i, 0, EnemyZ));
 				script.practiceObjects[i] = bot.GetComponent<TutorialObject>();
 				// The camera stops at each tank and names it.
-				Transform node = CameraNode("BattleNode" + i, bot.transform.position + new Vector3(0, 8, -20), bot.transform.position, 2f, 1.5f);
+				Transform node = CameraNode("BattleNode" + i, bot.transform.position + new Vector3(0, 8, -20), bot.transform.position, 1.5f, 1f);
 				SplineKeyNode key = node.GetComponent<SplineKeyNode>();
 				key.callWhenArrived = true;
 				key.eventReceiver = Exploder("Exploder" + i, bot.transform.position + new Vector3(0, 0, 15), exploders);
@@ -95,8 +96,8 @@ namespace Start
 			trigger.exploders = exploders.ToArray();
 
 			// The flight over the bridge to the battle area.
-			script.bridgeCameraNodes.Add(CameraNode("BridgeNode0", new Vector3(0, 20, GateZ), new Vector3(0, 0, EnemyZ), 2f, 0f));
-			script.bridgeCameraNodes.Add(CameraNode("BridgeNode1", new Vector3(0, 25, EnemyZ - 60), new Vector3(0, 0, EnemyZ), 2f, 1f));
+			script.bridgeCameraNodes.Add(CameraNode("BridgeNode0", new Vector3(0, 20, GateZ + 20), new Vector3(0, 0, EnemyZ), 1.5f, 0f));
+			script.bridgeCameraNodes.Add(CameraNode("BridgeNode1", new Vector3(0, 25, EnemyZ - 60), new Vector3(0, 0, EnemyZ), 1.5f, 0.5f));
 		}
 
 		/// <summary>A trigger object of the tutorial, optionally with a pointing arrow above it.</summary>
@@ -204,6 +205,9 @@ namespace Start
 		/// </summary>
 		public static void BuildHud(Hud hud)
 		{
+			// The HUD's widgets sit in a panel (the menu button's parent rect), which the victory box
+			// switches off.
+			hud.gameObject.AddComponent<UIPanel>();
 			GameObject go = Ui.Obj("TutorialHud", hud.transform.parent);
 			TutorialHud t = go.AddComponent<TutorialHud>();
 			Transform panel = Ui.Obj("TutorialPanel", go.transform, 0, 0, false).transform;

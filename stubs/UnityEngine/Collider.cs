@@ -74,17 +74,17 @@ namespace UnityEngine
 			return i == 0 ? v.x : i == 1 ? v.y : v.z;
 		}
 
-		// Bounds of a local box after the transform (position, rotation, scale).
+		// Bounds of a local box after the transform (position, rotation, scale): the box's centre,
+		// and for each world axis the reach of its three rotated half edges.
 		internal Bounds LocalBoxToWorld(Vector3 center, Vector3 size)
 		{
-			Vector3 e = size * 0.5f;
-			Bounds b = new Bounds(transform.TransformPoint(center - e), Vector3.zero);
-			for (int i = 1; i < 8; i++)
-			{
-				Vector3 c = new Vector3((i & 1) != 0 ? e.x : -e.x, (i & 2) != 0 ? e.y : -e.y, (i & 4) != 0 ? e.z : -e.z);
-				b.Encapsulate(transform.TransformPoint(center + c));
-			}
-			return b;
+			Transform t = transform;
+			Quaternion rot = t.rotation;
+			Vector3 scale = t.lossyScale;
+			Vector3 e = Vector3.Scale(scale, size * 0.5f);
+			Vector3 x = rot * new Vector3(e.x, 0f, 0f), y = rot * new Vector3(0f, e.y, 0f), z = rot * new Vector3(0f, 0f, e.z);
+			Vector3 reach = new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x) + Mathf.Abs(z.x), Mathf.Abs(x.y) + Mathf.Abs(y.y) + Mathf.Abs(z.y), Mathf.Abs(x.z) + Mathf.Abs(y.z) + Mathf.Abs(z.z));
+			return new Bounds(t.position + rot * Vector3.Scale(scale, center), reach * 2f);
 		}
 	}
 

@@ -405,9 +405,12 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (go.destroyed || !go.activeInHierarchy) continue;
-				foreach (Component c in go.components.ToArray())
+				// By index, not a copy per object (a match has hundreds): components are only appended
+				// during a frame, removal waits for its end.
+				List<Component> components = go.components;
+				for (int i = 0; i < components.Count; i++)
 				{
-					MonoBehaviour m = c as MonoBehaviour;
+					MonoBehaviour m = components[i] as MonoBehaviour;
 					if (m != null && !m.destroyed && m.enabledValue && m.awoken && go.activeInHierarchy) yield return m;
 				}
 			}

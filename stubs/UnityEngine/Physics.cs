@@ -162,23 +162,36 @@ namespace UnityEngine
 			return hits;
 		}
 
+		// Colliders found by the last full search and its frame: casts reuse them within a frame,
+		// leaving out those destroyed, switched off or deactivated since (one added since waits for
+		// the next frame).
+		static List<Collider> frameColliders = new List<Collider>();
+		static int frameSearched = -1;
+
 		// The enabled colliders on active objects; with bodies given, also the rigidbodies there.
 		static List<Collider> ActiveColliders(List<Rigidbody> bodies)
 		{
+			if (bodies == null && frameSearched == Time.frameCount)
+				return frameColliders.FindAll(c => c != null && c.enabled && c.gameObject.activeInHierarchy);
 			List<Collider> list = new List<Collider>();
-			foreach (GameObject go in new List<GameObject>(Engine.SceneObjects))
+			foreach (GameObject go in Engine.SceneObjects)
 			{
 				if (go == null || !go.activeInHierarchy)
 					continue;
-				foreach (Collider c in go.GetComponents<Collider>())
-					if (c != null && c.enabled)
-						list.Add(c);
-				if (bodies != null)
-					foreach (Rigidbody r in go.GetComponents<Rigidbody>())
-						if (r != null)
-							bodies.Add(r);
+				foreach (Component c in go.components)
+				{
+					if (c.destroyed)
+						continue;
+					Collider collider = c as Collider;
+					if (collider != null && collider.enabled)
+						list.Add(collider);
+					else if (bodies != null && c is Rigidbody)
+						bodies.Add((Rigidbody)c);
+				}
 			}
-			return list;
+			frameColliders = list;
+			frameSearched = Time.frameCount;
+			return new List<Collider>(list);
 		}
 
 		// ---- simulation ----
@@ -221,7 +234,7 @@ namespace UnityEngine
 				box[i] = colliders[i].bounds;
 			}
 
-			Dictionary<long, Pair> collisions = new Dictionary<long, Pair>();
+			Dictionary<long, Pair> collisions = new Dictionary<long, Pair>(collisionPairs.Count);
 			List<int> own = new List<int>();
 			foreach (Rigidbody r in bodies)
 			{
@@ -250,7 +263,7 @@ namespace UnityEngine
 				}
 			}
 
-			Dictionary<long, Pair> triggers = new Dictionary<long, Pair>();
+			Dictionary<long, Pair> triggers = new Dictionary<long, Pair>(triggerPairs.Count);
 			for (int i = 0; i < n; i++)
 			{
 				Rigidbody ra = body[i];

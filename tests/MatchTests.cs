@@ -1,0 +1,132 @@
+using System.Linq;
+using System.Reflection;
+using Start;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Single-player matches against bots, started from the single-player garage's level selection.</summary>
+	public class MatchTests
+	{
+		static Host StartMatch(string mode)
+		{
+			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
+			host.Run("click SinglePlayerButton");
+			host.Run("click SelectButton");
+			host.Run("click " + mode);
+			host.Run("click StartButton");
+			// The tanks come in two seconds after the map.
+			host.Run("wait 3");
+			return host;
+		}
+
+		/// <summary>Runs the match frame by frame until it is decided (Game.win).</summary>
+		static void WaitForResult(Host host, System.Func<bool> won)
+		{
+			for (int i = 0; i < 3000 && !won(); i++)
+				host.Run("wait 0.03");
+			Assert.True(won());
+		}
+
+		[Theory]
+		[InlineData("DeathMatch")]
+		[InlineData("TeamBattle")]
+		[InlineData("KingOfTheHill")]
+		public void MatchEndsOnTimeWithItsResultOnTheRewardScreen(string mode)
+		{
+			Host host = StartMatch(mode);
+			// The match's Game, as the HUD finds it (the test namespace hides the name).
+			var game = Object.FindObjectOfType<Hud>()._Game;
+			string hud = host.Run("show");
+			Assert.Contains("scene ", hud);
+			Assert.Contains("slider UI Root/Hud/GamePanel/HealthBar", hud);
+			Assert.Contains("label UI Root/Hud/GamePanel/Timer", hud);
+			Assert.Contains("label UI Root/Hud/GamePanel/RedScore", hud);
+			game.GetType().GetField("roundTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, 15.0);
+
+			WaitForResult(host, () => game.win);
+			BotDummy me = game.botDummys.Single(b => b.isPlayer);
+			if (game.deathMatch)
+			{
+				// A bot with more kills wins; the player's place counts those who did better.
+				Assert.Contains(game.botDummys, b => !b.isPlayer && b.GetKills() > me.GetKills());
+				Assert.Equal(Account.MatchResult.Defeat, Account.Instance.GetMatchResult());
+				Assert.InRange(Account.Instance.GetDMPlace(), 2, 10);
+			}
+			else
+			{
+				int mine = me.red ? game.RedWinCount : game.BlueWinCount, theirs = me.red ? game.BlueWinCount : game.RedWinCount;
+				Assert.Equal(mine > theirs ? Account.MatchResult.Victory : mine < theirs ? Account.MatchResult.Defeat : Account.MatchResult.Tie, Account.Instance.GetMatchResult());
+			}
+			Assert.Equal(me.GetKills(), Account.Instance.GetKills());
+
+			host.Run("wait 4");
+			string shown = host.Run("show");
+			Assert.Contains("scene MainMenu", shown);
+			Assert.Contains("UI Root/TankMenuPanel/RewardPanel/", shown);
+		}
+
+		[Fact]
+		public void PlayersShotDamagesThenKillsABotAndLeavingIsADefeat()
+		{
+			Host host = StartMatch("DeathMatch");
+			// The match's Game, as the HUD finds it (the test namespace hides the name).
+			var game = Object.FindObjectOfType<Hud>()._Game;
+			// The other bots hold still; before each shot the target stands 25 units in front of the player's cannon.
+			Bot target = Object.FindObjectsOfType<Bot>().First();
+			foreach (Bot b in Object.FindObjectsOfType<Bot>())
+				b.enabled = b == target;
+			Player player = Object.FindObjectOfType<Hud>()._Player;
+			Transform cannon = player.GetComponentsInChildren<Transform>().First(t => t.name == "cannon");
+			target.life = target.initialHealth = player.damage * 1.5f;
+			System.Action fire = () =>
+			{
+				Vector3 ahead = cannon.position + cannon.forward * 25f;
+				target.transform.position = new Vector3(ahead.x, 0, ahead.z);
+				target.rigidbody.velocity = Vector3.zero;
+				host.Run("click FireButton");
+			};
+
+			fire();
+			host.Run("wait 2.5");
+			Assert.True(target.alive);
+			Assert.Equal(player.damage * 0.5f, target.life, 3);
+			Assert.Equal("Player", target.shooterID);
+
+			fire();
+			host.Run("wait 1");
+			Assert.False(target.alive);
+			Assert.Contains("Player[ffffff] destroyed [b22222]" + target.botName, host.Run("show"));
+			Assert.Equal(1, game.botDummys.Single(b => b.isPlayer).GetKills());
+			Assert.Equal(1, game.botDummys.Single(b => b.name == target.botName).GetDeaths());
+
+			// Leaving from the pause menu is a defeat and goes back to the start panel.
+			host.Run("click MenuButton");
+			host.Run("click LeaveGameButton");
+			Assert.Contains("StartPanel/SinglePlayerButton", host.Run("show"));
+			Assert.Equal(Account.MatchResult.Defeat, Account.Instance.GetMatchResult());
+		}
+
+		[Fact]
+		public void EnemyBaseHeldAloneChangesOwnerAndWinsTheBattle()
+		{
+			Host host = StartMatch("TeamBattle");
+			// The match's Game, as the HUD finds it (the test namespace hides the name).
+			var game = Object.FindObjectOfType<Hud>()._Game;
+			foreach (Bot b in Object.FindObjectsOfType<Bot>())
+				b.enabled = false;
+			Player player = Object.FindObjectOfType<Hud>()._Player;
+			CapturePoint enemyBase = game.CapturePoints.Single(p => p.red != player.red);
+			player.transform.position = enemyBase.transform.position;
+
+			host.Run("wait 20");
+			Assert.True(enemyBase.isBeingCaptured);
+			Assert.True(enemyBase.health < enemyBase.baseHealth - 15f);
+			Assert.Contains("base falls in", host.Run("show"));
+			WaitForResult(host, () => game.win);
+			Assert.Equal(player.red, enemyBase.red);
+			Assert.Equal(Account.MatchResult.Victory, Account.Instance.GetMatchResult());
+		}
+	}
+}
