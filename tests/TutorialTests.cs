@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Start;
@@ -35,7 +36,7 @@ namespace Game.Tests
 			host.Run("click ZoomButton");
 			Destroy("Target2");
 			Show("The gate is open");
-			DriveThrough("BattleTrigger");
+			DriveThrough("BattleTrigger", "Face_Gate");
 			// The camera flies over the bridge and along the enemies before the fight.
 			for (int i = 0; i < 30 && !Player.enabled; i++)
 				host.Run("wait 1");
@@ -77,22 +78,24 @@ namespace Game.Tests
 			Transform cam = Player.CamHolder.GetComponentInChildren<Camera>().transform;
 			float turn = Mathf.DeltaAngle(cam.eulerAngles.y, Mathf.Atan2(at.x - cam.position.x, at.z - cam.position.z) * Mathf.Rad2Deg);
 			if (Mathf.Abs(turn) > within)
-				host.Run("drag 800 400 " + Mathf.RoundToInt(800 + turn / 0.3f) + " 400 " + seconds);
+				host.Run("drag 800 400 " + Mathf.RoundToInt(800 + turn / 0.3f) + " 400 " + seconds.ToString(CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>Holds the move pad forward; the tap after it lets the finger go from the pad.</summary>
 		void Drive(float seconds)
 		{
-			host.Run("touch 156 230 " + seconds);
+			host.Run("touch 156 230 " + seconds.ToString(CultureInfo.InvariantCulture));
 			host.Run("touch 900 600");
 		}
 
-		void DriveThrough(string name)
+		/// <summary>Drives into the mark, through the gate first when one is given and still ahead.</summary>
+		void DriveThrough(string name, string gate = null)
 		{
 			TutorialObject mark = GameObject.Find(name).GetComponent<TutorialObject>();
+			Transform via = gate != null ? GameObject.Find(gate).transform : null;
 			for (int i = 0; i < 20 && !mark.engaged; i++)
 			{
-				Face(mark.transform);
+				Face(via != null && Player.transform.position.z < via.position.z + 3f ? via : mark.transform);
 				Drive(1f);
 			}
 			Assert.True(mark.engaged);
@@ -104,7 +107,7 @@ namespace Game.Tests
 			Shared tank = GameObject.Find(name).GetComponent<Shared>();
 			Rigidbody body = tank.GetComponent<Rigidbody>();
 			Transform cannon = Player.GetComponentsInChildren<Transform>().First(t => t.name == "cannon");
-			for (int i = 0; i < 400 && tank.alive; i++)
+			for (int i = 0; i < 1000 && tank.alive; i++)
 			{
 				Vector3 at = tank.transform.position + (body != null ? body.velocity * 0.4f : Vector3.zero);
 				float distance = (at - Player.transform.position).magnitude;

@@ -1760,7 +1760,12 @@ public class Game : Bs
     else
       Account.Instance.SetMatchResult(Account.MatchResult.Defeat, 0);
     
-    // Count the won games for the rating prompt, then go to the reward screen after a moment (online through OnLeftRoom).
+    EndMatch();
+  }
+  
+  // Counts the won games for the rating prompt, then goes to the reward screen after a moment (online through OnLeftRoom).
+  void EndMatch()
+  {
     if (Account.Instance.GetMatchResult() == Account.MatchResult.Victory)
     {
       PlayerPrefs.SetInt("GamesWon", PlayerPrefs.GetInt("GamesWon", 0) + 1);
@@ -1770,7 +1775,7 @@ public class Game : Bs
     Account.Instance.SetComingFromGame(true);
     StartCoroutine(AddMethod(3f, () =>
     {
-      if (PhotonNetwork.connected)
+      if (PhotonNetwork.room != null)
         PhotonNetwork.LeaveRoom();
       else
         Application.LoadLevel("MainMenu");
@@ -1824,24 +1829,11 @@ public class Game : Bs
         place++;
     }
     
-    // Count the won games for the rating prompt, then go to the reward screen after a moment (online through OnLeftRoom).
     if (winnerName == localName)
-    {
       Account.Instance.SetMatchResult(Account.MatchResult.Victory, 1);
-      PlayerPrefs.SetInt("GamesWon", PlayerPrefs.GetInt("GamesWon", 0) + 1);
-      PlayerPrefs.Save();
-    }
     else
       Account.Instance.SetMatchResult(Account.MatchResult.Defeat, Mathf.Max(place, 2));
-    Account.Instance.SetRewardScreen(true);
-    Account.Instance.SetComingFromGame(true);
-    StartCoroutine(AddMethod(3f, () =>
-    {
-      if (PhotonNetwork.connected)
-        PhotonNetwork.LeaveRoom();
-      else
-        Application.LoadLevel("MainMenu");
-    }));
+    EndMatch();
   }
   
   // Sets up the processes for the next host to run the game

@@ -4,19 +4,21 @@ using UnityEngine;
 namespace Start
 {
 	/// <summary>
-	/// TutorialMission, the training ground PanelManager.StartTutorial loads: the player's spawn, two
-	/// signs to look at (right, then left), two marks to drive through, a cardboard target to shoot and
-	/// a far one to shoot zoomed (each behind a blocker until its step), the gate in the wall, the
-	/// battle trigger behind it, the three practice tanks with the wall hiding them, the camera paths
-	/// over the bridge and along the enemies, and TutorialScript with its references. Game (mode
-	/// "Tutorial") adds UIScene, where BuildHud puts the tutorial overlays beside the match HUD.
+	/// TutorialMission, the training ground PanelManager.StartTutorial loads: in the yard the player's
+	/// spawn, two signs to look at (right, then left), two marks to drive through, a cardboard target to
+	/// shoot and a farther one to shoot zoomed (each behind a blocker until its step); the gate in the
+	/// yard's wall, the bridge behind it with the battle trigger at its end; in the field beyond, the
+	/// three practice tanks behind a wall; the camera paths over the bridge and along the enemies, and
+	/// TutorialScript with its references. Game (mode "Tutorial") adds UIScene, where BuildHud puts
+	/// the tutorial overlays beside the match HUD.
 	/// </summary>
 	public static class TutorialScene
 	{
 		public const string Name = "TutorialMission";
 
-		// Where the yard's wall with the gate stands and where the practice tanks wait behind it.
-		const float GateZ = 100f, EnemyZ = 230f;
+		// The yard's wall with the gate, the far end of the bridge behind it, where the practice
+		// tanks wait in the field beyond.
+		const float GateZ = 100f, BridgeEndZ = 150f, EnemyZ = 230f;
 
 		public static void Register()
 		{
@@ -25,7 +27,7 @@ namespace Start
 
 		static void Build()
 		{
-			Game game = MapScene.GameAndCamera(new Vector3(0, 30, -40));
+			MapScene.GameAndCamera(new Vector3(0, 30, -40));
 			// The training ground, fenced all round.
 			MapScene.Solid("Ground", null, new Vector3(0, -1, 100), new Vector3(300, 2, 450)).AddComponent<T4MObjSC>();
 			MapScene.Solid("FenceBack", "LevelAsset", new Vector3(0, 10, -100), new Vector3(300, 20, 2));
@@ -60,14 +62,21 @@ namespace Start
 			script.targetObjects2 = new[] { Target("Target2", new Vector3(50, 0, GateZ - 12), out arrows[3], out script.targetObject2Blocker) };
 			script.pArrows = arrows;
 
-			// Step 5: the yard's wall with the gate, opened by its animation; the battle trigger behind it.
+			// Step 5: the yard's wall with the gate, opened by its animation, and the bridge from it over
+			// to the field (its railings and the bank on both sides). The battle trigger at the end of
+			// the bridge turns solid behind the player, so the fight stays in the field.
 			MapScene.Solid("WallLeft", "LevelAsset", new Vector3(-85, 4, GateZ), new Vector3(150, 8, 2));
 			MapScene.Solid("WallRight", "LevelAsset", new Vector3(85, 4, GateZ), new Vector3(150, 8, 2));
 			script.Face_Gate = MapScene.Solid("Face_Gate", "LevelAsset", new Vector3(0, 4, GateZ), new Vector3(20, 8, 2));
 			script.Face_Gate.AddComponent<Animation>().enabled = false;
 			script.Face_Gate_BoxCollider = script.Face_Gate.GetComponent<BoxCollider>();
+			float bridge = BridgeEndZ - GateZ;
+			MapScene.Solid("RailingLeft", "LevelAsset", new Vector3(-11, 4, GateZ + bridge / 2), new Vector3(2, 8, bridge));
+			MapScene.Solid("RailingRight", "LevelAsset", new Vector3(11, 4, GateZ + bridge / 2), new Vector3(2, 8, bridge));
+			MapScene.Solid("BankLeft", "LevelAsset", new Vector3(-85, 4, BridgeEndZ), new Vector3(150, 8, 2));
+			MapScene.Solid("BankRight", "LevelAsset", new Vector3(85, 4, BridgeEndZ), new Vector3(150, 8, 2));
 
-			TutorialObject trigger = Mark("BattleTrigger", new Vector3(0, 0, GateZ + 30), "Untagged", true, out unused);
+			TutorialObject trigger = Mark("BattleTrigger", new Vector3(0, 0, BridgeEndZ - 10), "Untagged", true, out unused);
 			trigger.tutorialScript = script;
 			trigger.GetComponent<BoxCollider>().size = new Vector3(20, 6, 6);
 			trigger.gameObject.SetActive(false);
@@ -96,7 +105,7 @@ namespace Start
 			trigger.exploders = exploders.ToArray();
 
 			// The flight over the bridge to the battle area.
-			script.bridgeCameraNodes.Add(CameraNode("BridgeNode0", new Vector3(0, 20, GateZ + 20), new Vector3(0, 0, EnemyZ), 1.5f, 0f));
+			script.bridgeCameraNodes.Add(CameraNode("BridgeNode0", new Vector3(0, 20, BridgeEndZ), new Vector3(0, 0, EnemyZ), 1.5f, 0f));
 			script.bridgeCameraNodes.Add(CameraNode("BridgeNode1", new Vector3(0, 25, EnemyZ - 60), new Vector3(0, 0, EnemyZ), 1.5f, 0.5f));
 		}
 
