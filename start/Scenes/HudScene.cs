@@ -197,7 +197,7 @@ namespace Start
 			// No game code calls GamePanel.AnchorWidget/UnAnchorWidget; the pad option joins them: a
 			// dynamic pad leaves its anchors, so Hud can move it under the finger.
 			GamePanel gp = hud.gamePanel.GetComponent<GamePanel>();
-			s.dynPad.onChange.Add(new EventDelegate(() => { if (s.dynPad.value) gp.UnAnchorWidget(); else gp.AnchorWidget(); }));
+			s.dynPad.onChange.Add(new EventDelegate(() => { if (gp.presetValues == null) return; if (s.dynPad.value) gp.UnAnchorWidget(); else gp.AnchorWidget(); }));
 			s.camMov = Ui.Toggle(control, "CameraRotation", -300, -60, "CameraRotation");
 			s.aimXSens = Ui.Slider(control, "SensitivityX", 150, 140, 0.5f, s, "OnAimXChange");
 			s.aimXLabel = Ui.Label(control, "SensitivityXValue", 400, 140, "=");

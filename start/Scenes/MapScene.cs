@@ -214,7 +214,8 @@ namespace Start
 		{
 			GameObject go = new GameObject("Player");
 			go.tag = "Player";
-			go.AddComponent<Rigidbody>();
+			// Drag stands for the ground's friction, which the plain physics has not: the tank coasts to a stop.
+			go.AddComponent<Rigidbody>().drag = 1f;
 			BoxCollider hull = go.AddComponent<BoxCollider>();
 			hull.center = new Vector3(0, 0.75f, 0);
 			hull.size = new Vector3(3, 1.5f, 5);
