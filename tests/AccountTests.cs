@@ -5,24 +5,11 @@ namespace Game.Tests
 {
 	public class AccountTests
 	{
-		/// <summary>Multiplayer, then the register panel filled in and sent.</summary>
-		internal static string Register(Host host, string user, string email, string password, string confirm)
-		{
-			host.Run("click MultiplayerButton");
-			host.Run("click RegisterButton");
-			host.Run("type RegisterPanel/Username " + user);
-			host.Run("type RegisterPanel/Email " + email);
-			host.Run("type RegisterPanel/Password " + password);
-			host.Run("type RegisterPanel/ConfirmPassword " + confirm);
-			host.Run("click RegisterPanel/RegisterButton");
-			return host.Run("show");
-		}
-
 		[Fact]
 		public void RegisterLogInAndLogOut()
 		{
 			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
-			Assert.Contains("PopUp/Message (640,420) \"Your account has been created.\"", Register(host, "acct_alice", "alice@example.org", "pw1", "pw1"));
+			Assert.Contains("PopUp/Message (640,420) \"Your account has been created.\"", TestHost.Register(host, "acct_alice", "alice@example.org", "pw1", "pw1"));
 			host.Run("click PopUp/LoginButton");
 			string shown = host.Run("show");
 			Assert.Contains("MoneyPanel/Gold (1040,680) \"5000\"", shown);
@@ -40,8 +27,7 @@ namespace Game.Tests
 		public void RegistrationAndLoginRefusals()
 		{
 			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
-			Register(host, "acct_bob", "bob@example.org", "pw1", "pw1");
-			host.Run("click PopUp/LoginButton");
+			TestHost.NewUser(host, "acct_bob");
 			host.Run("key Escape");
 			host.Run("click RegisterButton");
 			host.Run("click RegisterPanel/RegisterButton");

@@ -5,14 +5,6 @@ namespace Game.Tests
 {
 	public class EditorTests
 	{
-		static void StartMatch(Start.Host host)
-		{
-			host.Run("click SinglePlayerButton");
-			host.Run("click SelectButton");
-			host.Run("click StartButton");
-			host.Run("wait 3");
-		}
-
 		[Fact]
 		public void DraggedAndResizedLayoutIsSavedAndAppliedInAMatch()
 		{
@@ -28,7 +20,7 @@ namespace Game.Tests
 
 			host.Run("click BackButton");
 			host.Run("click BackButton");
-			StartMatch(host);
+			TestHost.StartMatch(host);
 			Assert.Contains("button UI Root/Hud/GamePanel/FireButton (700,400) \"Fire\"", host.Run("show"));
 			Assert.Contains("width = 320", host.Run("find GamePanel/MovePad"));
 			host.Run("click MenuButton");
@@ -45,8 +37,7 @@ namespace Game.Tests
 		[Fact]
 		public void IngameMenuTabsAndClosingApplyTheSettings()
 		{
-			var host = TestHost.Start(TestHost.EnglishTutorialDone);
-			StartMatch(host);
+			var host = TestHost.StartMatch(TestHost.Start(TestHost.EnglishTutorialDone));
 			host.Run("click MenuButton");
 			Assert.Contains("ScorePanel/DeathMatch/Grid", host.Run("show"));
 			host.Run("click SoundTab");

@@ -6,15 +6,6 @@ namespace Game.Tests
 {
 	public class GarageTests
 	{
-		/// <summary>A new user registered and logged in: the garage with MKVI selected.</summary>
-		static Host Garage(string user)
-		{
-			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
-			AccountTests.Register(host, user, user + "@example.org", "pw", "pw");
-			host.Run("click PopUp/LoginButton");
-			return host;
-		}
-
 		/// <summary>Plans levels on the upgrade screen of the selected tank (e.g. "Armour", 2).</summary>
 		static void Plan(Host host, string stat, int levels)
 		{
@@ -38,16 +29,10 @@ namespace Game.Tests
 			return shown.Split('\n').First(l => l.Contains("MoneyPanel/Gold ("));
 		}
 
-		static void LogOutAndIn(Host host)
-		{
-			host.Run("key Escape");
-			host.Run("click LoginPanel/LoginButton");
-		}
-
 		[Fact]
 		public void TanksListedAndSelected()
 		{
-			Host host = Garage("gar_list");
+			Host host = TestHost.LoggedIn("gar_list");
 			string shown = host.Run("show");
 			Assert.Equal(15, shown.Split('\n').Count(l => l.StartsWith("tank Garage/Track/Slider/")));
 			Assert.Contains("tank Garage/Track/Slider/MKVI (640,360) owned \"Default\"", shown);
@@ -70,7 +55,7 @@ namespace Game.Tests
 		[Fact]
 		public void TankBought()
 		{
-			Host host = Garage("gar_buy");
+			Host host = TestHost.LoggedIn("gar_buy");
 			UpgradeFifteen(host);
 			string shown = host.Run("show");
 			Assert.Contains("tank Garage/Track/Slider/T-70 (1100,360) buyable \"Greyscale\"", shown);
@@ -84,7 +69,7 @@ namespace Game.Tests
 			Assert.Contains("tank Garage/Track/Slider/T-70 (640,360) owned", shown);
 			Assert.Contains("TankDescription (640,610) \"Light 2 : T-70\"", shown);
 
-			LogOutAndIn(host);
+			TestHost.LogIn(host, "gar_buy");
 			shown = host.Run("show");
 			Assert.Contains("\"3196\"", Gold(shown));
 			Assert.Contains("tank Garage/Track/Slider/T-70 (640,360) owned", shown);
@@ -93,7 +78,7 @@ namespace Game.Tests
 		[Fact]
 		public void UpgradesCheckedOut()
 		{
-			Host host = Garage("gar_upgrade");
+			Host host = TestHost.LoggedIn("gar_upgrade");
 			host.Run("click UpgradeButton");
 			Plan(host, "Fire", 1);
 			host.Run("click CancelButton");
@@ -106,7 +91,7 @@ namespace Game.Tests
 			Assert.Contains("UpgradeCount (940,620) \"2 / 25\"", shown);
 
 			host.Run("key Escape");
-			LogOutAndIn(host);
+			TestHost.LogIn(host, "gar_upgrade");
 			host.Run("click UpgradeButton");
 			shown = host.Run("show");
 			Assert.Contains("UpgradeCount (940,620) \"2 / 25\"", shown);
@@ -116,7 +101,7 @@ namespace Game.Tests
 		[Fact]
 		public void SkinBoughtAndApplied()
 		{
-			Host host = Garage("gar_skin");
+			Host host = TestHost.LoggedIn("gar_skin");
 			Account.Instance.SetDiamonds("5");
 			host.Run("click CustomizationButton");
 			host.Run("click 01Premium");
@@ -131,7 +116,7 @@ namespace Game.Tests
 			host.Run("click ApplyButton");
 			host.Run("click TankCustomPanel/BackButton");
 			Assert.Contains("tank Garage/Track/Slider/MKVI (640,360) owned \"Premium1\"", host.Run("show"));
-			LogOutAndIn(host);
+			TestHost.LogIn(host, "gar_skin");
 			Assert.Contains("tank Garage/Track/Slider/MKVI (640,360) owned \"Premium1\"", host.Run("show"));
 		}
 
@@ -153,7 +138,7 @@ namespace Game.Tests
 		[Fact]
 		public void PurchasesRefusedWhenShort()
 		{
-			Host host = Garage("gar_short");
+			Host host = TestHost.LoggedIn("gar_short");
 			host.Run("click CustomizationButton");
 			host.Run("click 02Premium");
 			host.Run("click BuySkinButton");

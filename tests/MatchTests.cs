@@ -11,14 +11,7 @@ namespace Game.Tests
 	{
 		static Host StartMatch(string mode)
 		{
-			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
-			host.Run("click SinglePlayerButton");
-			host.Run("click SelectButton");
-			host.Run("click " + mode);
-			host.Run("click StartButton");
-			// The tanks come in two seconds after the map.
-			host.Run("wait 3");
-			return host;
+			return TestHost.StartMatch(TestHost.Start(TestHost.EnglishTutorialDone), mode);
 		}
 
 		/// <summary>Runs the match frame by frame until it is decided (Game.win).</summary>
@@ -71,7 +64,6 @@ namespace Game.Tests
 		public void PlayersShotDamagesThenKillsABotAndLeavingIsADefeat()
 		{
 			Host host = StartMatch("DeathMatch");
-			// The match's Game, as the HUD finds it (the test namespace hides the name).
 			var game = Object.FindObjectOfType<Hud>()._Game;
 			// The other bots hold still; before each shot the target stands 25 units in front of the player's cannon.
 			Bot target = Object.FindObjectsOfType<Bot>().First();
@@ -112,7 +104,6 @@ namespace Game.Tests
 		public void EnemyBaseHeldAloneChangesOwnerAndWinsTheBattle()
 		{
 			Host host = StartMatch("TeamBattle");
-			// The match's Game, as the HUD finds it (the test namespace hides the name).
 			var game = Object.FindObjectOfType<Hud>()._Game;
 			foreach (Bot b in Object.FindObjectsOfType<Bot>())
 				b.enabled = false;

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -64,7 +63,7 @@ namespace Game.Tests
 			host.Run("type MusicVolume 0.8");
 			host.Run("click BackButton");
 
-			host = TestHost.Start(File.ReadAllText(PlayerPrefs.FilePath));
+			host = TestHost.Restart();
 			host.Run("click SettingsButton");
 			Assert.Contains("ControlPanel/InvertX (340,540) on", host.Run("show"));
 			host.Run("click SoundTab");

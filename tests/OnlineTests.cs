@@ -8,9 +8,7 @@ namespace Game.Tests
 		/// <summary>A new user logged in, team battle picked in the multiplayer level selection and started.</summary>
 		static Host InTeamBattleRoom(string user)
 		{
-			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
-			AccountTests.Register(host, user, user + "@example.org", "pw1", "pw1");
-			host.Run("click PopUp/LoginButton");
+			Host host = TestHost.LoggedIn(user);
 			host.Run("click SelectButton");
 			host.Run("click LevelSelectPanel/TeamBattle");
 			host.Run("click StartButton");
@@ -35,9 +33,7 @@ namespace Game.Tests
 		{
 			Host host = InTeamBattleRoom("online_ben");
 			host.Run("click ChatButton");
-			host.Run("type Typing hello room");
-			host.Run("submit Typing");
-			Assert.Contains("ChatWindow/Messages/Lines (240,300) \"[0] hello room\"", host.Run("show"));
+			Assert.Contains("ChatWindow/Messages/Lines (240,300) \"[0] hello room\"", TestHost.Say(host, "hello room"));
 		}
 
 		[Fact]
@@ -74,7 +70,7 @@ namespace Game.Tests
 			host.Run("click BackButton");
 			Assert.Equal(CloudRegionCode.us, PhotonNetwork.PhotonServerSettings.PreferredRegion);
 			Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("SelectedRegion"));
-			host = TestHost.Start(TestHost.EnglishTutorialDone + "int\tSelectedRegion\t1\n");
+			host = TestHost.Restart();
 			host.Run("click SettingsButton");
 			Assert.Contains("toggle UI Root/SettingsPanel/Region/US (690,110) on", host.Run("show"));
 		}

@@ -5,16 +5,6 @@ namespace Game.Tests
 {
 	public class RewardTests
 	{
-		/// <summary>A new user registered and logged in: the garage with the starting 5000 gold and no diamonds.</summary>
-		static Host LoggedIn(string user)
-		{
-			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
-			AccountTests.Register(host, user, user + "@example.org", "pw", "pw");
-			host.Run("click PopUp/LoginButton");
-			Assert.Contains("MoneyPanel/Gold (1040,680) \"5000\"", host.Run("show"));
-			return host;
-		}
-
 		/// <summary>The MainMenu as a won match opens it: 3 kills, the whole match played.</summary>
 		static string AfterWonMatch(Host host)
 		{
@@ -30,7 +20,7 @@ namespace Game.Tests
 		[Fact]
 		public void RewardEarningsArePaidIntoTheAccount()
 		{
-			Host host = LoggedIn("rewarded");
+			Host host = TestHost.LoggedIn("rewarded");
 			string shown = AfterWonMatch(host);
 			Assert.Contains("RewardPanel/Victory/Label (640,600) \"Victory\"", shown);
 			Assert.DoesNotContain("RewardPanel/Defeat", shown);
@@ -48,7 +38,7 @@ namespace Game.Tests
 		[Fact]
 		public void BoosterIsRefusedWithoutDiamonds()
 		{
-			Host host = LoggedIn("nodiamonds");
+			Host host = TestHost.LoggedIn("nodiamonds");
 			AfterWonMatch(host);
 			host.Run("click SmallBooster");
 			string shown = host.Run("show");
@@ -64,7 +54,7 @@ namespace Game.Tests
 		[Fact]
 		public void StorePurchaseIsRefusedAsUnpaid()
 		{
-			Host host = LoggedIn("unpaid");
+			Host host = TestHost.LoggedIn("unpaid");
 			host.Run("click ShopButton");
 			host.Run("click StorePanel/Diamonds0");
 			string shown = host.Run("show");
@@ -75,7 +65,7 @@ namespace Game.Tests
 		[Fact]
 		public void WatchedVideoAddsADiamond()
 		{
-			Host host = LoggedIn("watcher");
+			Host host = TestHost.LoggedIn("watcher");
 			host.Run("click ShopButton");
 			host.Run("click StorePanel/WatchAdButton");
 			Assert.Contains("MoneyPanel/Diamonds (1240,680) \"1\"", host.Run("show"));

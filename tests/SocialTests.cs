@@ -8,38 +8,13 @@ namespace Game.Tests
 	{
 		const string Notice = "ChatWindow/SpamNotice (320,150) ";
 
-		/// <summary>Registers and logs in a new user (logging out whoever was in).</summary>
-		static void NewUser(Host host, string user)
-		{
-			if (Account.Instance.GetLoggedIn())
-				host.Run("key Escape");
-			AccountTests.Register(host, user, user + "@example.org", "pw", "pw");
-			host.Run("click PopUp/LoginButton");
-		}
-
-		static void LogIn(Host host, string user)
-		{
-			host.Run("key Escape");
-			host.Run("type LoginPanel/Username " + user);
-			host.Run("type LoginPanel/Password pw");
-			host.Run("click LoginPanel/LoginButton");
-		}
-
-		static string Say(Host host, string text)
-		{
-			host.Run("type Typing " + text);
-			host.Run("submit Typing");
-			return host.Run("show");
-		}
-
 		/// <summary>The first user posts in the opened chat and logs out; the second comes in and sees it.</summary>
 		static Host PostedThenSecondUser(string first, string text, string second)
 		{
-			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
-			NewUser(host, first);
+			Host host = TestHost.LoggedIn(first);
 			host.Run("click ChatButton");
-			Say(host, text);
-			NewUser(host, second);
+			TestHost.Say(host, text);
+			TestHost.NewUser(host, second);
 			return host;
 		}
 
@@ -50,32 +25,31 @@ namespace Game.Tests
 			string shown = host.Run("show");
 			Assert.Contains("ChatWindow/Channels (100,480) \"Global\\nTrade\"", shown);
 			Assert.Contains("soc_ann: hi from ann", shown);
-			Assert.Contains("soc_ben: hi ann", Say(host, "hi ann"));
-			LogIn(host, "soc_ann");
+			Assert.Contains("soc_ben: hi ann", TestHost.Say(host, "hi ann"));
+			TestHost.LogIn(host, "soc_ann");
 			Assert.Contains("soc_ben: hi ann", host.Run("show"));
 		}
 
 		[Fact]
 		public void SpamRulesRefuseAndBan()
 		{
-			Host host = TestHost.Start(TestHost.EnglishTutorialDone);
-			NewUser(host, "soc_spam");
+			Host host = TestHost.LoggedIn("soc_spam");
 			host.Run("click ChatButton");
-			Assert.Contains("soc_spam: first", Say(host, "first"));
-			string shown = Say(host, "this message is forty characters long..");
+			Assert.Contains("soc_spam: first", TestHost.Say(host, "first"));
+			string shown = TestHost.Say(host, "this message is forty characters long..");
 			Assert.Contains(Notice + "\"Message not sent.\"", shown);
 			Assert.DoesNotContain("soc_spam: this", shown);
 
-			Say(host, "second");
-			Say(host, "third");
-			Assert.Contains(Notice + "\"Too many messages: wait ", Say(host, "fourth"));
+			TestHost.Say(host, "second");
+			TestHost.Say(host, "third");
+			Assert.Contains(Notice + "\"Too many messages: wait ", TestHost.Say(host, "fourth"));
 			host.Run("wait 30");
-			Say(host, "same");
-			Say(host, "same");
-			Assert.Contains(Notice + "\"Do not send the same message again.\"", Say(host, "same"));
-			Assert.Contains(Notice + "\"Forbidden word: you are banned from the chat.\"", Say(host, "Shit"));
+			TestHost.Say(host, "same");
+			TestHost.Say(host, "same");
+			Assert.Contains(Notice + "\"Do not send the same message again.\"", TestHost.Say(host, "same"));
+			Assert.Contains(Notice + "\"Forbidden word: you are banned from the chat.\"", TestHost.Say(host, "Shit"));
 			host.Run("wait 30");
-			shown = Say(host, "hello");
+			shown = TestHost.Say(host, "hello");
 			Assert.Contains(Notice + "\"Message not sent.\"", shown);
 			Assert.Contains("\"soc_spam: first\\nsoc_spam: second\\nsoc_spam: third\\nsoc_spam: same\\nsoc_spam: same\"", shown);
 		}
@@ -98,14 +72,14 @@ namespace Game.Tests
 			Host host = PostedThenSecondUser(first, "hello", second);
 			host.Run("click Users/" + first);
 			host.Run("click AddFriendButton");
-			LogIn(host, first);
+			TestHost.LogIn(host, first);
 			host.Run("click FriendsButton");
 			host.Run("click RequestsTab");
 			Assert.Contains("FriendRequests/Grid/" + second + "/ByUser", host.Run("show"));
 			host.Run("click AcceptButton");
 			host.Run("click FriendsTab");
 			Assert.Contains("FriendList/Grid/2" + second + "/Name", host.Run("show"));
-			LogIn(host, second);
+			TestHost.LogIn(host, second);
 			host.Run("click FriendsButton");
 			return host;
 		}

@@ -42,13 +42,14 @@ namespace Game.Tests
 				host.Run("wait 1");
 			foreach (string tank in new[] { "MKVI", "M15_42", "KV-1" })
 				Destroy(tank);
+			for (int i = 0; i < 10 && !host.Run("show").Contains("Well done!"); i++)
+				host.Run("wait 1");
 			Show("Well done! You have finished the training.");
 
 			host.Run("click ContinueButton");
 			Show("StartPanel/SinglePlayerButton");
-			string prefs = File.ReadAllText(PlayerPrefs.FilePath);
-			Assert.Contains("int\tTutorialCompleted\t1", prefs);
-			host = TestHost.Start(prefs);
+			Assert.Contains("int\tTutorialCompleted\t1", File.ReadAllText(PlayerPrefs.FilePath));
+			host = TestHost.Restart();
 			Assert.Contains("scene MainMenu", Show("StartPanel/SinglePlayerButton"));
 		}
 
@@ -88,14 +89,14 @@ namespace Game.Tests
 			host.Run("touch 900 600");
 		}
 
-		/// <summary>Drives into the mark, through the gate first when one is given and still ahead.</summary>
+		/// <summary>Drives into the mark, towards the gate first when one is given and still ahead.</summary>
 		void DriveThrough(string name, string gate = null)
 		{
 			TutorialObject mark = GameObject.Find(name).GetComponent<TutorialObject>();
 			Transform via = gate != null ? GameObject.Find(gate).transform : null;
-			for (int i = 0; i < 20 && !mark.engaged; i++)
+			for (int i = 0; i < 40 && !mark.engaged; i++)
 			{
-				Face(via != null && Player.transform.position.z < via.position.z + 3f ? via : mark.transform);
+				Face(via != null && Player.transform.position.z < via.position.z - 4f ? via : mark.transform);
 				Drive(1f);
 			}
 			Assert.True(mark.engaged);

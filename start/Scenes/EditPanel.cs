@@ -17,7 +17,7 @@ namespace Start
 			editor.settingsPanel = panelManager.settingsPanel.GetComponent<SettingsPanel>();
 			editor.HUDCamera = uiCamera.GetComponent<Camera>();
 			Ui.Label(panel, "Title", 0, 260, "EditControls");
-			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BackButton(panel);
 			editor.saveButton = Ui.Button(panel, "SaveButton", -120, -300, "Save", editor, "SavePreset").gameObject;
 			editor.defaultButton = Ui.Button(panel, "DefaultButton", 120, -300, "Default", editor, "LoadDefaultPreset").gameObject;
 

@@ -162,8 +162,7 @@ namespace Start
 		/// <summary>A blank material carrying a map's radar picture.</summary>
 		static Material MapMaterial(string name)
 		{
-			Material m = new Material(Shader.Find("Diffuse"));
-			m.name = name;
+			Material m = Prefabs.MaterialNamed(name);
 			m.mainTexture = new Texture2D(2, 2);
 			return m;
 		}
@@ -180,48 +179,15 @@ namespace Start
 			IngameMenuPanel m = menu.AddComponent<IngameMenuPanel>();
 			m.hud = hud;
 			Transform t = menu.transform;
-			s.controlButton = Ui.Button(t, "ControlTab", -480, 280, "Controls", m, "SetControlPanel").gameObject;
-			s.graphicsButton = Ui.Button(t, "GraphicsTab", -240, 280, "Graphics", m, "SetGraphicsPanel").gameObject;
-			s.soundButton = Ui.Button(t, "SoundTab", 0, 280, "Sound", m, "SetSoundPanel").gameObject;
-			s.scoreButton = Ui.Button(t, "ScoreTab", 240, 280, "Score", m, "SetScorePanel").gameObject;
-			s.languageButton = Ui.Button(t, "LanguageTab", 480, 280, "Language", m, "SetLanguagePanel").gameObject;
+			MainMenuScene.SettingsTabs(s, t, m, 240);
+			s.scoreButton = Ui.Button(t, "ScoreTab", 480, 280, "Score", m, "SetScorePanel").gameObject;
 			Ui.Button(t, "ResumeButton", -150, -290, "Resume", hud, "Pause");
 			m.leaveButton = s.leaveGameButton = Ui.Button(t, "LeaveGameButton", 150, -290, "LeaveGame", hud, "ExitButtonPressed").gameObject;
-
-			Transform control = Ui.Obj("ControlPanel", t).transform;
-			s.controlPanel = control.gameObject;
-			s.xInvert = Ui.Toggle(control, "InvertX", -300, 180, "InvertX");
-			s.yInvert = Ui.Toggle(control, "InvertY", -300, 120, "InvertY");
-			s.d2Fire = Ui.Toggle(control, "DoubleTapToFire", -300, 60, "DoubleTapToFire");
-			s.dynPad = Ui.Toggle(control, "DynamicPad", -300, 0, "DynamicPad");
+			MainMenuScene.SettingsPages(s, t, null);
 			// No game code calls GamePanel.AnchorWidget/UnAnchorWidget; the pad option joins them: a
 			// dynamic pad leaves its anchors, so Hud can move it under the finger.
 			GamePanel gp = hud.gamePanel.GetComponent<GamePanel>();
 			s.dynPad.onChange.Add(new EventDelegate(() => { if (gp.presetValues == null) return; if (s.dynPad.value) gp.UnAnchorWidget(); else gp.AnchorWidget(); }));
-			s.camMov = Ui.Toggle(control, "CameraRotation", -300, -60, "CameraRotation");
-			s.aimXSens = Ui.Slider(control, "SensitivityX", 150, 140, 0.5f, s, "OnAimXChange");
-			s.aimXLabel = Ui.Label(control, "SensitivityXValue", 400, 140, "=");
-			s.aimYSens = Ui.Slider(control, "SensitivityY", 150, 40, 0.5f, s, "OnAimYChange");
-			s.aimYLabel = Ui.Label(control, "SensitivityYValue", 400, 40, "=");
-
-			Transform graphics = Ui.Obj("GraphicsPanel", t, 0, 0, false).transform;
-			s.graphicsPanel = graphics.gameObject;
-			s.qualitySlider = Ui.Slider(graphics, "Quality", -100, 100, 0.5f, s, "OnGFXQualityChange");
-			s.qualityLabel = Ui.Label(graphics, "QualityValue", 150, 100, "=");
-			s.effectsToggle = Ui.Toggle(graphics, "Effects", -100, 0, "Effects");
-
-			Transform sound = Ui.Obj("SoundPanel", t, 0, 0, false).transform;
-			s.soundPanel = sound.gameObject;
-			s.soundSlider = Ui.Slider(sound, "SoundVolume", -100, 100, 0.5f, s, "OnSoundVolumeChange");
-			s.soundLabel = Ui.Label(sound, "SoundVolumeValue", 150, 100, "=");
-			s.musicSlider = Ui.Slider(sound, "MusicVolume", -100, -10, 0.5f, s, "OnMusicVolumeChange");
-			s.musicLabel = Ui.Label(sound, "MusicVolumeValue", 150, -10, "=");
-			s.mutetoggle = Ui.Toggle(sound, "Mute", -100, -100, "Mute", s, "OnMuteToggle");
-
-			Transform language = Ui.Obj("LanguagePanel", t, 0, 0, false).transform;
-			s.languagePanel = language.gameObject;
-			s.englishButton = Ui.Toggle(language, "English", -100, 100, "=English", null, null, 7);
-			s.russianButton = Ui.Toggle(language, "Russian", -100, 0, "=Русский", null, null, 7);
 
 			BuildScoreboard(hud, s, m, t);
 		}

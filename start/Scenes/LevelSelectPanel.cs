@@ -37,7 +37,7 @@ namespace Start
 				Ui.Sprite(toggle.transform, "SelectToggle", 0, -40, "Checkmark");
 			}
 			Ui.Button(panel, "StartButton", 0, -200, "Play", levels, "StartGame");
-			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BackButton(panel);
 			return panel.gameObject;
 		}
 

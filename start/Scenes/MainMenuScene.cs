@@ -107,10 +107,7 @@ namespace Start
 			Transform panel = Ui.Obj("SettingsPanel", root, 0, 0, false).transform;
 			panelManager.settingsPanel = panel.gameObject;
 			SettingsPanel s = panel.gameObject.AddComponent<SettingsPanel>();
-			s.controlButton = Ui.Button(panel, "ControlTab", -450, 280, "Controls", s, "SetControlPanel").gameObject;
-			s.graphicsButton = Ui.Button(panel, "GraphicsTab", -225, 280, "Graphics", s, "SetGraphicsPanel").gameObject;
-			s.soundButton = Ui.Button(panel, "SoundTab", 0, 280, "Sound", s, "SetSoundPanel").gameObject;
-			s.languageButton = Ui.Button(panel, "LanguageTab", 225, 280, "Language", s, "SetLanguagePanel").gameObject;
+			SettingsTabs(s, panel, s, 225);
 			foreach (GameObject tab in new[] { s.controlButton, s.graphicsButton, s.soundButton, s.languageButton })
 			{
 				RadioButtonColor color = tab.AddComponent<RadioButtonColor>();
@@ -123,9 +120,32 @@ namespace Start
 			}
 			s.leaveGameButton = Ui.Obj("LeaveGameButton", panel, 0, 0, false);
 			s.scoreButton = Ui.Obj("ScoreTab", panel, 0, 0, false);
-			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BackButton(panel);
 			BuildRegionSelection(panel);
+			SettingsPages(s, panel, localisation);
+			Ui.Button(s.controlPanel.transform, "EditControlsButton", 100, -100, "EditControls", panelManager, "GoToEditing");
+			GameObject popup = Ui.Control("LanguagePopup", s.languagePanel.transform, 200, 100, 200, 50);
+			UIPopupList list = popup.AddComponent<UIPopupList>();
+			list.items = new List<string> { "English", "Russian" };
+			list.textLabel = Ui.Label(popup.transform, "Label", 0, 0, "=");
+			popup.AddComponent<LanguageSelection>();
+		}
 
+		/// <summary>SettingsPanel's control, graphics, sound and language tabs, step apart, calling target's Set*Panel.</summary>
+		public static void SettingsTabs(SettingsPanel s, Transform panel, MonoBehaviour target, float step)
+		{
+			s.controlButton = Ui.Button(panel, "ControlTab", -2 * step, 280, "Controls", target, "SetControlPanel").gameObject;
+			s.graphicsButton = Ui.Button(panel, "GraphicsTab", -step, 280, "Graphics", target, "SetGraphicsPanel").gameObject;
+			s.soundButton = Ui.Button(panel, "SoundTab", 0, 280, "Sound", target, "SetSoundPanel").gameObject;
+			s.languageButton = Ui.Button(panel, "LanguageTab", step, 280, "Language", target, "SetLanguagePanel").gameObject;
+		}
+
+		/// <summary>
+		/// SettingsPanel's control, graphics, sound and language pages, in the main menu and the
+		/// in-match menu; the language toggles call language's SetLanguage when one is given.
+		/// </summary>
+		public static void SettingsPages(SettingsPanel s, Transform panel, MonoBehaviour language)
+		{
 			Transform control = Ui.Obj("ControlPanel", panel).transform;
 			s.controlPanel = control.gameObject;
 			s.xInvert = Ui.Toggle(control, "InvertX", -300, 180, "InvertX");
@@ -139,7 +159,6 @@ namespace Start
 			Ui.Label(control, "SensitivityYTitle", 100, 80, "SensitivityY");
 			s.aimYSens = Ui.Slider(control, "SensitivityY", 100, 40, 0.5f, s, "OnAimYChange");
 			s.aimYLabel = Ui.Label(control, "SensitivityYValue", 350, 40, "=");
-			Ui.Button(control, "EditControlsButton", 100, -100, "EditControls", panelManager, "GoToEditing");
 
 			Transform graphics = Ui.Obj("GraphicsPanel", panel, 0, 0, false).transform;
 			s.graphicsPanel = graphics.gameObject;
@@ -158,24 +177,25 @@ namespace Start
 			s.musicLabel = Ui.Label(sound, "MusicVolumeValue", 150, -10, "=");
 			s.mutetoggle = Ui.Toggle(sound, "Mute", -100, -100, "Mute", s, "OnMuteToggle");
 
-			Transform language = Ui.Obj("LanguagePanel", panel, 0, 0, false).transform;
-			s.languagePanel = language.gameObject;
-			s.englishButton = LanguageToggle(language, "English", 100);
-			s.russianButton = LanguageToggle(language, "Russian", 0);
-			GameObject popup = Ui.Control("LanguagePopup", language, 200, 100, 200, 50);
-			UIPopupList list = popup.AddComponent<UIPopupList>();
-			list.items = new List<string> { "English", "Russian" };
-			list.textLabel = Ui.Label(popup.transform, "Label", 0, 0, "=");
-			popup.AddComponent<LanguageSelection>();
+			Transform languages = Ui.Obj("LanguagePanel", panel, 0, 0, false).transform;
+			s.languagePanel = languages.gameObject;
+			s.englishButton = LanguageToggle(languages, "English", 100, language);
+			s.russianButton = LanguageToggle(languages, "Russian", 0, language);
 		}
 
-		/// <summary>A radio toggle named after its language; its button sets the language.</summary>
-		UIToggle LanguageToggle(Transform parent, string language, float y)
+		/// <summary>A radio toggle named after its language; its button calls target's SetLanguage when given.</summary>
+		static UIToggle LanguageToggle(Transform parent, string language, float y, MonoBehaviour target)
 		{
 			UIToggle toggle = Ui.Toggle(parent, language, -100, y, language, null, null, 7);
-			UIButton button = toggle.gameObject.AddComponent<UIButton>();
-			Ui.OnClick(button, localisation, "SetLanguage");
+			if (target != null)
+				Ui.OnClick(toggle.gameObject.AddComponent<UIButton>(), target, "SetLanguage");
 			return toggle;
+		}
+
+		/// <summary>The top-left button that walks back through UndoManager.</summary>
+		void BackButton(Transform panel)
+		{
+			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
 		}
 
 		void BuildCreditsPanel()
@@ -183,7 +203,7 @@ namespace Start
 			Transform panel = Ui.Obj("CreditsPanel", root, 0, 0, false).transform;
 			panelManager.creditsPanel = panel.gameObject;
 			Ui.Label(panel, "Title", 0, 260, "Credits");
-			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BackButton(panel);
 			Ui.Button(panel, "WebsiteButton", 0, -250, "Website").gameObject.AddComponent<UrlButton>().address = "http://www.gamestudio.example";
 
 			// Two pages the AttributeHandler pages through.
@@ -220,7 +240,7 @@ namespace Start
 			login.remember.gameObject.AddComponent<RememberCheckBox>();
 			Ui.Button(panel, "LoginButton", -150, -100, "Login", login, "CheckLogin");
 			Ui.Button(panel, "RegisterButton", 150, -100, "Register", panelManager, "GoToRegister");
-			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BackButton(panel);
 			login.warningMessage = Ui.Warning(panel, "WarningMessage", 0, -200);
 		}
 
@@ -239,7 +259,7 @@ namespace Start
 			reg.confirmPassword = Ui.Input(panel, "ConfirmPassword", 0, -40, "ConfirmPassword");
 			reg.password.inputType = reg.confirmPassword.inputType = UIInput.InputType.Password;
 			Ui.Button(panel, "RegisterButton", 0, -130, "Register", reg, "CheckRegistration");
-			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BackButton(panel);
 			reg.warningMessage = Ui.Warning(panel, "WarningMessage", 0, -200);
 
 			Transform popUp = Ui.Obj("PopUp", panel, 0, 0, false).transform;
@@ -363,7 +383,7 @@ namespace Start
 			tm.tankPanel = GaragePanel(info.gameObject, tm);
 			Ui.Button(info, "CheckoutButton", 300, -310, "Checkout", tm, "Checkout");
 			Ui.Button(info, "CancelButton", 0, -310, "Cancel", tm, "Cancel");
-			Ui.Button(info, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BackButton(info);
 			string[] stats = { "Fire", "Armour", "Reload", "Speed", "Mobility" };
 			UpgradeSkills[] skills = { UpgradeSkills.Damage, UpgradeSkills.Armour, UpgradeSkills.FireRate, UpgradeSkills.Speed, UpgradeSkills.Mobility };
 			for (int i = 0; i < stats.Length; i++)
@@ -394,7 +414,7 @@ namespace Start
 			Transform custom = Ui.Obj("TankCustomPanel", panelManager.tankMenuPanel.transform, 0, 0, false).transform;
 			panelManager.tankCustomPanel = custom.gameObject;
 			GaragePanel(custom.gameObject, tm);
-			Ui.Button(custom, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BackButton(custom);
 			tm.applyButton = Ui.Button(custom, "ApplyButton", 0, -260, "Apply", tm, "ApplyCustomization", false).gameObject;
 			tm.skinContainer = Ui.Obj("SkinContainer", custom, 0, -200, false);
 			tm.SkinNameLabel = Ui.Label(tm.skinContainer.transform, "SkinName", -250, 0, "=");

@@ -125,13 +125,20 @@ namespace Start
 			return game;
 		}
 
-		/// <summary>A box that tanks and shells run into.</summary>
-		internal static GameObject Solid(string name, string tag, Vector3 position, Vector3 size)
+		/// <summary>A scene object at a place in the world, with its tag when given.</summary>
+		internal static GameObject Placed(string name, string tag, Vector3 position)
 		{
 			GameObject go = Ui.Obj(name, null);
 			if (tag != null)
 				go.tag = tag;
 			go.transform.position = position;
+			return go;
+		}
+
+		/// <summary>A box that tanks and shells run into.</summary>
+		internal static GameObject Solid(string name, string tag, Vector3 position, Vector3 size)
+		{
+			GameObject go = Placed(name, tag, position);
 			go.AddComponent<BoxCollider>().size = size;
 			go.AddComponent<MeshRenderer>();
 			return go;
@@ -147,9 +154,7 @@ namespace Start
 		/// <summary>A marker the game finds by tag; its mesh shows only in the editor and is removed at start.</summary>
 		static T Waypoint<T>(string name, string tag, Vector3 position) where T : Component
 		{
-			GameObject go = Ui.Obj(name, null);
-			go.tag = tag;
-			go.transform.position = position;
+			GameObject go = Placed(name, tag, position);
 			go.AddComponent<MeshFilter>();
 			go.AddComponent<MeshRenderer>();
 			return go.AddComponent<T>();
@@ -216,21 +221,15 @@ namespace Start
 			go.tag = "Player";
 			// Drag stands for the ground's friction, which the plain physics has not: the tank coasts to a stop.
 			go.AddComponent<Rigidbody>().drag = 1f;
-			BoxCollider hull = go.AddComponent<BoxCollider>();
-			hull.center = new Vector3(0, 0.75f, 0);
-			hull.size = new Vector3(3, 1.5f, 5);
+			Hull(go);
 			go.AddComponent<AudioListener>();
 			// Switched off; scripts that see the tank as Shared (Radar) take its heading from it.
 			go.AddComponent<Camera>().enabled = false;
 			PhotonView playerView = go.AddComponent<PhotonView>();
 			Player player = go.AddComponent<Player>();
 			OnlineScene.Observe(playerView, player);
-			player.plane = Ui.Sprite(go.transform, "Plane", 0, 5);
-			player.m_hitText = Engine.LoadPrefab("HitText");
-			player.blackMaterial = new Material(Shader.Find("Diffuse"));
-			player.blackMaterial.name = "Black";
-			player.originalTrackMaterial = new Material(Shader.Find("Diffuse"));
-			player.originalTrackMaterial.name = "Track";
+			TankParts(player);
+			player.originalTrackMaterial = Prefabs.MaterialNamed("Track");
 
 			player.CamHolder = Ui.Obj("CamHolder", go.transform).transform;
 			player.fpsCamera = CameraRig("fps", player.CamHolder, out player.fpsRotPoint);
@@ -242,6 +241,22 @@ namespace Start
 			near.isTrigger = true;
 			near.size = new Vector3(0.5f, 0.5f, 0.5f);
 			return go;
+		}
+
+		/// <summary>The hull collider on the ground, as a tank's.</summary>
+		internal static void Hull(GameObject go)
+		{
+			BoxCollider hull = go.AddComponent<BoxCollider>();
+			hull.center = new Vector3(0, 0.75f, 0);
+			hull.size = new Vector3(3, 1.5f, 5);
+		}
+
+		/// <summary>What Shared reads on a tank: the radar plane over it, the hit text and the wreck's black material.</summary>
+		internal static void TankParts(Shared tank)
+		{
+			tank.plane = Ui.Sprite(tank.transform, "Plane", 0, 5);
+			tank.m_hitText = Engine.LoadPrefab("HitText");
+			tank.blackMaterial = Prefabs.MaterialNamed("Black");
 		}
 
 		/// <summary>

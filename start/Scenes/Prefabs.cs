@@ -35,8 +35,9 @@ namespace Start
 		public static void RegisterAll()
 		{
 			Engine.RegisterPrefab("SoundManager", SoundManagerPrefab);
-			Engine.RegisterPrefab("ErrorPopUp", ErrorPopUpPrefab);
-			Engine.RegisterPrefab("ModalErrorPopUp", ModalErrorPopUpPrefab);
+			Engine.RegisterPrefab("ErrorPopUp", () => ErrorPopUpPrefab<ErrorScript>("ErrorPopUp", "Close"));
+			// The modal one cannot be dismissed unless allowed; its button may open an address.
+			Engine.RegisterPrefab("ModalErrorPopUp", () => ErrorPopUpPrefab<ModalErrorScript>("ModalErrorPopUp", "OnButton"));
 			SocialScene.RegisterPrefabs();
 			foreach (KeyValuePair<string, string> tank in TankModels)
 			{
@@ -65,7 +66,8 @@ namespace Start
 			return account;
 		}
 
-		static Material MaterialNamed(string name)
+		/// <summary>A blank material with the name the game tells it by.</summary>
+		internal static Material MaterialNamed(string name)
 		{
 			Material m = new Material(Shader.Find("Diffuse"));
 			m.name = name;
@@ -83,34 +85,18 @@ namespace Start
 			return go;
 		}
 
-		/// <summary>The pop-up Account.CreateErrorPopUp shows: a message and a button that closes it.</summary>
-		static GameObject ErrorPopUpPrefab()
+		/// <summary>The pop-up Account.CreateErrorPopUp shows: a message and a button that calls method on its script.</summary>
+		static GameObject ErrorPopUpPrefab<T>(string name, string method) where T : MonoBehaviour
 		{
-			GameObject go = new GameObject("ErrorPopUp");
+			GameObject go = new GameObject(name);
 			go.layer = Ui.NotificationLayer;
 			go.AddComponent<UIWidget>().depth = PopUpDepth;
 			Ui.Depth = PopUpDepth;
-			ErrorScript error = go.AddComponent<ErrorScript>();
+			T error = go.AddComponent<T>();
 			// Account writes the message into the first label.
 			Ui.Label(go.transform, "Message", 0, 30, "=");
 			Ui.Sprite(go.transform, "Background", 0, 0);
-			Ui.Button(go.transform, "OkButton", 0, -90, "OK", error, "Close");
-			Ui.Depth = 1;
-			return go;
-		}
-
-		/// <summary>The pop-up that cannot be dismissed unless allowed; its button may open an address.</summary>
-		static GameObject ModalErrorPopUpPrefab()
-		{
-			GameObject go = new GameObject("ModalErrorPopUp");
-			go.layer = Ui.NotificationLayer;
-			go.AddComponent<UIWidget>().depth = PopUpDepth;
-			Ui.Depth = PopUpDepth;
-			ModalErrorScript error = go.AddComponent<ModalErrorScript>();
-			// Account writes the message into the first label.
-			Ui.Label(go.transform, "Message", 0, 30, "=");
-			Ui.Sprite(go.transform, "Background", 0, 0);
-			Ui.Button(go.transform, "OkButton", 0, -90, "OK", error, "OnButton");
+			Ui.Button(go.transform, "OkButton", 0, -90, "OK", error, method);
 			Ui.Depth = 1;
 			return go;
 		}

@@ -47,7 +47,7 @@ namespace Start
 			UIButton ad = Ui.Button(panel, "WatchAdButton", 0, -120, "WatchVideoDiamond", store, "WatchAd");
 			store.adButtonCollider = ad.GetComponent<BoxCollider>();
 			store.adButtonSprite = ad.GetComponent<UISprite>();
-			Ui.Button(panel, "BackButton", -560, 300, "Back", undoManager, "Back");
+			BackButton(panel);
 			return panel.gameObject;
 		}
 

@@ -112,9 +112,7 @@ namespace Start
 		/// <summary>A trigger object of the tutorial, optionally with a pointing arrow above it.</summary>
 		static TutorialObject Mark(string name, Vector3 position, string tag, bool disappearing, out PointingArrow arrow)
 		{
-			GameObject go = Ui.Obj(name, null);
-			go.tag = tag;
-			go.transform.position = position;
+			GameObject go = MapScene.Placed(name, tag, position);
 			BoxCollider box = go.AddComponent<BoxCollider>();
 			box.isTrigger = true;
 			box.size = new Vector3(8, 6, 8);
@@ -140,9 +138,7 @@ namespace Start
 		/// <summary>A cardboard tank (one life) that pops up when its step starts, in a blocker box.</summary>
 		static TutorialObject Target(string name, Vector3 position, out PointingArrow arrow, out BoxCollider blocker)
 		{
-			GameObject go = Ui.Obj(name, null);
-			go.tag = "CardBoardTank";
-			go.transform.position = position;
+			GameObject go = MapScene.Placed(name, "CardBoardTank", position);
 			BoxCollider board = go.AddComponent<BoxCollider>();
 			board.center = new Vector3(0, 1.5f, 0);
 			board.size = new Vector3(4, 3, 1);
@@ -162,10 +158,7 @@ namespace Start
 			GameObject go = (GameObject)Object.Instantiate(Engine.LoadPrefab(model), position, Quaternion.Euler(0, 180, 0));
 			go.name = model;
 			go.AddComponent<Rigidbody>();
-			// The hull on the ground, as the Player prefab's.
-			BoxCollider hull = go.AddComponent<BoxCollider>();
-			hull.center = new Vector3(0, 0.75f, 0);
-			hull.size = new Vector3(3, 1.5f, 5);
+			MapScene.Hull(go);
 			go.AddComponent<PhotonView>();
 			TutorialBot bot = Tank(go.AddComponent<TutorialBot>());
 			bot.practiceEnemy = true;
@@ -175,10 +168,7 @@ namespace Start
 
 		static TutorialBot Tank(TutorialBot bot)
 		{
-			bot.m_hitText = Engine.LoadPrefab("HitText");
-			bot.blackMaterial = new Material(Shader.Find("Diffuse"));
-			bot.blackMaterial.name = "Black";
-			bot.plane = Ui.Sprite(bot.transform, "Plane", 0, 5);
+			MapScene.TankParts(bot);
 			bot.drivePoints = new Transform[0];
 			return bot;
 		}
@@ -186,8 +176,7 @@ namespace Start
 		/// <summary>A barrel that blows up (its animation) when the camera arrives.</summary>
 		static GameObject Exploder(string name, Vector3 position, List<GameObject> all)
 		{
-			GameObject go = Ui.Obj(name, null);
-			go.transform.position = position;
+			GameObject go = MapScene.Placed(name, null, position);
 			go.AddComponent<MeshRenderer>();
 			go.AddComponent<Animation>();
 			go.AddComponent<AnimationHandler>();
@@ -197,8 +186,7 @@ namespace Start
 
 		static Transform CameraNode(string name, Vector3 position, Vector3 lookAt, float arrive, float wait)
 		{
-			GameObject go = Ui.Obj(name, null);
-			go.transform.position = position;
+			GameObject go = MapScene.Placed(name, null, position);
 			go.transform.LookAt(lookAt);
 			SplineKeyNode key = go.AddComponent<SplineKeyNode>();
 			key.arriveInSeconds = arrive;

@@ -1,21 +1,15 @@
-// Stands in for NGUI's TweenPosition: moves the object's local (or world) position from 'from'
-// to 'to'.
+// Stands in for NGUI's TweenPosition: moves the object's local position from 'from' to 'to'.
 using UnityEngine;
 
 public class TweenPosition : UITweener
 {
 	public Vector3 from;
 	public Vector3 to;
-	[HideInInspector] public bool worldSpace = false;
 
 	public Vector3 value
 	{
-		get { return worldSpace ? transform.position : transform.localPosition; }
-		set
-		{
-			if (worldSpace) transform.position = value;
-			else transform.localPosition = value;
-		}
+		get { return transform.localPosition; }
+		set { transform.localPosition = value; }
 	}
 
 	protected override void OnUpdate (float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
@@ -25,30 +19,6 @@ public class TweenPosition : UITweener
 		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
 		comp.from = comp.value;
 		comp.to = pos;
-
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
+		return EndIfNoDuration(comp, duration);
 	}
-
-	public static TweenPosition Begin (GameObject go, float duration, Vector3 pos, bool worldSpace)
-	{
-		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
-		comp.worldSpace = worldSpace;
-		comp.from = comp.value;
-		comp.to = pos;
-
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
-	}
-
-	public override void SetStartToCurrentValue () { from = value; }
-	public override void SetEndToCurrentValue () { to = value; }
 }

@@ -25,7 +25,6 @@ public class TweenSetFromTo : MonoBehaviour
 
 	Vector3 ToTweenSpace (Vector3 world)
 	{
-		if (tween.worldSpace) return world;
 		Transform parent = tween.transform.parent;
 		return parent != null ? parent.InverseTransformPoint(world) : world;
 	}

@@ -245,7 +245,12 @@ public abstract class UITweener : MonoBehaviour
 		comp.eventReceiver = null;
 		comp.callWhenFinished = null;
 		comp.enabled = true;
+		return EndIfNoDuration(comp, duration);
+	}
 
+	/// <summary>A tween begun with no duration jumps to its end at once.</summary>
+	protected static T EndIfNoDuration<T> (T comp, float duration) where T : UITweener
+	{
 		if (duration <= 0f)
 		{
 			comp.Sample(1f, true);
@@ -253,7 +258,4 @@ public abstract class UITweener : MonoBehaviour
 		}
 		return comp;
 	}
-
-	public virtual void SetStartToCurrentValue () { }
-	public virtual void SetEndToCurrentValue () { }
 }

@@ -914,7 +914,9 @@ internal class PhotonHandler : MonoBehaviour
 {
 	internal float nextSerializeTime;
 
-	void Update()
+	// After the scripts' Update, as the engine may order it: a level a callback loads then comes before
+	// any script runs again in a state the callback has left behind (no room while still connected).
+	void LateUpdate()
 	{
 		PhotonNetwork.Service();
 	}

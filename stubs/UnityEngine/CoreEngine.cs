@@ -75,7 +75,7 @@ namespace UnityEngine
 			prefabs.Clear();
 			pendingLevel = null; pendingOperation = null; QuitRequested = false;
 			Application.loadedLevelName = ""; Application.loadedLevel = -1;
-			Time.Reset(); Input.Reset();
+			Time.Reset(); Input.Reset(); Physics.Reset(); Random.seed = 12345; Object.nextId = 1;
 		}
 
 		internal static void Register(GameObject go)

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int nextId = 1;
+		internal static int nextId = 1;
 		internal int instanceId = nextId++;
 		internal bool destroyed;
 		string objectName;

@@ -204,6 +204,14 @@ namespace UnityEngine
 		static Dictionary<long, Pair> triggerPairs = new Dictionary<long, Pair>();
 		static Dictionary<long, Pair> collisionPairs = new Dictionary<long, Pair>();
 
+		// Engine.Reset starts the frame count again, so the last search must not pass for a new frame's.
+		internal static void Reset()
+		{
+			frameSearched = -1;
+			triggerPairs.Clear();
+			collisionPairs.Clear();
+		}
+
 		static long Key(Collider a, Collider b)
 		{
 			int x = a.GetInstanceID(), y = b.GetInstanceID();
