@@ -82,11 +82,10 @@ namespace Game.Tests
 				host.Run("drag 800 400 " + Mathf.RoundToInt(800 + turn / 0.3f) + " 400 " + seconds.ToString(CultureInfo.InvariantCulture));
 		}
 
-		/// <summary>Holds the move pad forward; the tap after it lets the finger go from the pad.</summary>
+		/// <summary>Holds the move pad forward.</summary>
 		void Drive(float seconds)
 		{
 			host.Run("touch 156 230 " + seconds.ToString(CultureInfo.InvariantCulture));
-			host.Run("touch 900 600");
 		}
 
 		/// <summary>Drives into the mark, towards the gate first when one is given and still ahead.</summary>

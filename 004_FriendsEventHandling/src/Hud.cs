@@ -1674,6 +1674,8 @@ public class Hud : Bs
 
                     {
 
+                        this.moveFingerId = -1;
+
                         if (!this.dynamicPad)
 
                         {
