@@ -80,9 +80,9 @@ namespace FriendsEventHandling
 		}
 
 		/// <summary>
-		/// A friend's button blocks that friend; the next update moves them to the blocked list.
+		/// The friend button (wired by this name) blocks that friend; the next update moves them to the blocked list.
 		/// </summary>
-		public void OnClickBlock(GameObject go)
+		public void OnClickUnBlock(GameObject go)
 		{
 			if(UIButton.current != null)
 			{
@@ -109,7 +109,7 @@ namespace FriendsEventHandling
 				go.name = "1" + m_favorites[i].name;
 				FriendItem item = go.GetComponent<FriendItem>();
 				item.UserInfo = m_favorites[i];
-				item.FriendButton.onClick.Add(new EventDelegate(this, "OnClickBlock"));
+				item.FriendButton.onClick.Add(new EventDelegate(this, "OnClickUnBlock"));
 				
 				// Lets dragging an item scroll the list it sits in.
 				go.GetComponent<UIDragScrollView>().scrollView = m_scrollView;
@@ -123,7 +123,7 @@ namespace FriendsEventHandling
 
 				FriendItem item = go.GetComponent<FriendItem>();
 				item.UserInfo = m_friends[i];
-				item.FriendButton.onClick.Add(new EventDelegate(this, "OnClickBlock"));
+				item.FriendButton.onClick.Add(new EventDelegate(this, "OnClickUnBlock"));
 
 				go.GetComponent<UIDragScrollView>().scrollView = m_scrollView;
 				m_friendItems.Add(item);
