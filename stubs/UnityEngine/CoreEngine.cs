@@ -405,8 +405,8 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (go.destroyed || !go.activeInHierarchy) continue;
-				// By index, not a copy per object (a match has hundreds): components are only appended
-				// during a frame, removal waits for its end.
+				// By index, not a copy per object (a match has hundreds): components are appended during a
+				// frame, and only DestroyImmediate of a single component removes one at once.
 				List<Component> components = go.components;
 				for (int i = 0; i < components.Count; i++)
 				{
