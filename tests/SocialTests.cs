@@ -95,6 +95,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ChatOptionsOfAFriendRemoveFavourAndBlock()
+		{
+			Host host = Friends("soc_ray", "soc_liv");
+			host.Run("click Users/soc_ray");
+			Assert.Contains("ChannelUserOptionsPopUp(Clone)/AddFriendButton (640,320) \"Remove Friend\"", host.Run("show"));
+			host.Run("click FavoriteButton");
+			Assert.Contains("FriendList/Grid/1soc_ray/Name", host.Run("show"));
+			host.Run("click Users/soc_ray");
+			host.Run("click BlockFriendButton");
+			host.Run("click BlockedTab");
+			Assert.Contains("BlockedUsers/Grid/BlockedUserItem(Clone)(Clone)/Name (1080,510) \"soc_ray\"", host.Run("show"));
+		}
+
+		[Fact]
 		public void BlockAndUnblockThroughThePopUp()
 		{
 			Host host = Friends("soc_max", "soc_ida");

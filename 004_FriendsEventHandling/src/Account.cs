@@ -744,11 +744,6 @@ public class Account : MonoBehaviour
 		return friendRequestList;
 	}
 
-	public List<BaseNotification> GetNotifications()
-	{
-		return notifications;
-	}
-
 	/// <summary>
 	/// Reads friends, open requests and answered requests from the server and raises
 	/// onFriendsUpdatedEvent.

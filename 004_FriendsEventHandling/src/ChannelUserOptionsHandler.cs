@@ -69,11 +69,13 @@ public class ChannelUserOptionsHandler : MonoBehaviour
                 switch (comp.option)
                 {
                     case ChannelUserOption.BLOCK_FRIEND:
-
+                        Debug.Log("BLOCK_FRIEND");
+                        PhotonChatClientHandler.Instance.SetFriendBlocked(m_target.UserName);
                         break;
 
                     case ChannelUserOption.FAVORITE_FRIEND:
-
+                        Debug.Log("FAVORITE_FRIEND");
+                        PhotonChatClientHandler.Instance.SetFriendFavorite(m_target.UserName);
                         break;
 
                     case ChannelUserOption.ADD_FRIEND:

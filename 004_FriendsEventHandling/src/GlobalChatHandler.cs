@@ -7,7 +7,8 @@ using PhotonChatGUI.ChannelUserHandling;
 /// <summary>
 /// The global chat window: connects the chat as the player who logged in, to the channels it lists,
 /// shows the window once they are subscribed, and the selected channel's messages without those of
-/// muted users. The senders become the channel's users.
+/// muted users. The senders become the channel's users; the player's friends and favourites are
+/// handed to the chat, which starts again whenever the account's friends change.
 /// </summary>
 public class GlobalChatHandler : MonoBehaviour
 {
@@ -28,6 +29,7 @@ public class GlobalChatHandler : MonoBehaviour
         m_handler.onSelectedChannel += OnSelectedChannel;
         m_handler.onNewMessagesReceived += OnNewMessagesReceived;
         m_handler.onMutedUsersUpdated += OnMutedUsersUpdated;
+        Account.Instance.onFriendsUpdatedEvent += OnFriendsUpdated;
     }
 
     void OnDestroy()
@@ -39,6 +41,7 @@ public class GlobalChatHandler : MonoBehaviour
             m_handler.onNewMessagesReceived -= OnNewMessagesReceived;
             m_handler.onMutedUsersUpdated -= OnMutedUsersUpdated;
         }
+        Account.Instance.onFriendsUpdatedEvent -= OnFriendsUpdated;
     }
 
     void Update()
@@ -46,8 +49,24 @@ public class GlobalChatHandler : MonoBehaviour
         if (Account.Instance.GetLoggedIn() && m_userName != Account.Instance.userName)
         {
             m_userName = Account.Instance.userName;
-            m_handler.InitClient(m_userName, new List<string>(channels));
+            List<string> friends = new List<string>();
+            foreach (Friend friend in Account.Instance.GetFriendList())
+            {
+                if (friend.friendState == FriendState.Friends || friend.friendState == FriendState.Favorites)
+                {
+                    friends.Add(friend.name);
+                }
+            }
+            m_handler.InitClient(m_userName, new List<string>(channels), friends: friends);
         }
+    }
+
+    /// <summary>
+    /// The next Update starts the chat again with the new friends.
+    /// </summary>
+    void OnFriendsUpdated(ref AccountFriendsUpdatedEvent e)
+    {
+        m_userName = string.Empty;
     }
 
     void OnSubscribedChannels(object sender, SubscribedChannelsEvent e)

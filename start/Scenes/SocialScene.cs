@@ -182,13 +182,15 @@ namespace Start
 			ChannelUserOptionsHandler options = go.AddComponent<ChannelUserOptionsHandler>();
 			options.m_muteUser = OptionButton(go, options, "MuteButton", 40, ChannelUserOption.MUTE_USER);
 			options.m_addFriend = OptionButton(go, options, "AddFriendButton", -40, ChannelUserOption.ADD_FRIEND);
+			OptionButton(go, options, "FavoriteButton", -120, ChannelUserOption.FAVORITE_FRIEND, "Favorite");
+			OptionButton(go, options, "BlockFriendButton", -200, ChannelUserOption.BLOCK_FRIEND, "Block");
 			Ui.Depth = 1;
 			return go;
 		}
 
-		static UILabel OptionButton(GameObject popUp, ChannelUserOptionsHandler options, string name, float y, ChannelUserOption option)
+		static UILabel OptionButton(GameObject popUp, ChannelUserOptionsHandler options, string name, float y, ChannelUserOption option, string key = "=")
 		{
-			UIButton button = Ui.Button(popUp.transform, name, 0, y, "=", options, "OnSelectedOption");
+			UIButton button = Ui.Button(popUp.transform, name, 0, y, key, options, "OnSelectedOption");
 			button.gameObject.AddComponent<ChannelUserOptionEvent>().option = option;
 			return button.GetComponentInChildren<UILabel>();
 		}

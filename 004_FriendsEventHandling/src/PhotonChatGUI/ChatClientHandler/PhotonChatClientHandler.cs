@@ -273,6 +273,8 @@ namespace PhotonChatGUI.ChatClientHandler
                 }
 
                 m_chatClient.AddFriends(friendsArray);
+                // Users already met keep the friend flag of the new list too.
+                m_allChannelUsers.ForEach(x => x.friend = m_actualFriends.Contains(x.name));
 
                 RaiseTheFriendListAddedEvent();
             }
