@@ -209,7 +209,8 @@ namespace Start
 				.OrderBy(g => cam == null ? 0f : cam.WorldToScreenPoint(g.transform.position).x).ToList())
 			{
 				Print("tank " + PathOf(go) + " " + ModelPos(go) + TankState(go) + Quote(Skin(go)));
-				inControl.UnionWith(Walk(go.transform));
+				// Its parts are not listed; the labels over it (names, hit numbers) are.
+				inControl.UnionWith(Walk(go.transform).Where(g => g.GetComponent<UILabel>() == null));
 			}
 			foreach (GameObject go in Hierarchy())
 			{

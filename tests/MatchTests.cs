@@ -71,14 +71,31 @@ namespace Game.Tests
 				b.enabled = b == target;
 			Player player = Object.FindObjectOfType<Hud>()._Player;
 			Transform cannon = player.GetComponentsInChildren<Transform>().First(t => t.name == "cannon");
-			target.life = target.initialHealth = player.damage * 1.5f;
-			System.Action fire = () =>
+			target.life = target.initialHealth = player.damage * 2.5f;
+			System.Action place = () =>
 			{
 				Vector3 ahead = cannon.position + cannon.forward * 25f;
 				target.transform.position = new Vector3(ahead.x, 0, ahead.z);
 				target.rigidbody.velocity = Vector3.zero;
+			};
+			System.Action fire = () =>
+			{
+				place();
 				host.Run("click FireButton");
 			};
+
+			// A shell that crosses a track hits that track: the target stands still, facing the cannon, its left track on the shell's line.
+			float trackArmor = target.leftTrackArmor;
+			target.enabled = false;
+			place();
+			target.transform.rotation = Quaternion.LookRotation(-new Vector3(cannon.forward.x, 0, cannon.forward.z));
+			Transform leftTrack = target.GetComponentsInChildren<Transform>().First(t => t.name == "Lefttrack");
+			target.transform.position += cannon.position + cannon.forward * 25f - leftTrack.position;
+			host.Run("click FireButton");
+			host.Run("wait 2.5");
+			Assert.Equal(trackArmor - player.damage * 2, target.leftTrackArmor, 3);
+			Assert.Equal(trackArmor, target.rightTrackArmor, 3);
+			target.enabled = true;
 
 			fire();
 			host.Run("wait 2.5");

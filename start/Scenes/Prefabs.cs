@@ -118,13 +118,21 @@ namespace Start
 				TankPart(part, go.transform);
 			foreach (string part in new[] { "Lefttrack", "Righttrack", "LefttrackLOD", "RighttrackLOD" })
 				TankPart(part, go.transform, part.StartsWith("Left") ? -1.2f : 1.2f).AddComponent<MoveTrack>();
-			// In a match a living tank's body and turret are triggers that shells hit; the wreck makes them solid.
+			// In a match a living tank's parts are triggers that shells hit; the wreck makes body and turret solid.
 			go.transform.Find("body").GetComponent<BoxCollider>().isTrigger = true;
-			BoxCollider top = turret.gameObject.AddComponent<BoxCollider>();
-			top.isTrigger = true;
-			top.size = new Vector3(2, 0.8f, 2.5f);
-			cannon.gameObject.AddComponent<BoxCollider>().enabled = false;
+			HitBox(turret, new Vector3(2, 0.8f, 2.5f));
+			HitBox(cannon, new Vector3(0.4f, 0.4f, 2));
+			// The tracks reach past the body at its sides, front and back.
+			HitBox(go.transform.Find("Lefttrack"), new Vector3(0.8f, 1, 5.6f));
+			HitBox(go.transform.Find("Righttrack"), new Vector3(0.8f, 1, 5.6f));
 			return go;
+		}
+
+		static void HitBox(Transform part, Vector3 size)
+		{
+			BoxCollider box = part.gameObject.AddComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.size = size;
 		}
 
 		static GameObject TankPart(string name, Transform parent, float x = 0, float y = 0, float z = 0)

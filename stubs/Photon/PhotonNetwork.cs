@@ -656,7 +656,8 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>A send tick: the writing side of OnPhotonSerializeView for the observed components of
-	/// this client's views. The stream goes nowhere, as no other client is in this process.</summary>
+	/// this client's views, once the engine has started them. The stream goes nowhere, as no other
+	/// client is in this process.</summary>
 	static void RunViewUpdate()
 	{
 		if (!connected || currentRoom == null)
@@ -670,7 +671,7 @@ public static class PhotonNetwork
 				continue;
 			}
 			UnityEngine.MonoBehaviour observed = view.observed as UnityEngine.MonoBehaviour;
-			if (observed == null)
+			if (observed == null || !observed.started)
 			{
 				continue;
 			}
