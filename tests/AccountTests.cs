@@ -1,4 +1,6 @@
+using System.IO;
 using Start;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -21,6 +23,15 @@ namespace Game.Tests
 			Assert.Contains("input UI Root/LoginPanel/Username (640,510) \"acct_alice\"", host.Run("show"));
 			Assert.False(Account.Instance.GetLoggedIn());
 			Assert.False(PhotonNetwork.connected);
+			Assert.DoesNotContain("pw1", File.ReadAllText(PlayerPrefs.FilePath));
+
+			// Remember me turned off: the next login forgets the user name too.
+			host.Run("click RememberMe");
+			host.Run("type LoginPanel/Password pw1");
+			host.Run("click LoginPanel/LoginButton");
+			Assert.True(Account.Instance.GetLoggedIn());
+			host.Run("key Escape");
+			Assert.DoesNotContain("AccountUserName", File.ReadAllText(PlayerPrefs.FilePath));
 		}
 
 		[Fact]

@@ -87,10 +87,13 @@ public class LoginPanel : MonoBehaviour {
 							Account.Instance.SetMultiplayer (true);
 							PlayerPrefs.SetString ("LastUser", Account.Instance.userName);
 							
+							// The password is never kept on the device; an earlier one is cleared.
 							if (rememberMe == true) {
 								PlayerPrefs.SetString ("AccountUserName", t_username);
-								PlayerPrefs.SetString ("AccountPassword", t_password);
+							} else {
+								PlayerPrefs.DeleteKey ("AccountUserName");
 							}
+							PlayerPrefs.DeleteKey ("AccountPassword");
 							
 							PlayerPrefsX.SetBool ("AccountRememberMe", rememberMe);
 							

@@ -40,7 +40,7 @@ public class RegisterPanel : MonoBehaviour
                         //Register was Successful
                         PlayerPrefsX.SetBool("AccountRememberMe", true);
                         PlayerPrefs.SetString("AccountUserName", t_username);
-                        PlayerPrefs.SetString("AccountPassword", t_password);
+                        PlayerPrefs.DeleteKey("AccountPassword");
                         PlayerPrefs.Save();
 
                         loginPanel.LoadPlayerLoginInfo();
@@ -79,6 +79,8 @@ public class RegisterPanel : MonoBehaviour
         panelManager.ignoreUpdate = false;
         undoManager.BackImmediate();
         popUp.SetActive(false);
+        // The password is not kept in the preferences: the login panel gets it in memory.
+        loginPanel.password.value = t_password;
         loginPanel.CheckLogin();
     }
 }
