@@ -20,6 +20,7 @@ public class AdManager : MonoBehaviour
         if (FindObjectsOfType(GetType()).Length > 1)
         {
             Destroy(gameObject);
+            return;
         }
 
 

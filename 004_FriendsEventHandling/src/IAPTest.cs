@@ -73,7 +73,7 @@ public class IAPTest : MonoBehaviour {
 	void Update () {
 		// Spins 200 degrees per second around the object's own forward axis. Scaling by frame time
 		// keeps the speed the same at any frame rate.
-		transform.Rotate(transform.forward, Time.deltaTime * 200.0f);
+		transform.Rotate(Vector3.forward, Time.deltaTime * 200.0f);
 	}
 
 	void OnGUI()

@@ -25,12 +25,16 @@ public class LevelEditor : Bs {
                         , out hit                               ,
                         1000f                          
         )                                                       ) {
-            int cx = (int) (hit.textureCoord.x * data.heightmapWidth)     ;
-            int cy = (int) (hit.textureCoord.y * data.heightmapHeight)    ;
+            // The patch stays inside the maps, so at the border it is no longer centred.
+            int cx = Mathf.Clamp((int) (hit.textureCoord.x * data.heightmapWidth), sz/2, data.heightmapWidth - sz + sz/2)    ;
+            int cy = Mathf.Clamp((int) (hit.textureCoord.y * data.heightmapHeight), sz/2, data.heightmapHeight - sz + sz/2) ;
+            // The alphamap has a resolution of its own, so the same spot has other samples there.
+            int ax = Mathf.Clamp((int) (hit.textureCoord.x * data.alphamapWidth), sz/2, data.alphamapWidth - sz + sz/2)     ;
+            int ay = Mathf.Clamp((int) (hit.textureCoord.y * data.alphamapHeight), sz/2, data.alphamapHeight - sz + sz/2)   ;
 
             // The patch is centred on the hit sample; with sz 4 it covers cx-2 to cx+1.
             float[,] holt = data.GetHeights(cx-sz/2, cy-sz/2, sz, sz)     ;
-            var texts     = data.GetAlphamaps(cx-sz/2, cy-sz/2, sz, sz)   ;
+            var texts     = data.GetAlphamaps(ax-sz/2, ay-sz/2, sz, sz)   ;
             for (int ox = 0; ox < sz; ox++) { for (int oy = 0; oy < sz; oy++) {
 
                 // Falloff is 0.6 at the centre and drops to zero where distance/sz reaches 0.6.
@@ -49,7 +53,7 @@ public class LevelEditor : Bs {
 
             }}
             data.SetHeights(cx-sz/2, cy-sz/2, holt);
-            data.SetAlphamaps(cx-sz/2, cy-sz/2, texts);
+            data.SetAlphamaps(ax-sz/2, ay-sz/2, texts);
             FixDirty(data) ;
         }
     }

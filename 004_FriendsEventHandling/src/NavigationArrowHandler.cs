@@ -102,7 +102,7 @@ public class NavigationArrowHandler : MonoBehaviour {
 						destination = targetLeft;
 						refTutorialHud.ShowRightDarkLayout();
 					}
-					else
+					else if (!lookingFinished)
 					{
 						refTutorialHud.ShowSuccessMark();
 						refTutorialHud.ActivateSweepThumbs(false);

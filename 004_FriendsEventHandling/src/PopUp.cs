@@ -68,7 +68,9 @@ public abstract class IPopUp<T> : ICreateUIElement
 
 	protected virtual void OnDisable()
 	{
-		NGUITools.DestroyImmediate(m_inputBlocker.gameObject);
+		// No blocker without a UI root, and none once the root is unloaded with it.
+		if(m_inputBlocker != null)
+			NGUITools.DestroyImmediate(m_inputBlocker.gameObject);
 		m_inputBlocker = null;
 	}
 	#endregion MonoBehaviour

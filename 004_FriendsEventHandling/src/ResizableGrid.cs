@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ResizableGrid : UIGrid {
 
-//  Original Size of this UICard Gird.
+//  Size of this UICard Gird that the cells were last fitted to.
     public UIWidget panel;
 	public float originWidth ;
 	public float originHeight ;
@@ -22,21 +22,22 @@ public class ResizableGrid : UIGrid {
 		base.Start();
         if (!useChildWidget)
         {
-            // Cells scale with the panel's size against the design size: panel width 640,
-            // originWidth 320 and cellWidth 100 give 200. Each call multiplies again, so repeated
-            // calls keep compounding.
+            // Cells scale with the panel's size against the size they were last fitted to: panel
+            // width 640, originWidth 320 and cellWidth 100 give 200, and a later call scales from
+            // there.
             cellWidth = (float)panel.width / originWidth * cellWidth;
             cellHeight = (float)panel.height / originHeight * cellHeight;
+            originWidth = panel.width;
+            originHeight = panel.height;
         }
-        else //Directly use the childwidget width as our cell width
+        else if (childWidget != null) //Directly use the childwidget width as our cell width
         {
             cellWidth = childWidget.width;
             cellHeight = childWidget.height;
             //After use , it will be immediately destroy
             if (disableChildAfterUse)
             {
-                // Destroy is deferred to frame end; a second call after that reads a destroyed
-                // widget.
+                // Destroy is deferred to frame end; a later call keeps the cell size taken here.
                 Destroy(childWidget.gameObject);
             }
 

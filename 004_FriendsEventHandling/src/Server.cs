@@ -120,6 +120,7 @@ public class Server : MonoBehaviour {
             a((string)Utility.ParseJsonResponse(download.text));
 			
 		}
+		download.Dispose();
 		
 		currentRoutines--;
 		if( currentRoutines == 0 ){

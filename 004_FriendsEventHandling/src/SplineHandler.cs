@@ -208,7 +208,8 @@ public class SplineHandler : MonoBehaviour {
 			}
 					
 		}
-		else if(arrived && !useSplineKeyNodes)
+		// A node without a key node is passed on at once, as when key nodes are off.
+		if(arrived && (!useSplineKeyNodes || keys[currentID] == null))
 		{
 			currentID += 1;
 			if(currentID >= nodes.Count)
@@ -217,6 +218,10 @@ public class SplineHandler : MonoBehaviour {
 			}
 			to = nodes[currentID];
 			arrived = false;
+			if(useSplineKeyNodes && useNodesDurations)
+			{
+				duration = keys[currentID] != null ? keys[currentID].arriveInSeconds : defaultDuration;
+			}
 				
 		}
 		

@@ -6,14 +6,10 @@ public class TestListener : MonoBehaviour
     public TestListener()
     {
     }
-    void Awake()
-    {
-        // Subscribe to the TestEvent event.  
-        TestEventHandler.Instance.onTestEvent += ReceiveTestEvent;
-    }
-
     void OnEnable()
     {
+        // Subscribe to the TestEvent event (again after each OnDisable).
+        TestEventHandler.Instance.onTestEvent += ReceiveTestEvent;
         // Each query gets its payload filled by registered handlers; the struct comes back as the
         // value returned, not the one passed in.
         TestEvent evt = QueryManager.Send<TestEvent>(new TestEvent());

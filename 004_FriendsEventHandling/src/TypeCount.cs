@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class TypeCount : MonoBehaviour {
+public class TypeCount {
 	
 	int[] red;
 	int[] blue;
