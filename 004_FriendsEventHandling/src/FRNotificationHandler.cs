@@ -157,14 +157,16 @@ public class FRNotificationHandler : MonoBehaviour
     {
         if (UIButton.current != null)
         {
-            FRNotificationPopUp comp = UIButton.current.GetComponent<FRNotificationPopUp>();
+            // The remove button sits inside the pop-up.
+            FRNotificationPopUp comp = UIButton.current.GetComponentInParent<FRNotificationPopUp>();
             if (comp != null)
             {
-                // Removal is ignored unless m_ReadingState is true, and nothing in this class sets
-                // it.
+                // Removal is ignored unless m_ReadingState is true, which the first notification
+                // click sets.
                 if (m_ReadingState)
                 {
                     m_notificationInfos.RemoveAt(comp.OrderID);
+                    m_popUps.Remove(comp);
                     NGUITools.DestroyImmediate(comp.gameObject);
                     // The list is rebuilt so the indices and OrderIDs match again after the
                     // removal.
@@ -191,6 +193,7 @@ public class FRNotificationHandler : MonoBehaviour
                 else
                 {
                     m_notificationInfos.RemoveAt(comp.OrderID);
+                    m_popUps.Remove(comp);
                     NGUITools.DestroyImmediate(comp.gameObject);
                     SetReadingView();
                 }
@@ -205,6 +208,8 @@ public class FRNotificationHandler : MonoBehaviour
         {
             inputBlocker = (GameObject)Instantiate(Resources.Load("InputBlocker"), Vector3.zero, Quaternion.identity);
         }
+
+        m_ReadingState = true;
 
         // After inilitiation
         SetReadingView();
