@@ -42,10 +42,11 @@ namespace FriendsControlPanel
 		public void OpenListHandler(ref OpenListHandlerEvent e)
 		{
 			// The check compares types, so a different object of the same type is ignored too.
-			if(e.mono.GetType() == activeScript.GetType())
+			if(activeScript != null && e.mono.GetType() == activeScript.GetType())
 				return;
 
-			activeScript.enabled = false;
+			if(activeScript != null)
+				activeScript.enabled = false;
 			activeScript = e.mono;
 
 			activeScript.enabled = true;
