@@ -120,13 +120,21 @@ public class FriendsListHandler : MonoBehaviour
 			scrollViewGrid.maxPerLine = 1;
 			list = account.GetFriendRequestList();
 			break;
+		case FriendListCommand.ShowBlockedUsers:
+			element = prefab_friendItem;
+			scrollViewGrid.maxPerLine = 3;
+			list = account.GetFriendList();
+			break;
 		}
 		
 		for(int i = 0; i < list.Count; ++i)
 		{
-			// Only Friends and Favorites entries get an element. Other states are skipped in every
-			// view.
-			if(list[i].friendState == FriendState.Friends || list[i].friendState == FriendState.Favorites)
+			// Each view gets its own entries: Friends and Favorites, Blocked users, or the requests
+			// (both ways in one list) that the other user proposed (received) or the player did (sent).
+			if(newCommand == FriendListCommand.ShowFriendList ? list[i].friendState == FriendState.Friends || list[i].friendState == FriendState.Favorites
+				: newCommand == FriendListCommand.ShowBlockedUsers ? list[i].friendState == FriendState.Blocked
+				: newCommand == FriendListCommand.ShowReceivedRequests ? list[i].proposer == list[i].name
+				: list[i].proposer != list[i].name)
 			{
 				var go = InstantiateElement(element, scrollViewGrid.transform);
 				if(newCommand == FriendListCommand.ShowFriendList)

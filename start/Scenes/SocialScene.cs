@@ -118,11 +118,11 @@ namespace Start
 			FriendsListHandler old = window.AddComponent<FriendsListHandler>();
 			old.prefab_friendItem = old.prefab_requestItem = old.prefab_sRequestItem = Engine.LoadPrefab("FriendElement");
 			old.scrollViewGrid = Grid(Ui.Obj("Grid", window.transform, 0, -60));
-			FriendListCommand[] views = { FriendListCommand.ShowFriendList, FriendListCommand.ShowReceivedRequests, FriendListCommand.ShowSentRequests };
-			string[] keys = { "Friends", "ReceivedRequests", "SentRequests" };
+			FriendListCommand[] views = { FriendListCommand.ShowFriendList, FriendListCommand.ShowReceivedRequests, FriendListCommand.ShowSentRequests, FriendListCommand.ShowBlockedUsers };
+			string[] keys = { "Friends", "ReceivedRequests", "SentRequests", "BlockedUsers" };
 			for (int i = 0; i < views.Length; i++)
 			{
-				UIButton view = Ui.Button(window.transform, views[i].ToString(), 220 * i, 0, keys[i], old, "Open");
+				UIButton view = Ui.Button(window.transform, views[i].ToString(), 220 * i - 220, 0, keys[i], old, "Open");
 				view.gameObject.AddComponent<FriendListCommands>().command = views[i];
 			}
 		}
