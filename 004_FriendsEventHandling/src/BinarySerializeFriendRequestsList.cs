@@ -11,8 +11,8 @@ public class SerializedFriendRequests
 }
 
 /// <summary>
-/// Writes XML with XmlSerializer to SerializedFriendRequests.xml under Application.dataPath; Friend
-/// must be XML-serializable.
+/// Writes XML with XmlSerializer to SerializedFriendRequests.xml under
+/// Application.persistentDataPath; Friend must be XML-serializable.
 /// </summary>
 public class BinarySerFriendRequests
 {
@@ -35,7 +35,7 @@ public class BinarySerFriendRequests
 	public BinarySerFriendRequests()
 	{
 		m_fileName = "SerializedFriendRequests.xml";
-		m_filePath = Application.dataPath;
+		m_filePath = Application.persistentDataPath;
 	}
 	
 	public void SerializeFriendRequests(List<Friend> sentRequests, List<Friend> receivedRequests)
@@ -47,7 +47,7 @@ public class BinarySerFriendRequests
 		
 		XmlSerializer xmlFormat = new XmlSerializer(typeof(SerializedFriendRequests));
 		// FileMode.Create overwrites any earlier save.
-		using (FileStream fStream = new FileStream(m_filePath + "\\" + m_fileName, FileMode.Create))
+		using (FileStream fStream = new FileStream(Path.Combine(m_filePath, m_fileName), FileMode.Create))
 		{
 			xmlFormat.Serialize(fStream,m_data);
 		}
@@ -58,7 +58,7 @@ public class BinarySerFriendRequests
 		m_data = new SerializedFriendRequests();
 		XmlSerializer xmlFormat = new XmlSerializer(typeof(SerializedFriendRequests));
 		// FileMode.Open throws FileNotFoundException when nothing has been saved yet.
-		using (FileStream fStream = new FileStream(m_filePath + "\\" + m_fileName, FileMode.Open))
+		using (FileStream fStream = new FileStream(Path.Combine(m_filePath, m_fileName), FileMode.Open))
 		{
 			m_data = (SerializedFriendRequests)xmlFormat.Deserialize(fStream);
 		}
