@@ -128,5 +128,33 @@ namespace Game.Tests
 			Assert.DoesNotContain("BlockedUsers/Grid/BlockedUserItem", shown);
 			Assert.Contains("FriendList/Grid/2soc_max/Name", shown);
 		}
+
+		[Fact]
+		public void NotificationClickedThenRemoved()
+		{
+			Host host = Friends("soc_una", "soc_val");
+			host.Run("click Notification0");
+			Assert.Contains("FriendNotifications/Notification0 (840,610) \"soc_una is your friend now.\"", host.Run("show"));
+			host.Run("click Notification0/RemoveButton");
+			Assert.DoesNotContain("FriendNotifications/Notification0", host.Run("show"));
+		}
+
+		[Fact]
+		public void FriendsWindowShowsSentRequestsAndBlockedUsers()
+		{
+			Host host = Friends("soc_ola", "soc_pia");
+			TestHost.NewUser(host, "soc_quin");
+			TestHost.Say(host, "hi");
+			TestHost.LogIn(host, "soc_pia");
+			host.Run("click Users/soc_quin");
+			host.Run("click AddFriendButton");
+			host.Run("click ShowSentRequests");
+			Assert.Contains("FriendsWindow/Grid/FriendElement(Clone)/Name (590,150) \"soc_quin\"", host.Run("show"));
+			host.Run("click ShowReceivedRequests");
+			Assert.DoesNotContain("FriendsWindow/Grid/", host.Run("show"));
+			host.Run("click 2soc_ola/BlockButton");
+			host.Run("click ShowBlockedUsers");
+			Assert.Contains("FriendsWindow/Grid/FriendElement(Clone)/Name (590,150) \"soc_ola\"", host.Run("show"));
+		}
 	}
 }
