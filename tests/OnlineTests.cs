@@ -33,7 +33,7 @@ namespace Game.Tests
 		{
 			Host host = InTeamBattleRoom("online_ben");
 			host.Run("click ChatButton");
-			Assert.Contains("ChatWindow/Messages/Lines (240,300) \"[0] hello room\"", TestHost.Say(host, "hello room"));
+			Assert.Contains("ChatWindow/Messages/Lines (240,300) \"[1] hello room\"", TestHost.Say(host, "hello room"));
 		}
 
 		[Fact]

@@ -92,9 +92,10 @@ public class Chat : Photon.MonoBehaviour
 
     /// <summary>
     /// The text is stripped of NGUI symbol markup first, and a message that is empty after
-    /// stripping is dropped without clearing the input.
+    /// stripping is dropped without clearing the input. Only the local player's own message
+    /// clears and unfocuses the input; another player's leaves what is being typed.
     /// </summary>
-    public void AddMessage(string text)
+    public void AddMessage(string text, bool mine)
     {
         if (textList != null)
         {
@@ -103,8 +104,11 @@ public class Chat : Photon.MonoBehaviour
             if (!string.IsNullOrEmpty(text))
             {
                 textList.Add(text);
-                mInput.text = string.Empty;
-                mInput.selected = false;
+                if (mine)
+                {
+                    mInput.text = string.Empty;
+                    mInput.selected = false;
+                }
             }
         }
 
@@ -116,13 +120,12 @@ public class Chat : Photon.MonoBehaviour
     #region RPCS
 
     /// <summary>
-    /// Every receiver prefixes the view owner's id, so the label shows the owner of this PhotonView
-    /// rather than the peer that called the RPC.
+    /// Every receiver prefixes the id of the player that sent the message.
     /// </summary>
     [RPC]
-    void SendChatMessage(string text)
+    void SendChatMessage(string text, PhotonMessageInfo info)
     {
-        AddMessage("[" + photonView.ownerId + "] " + text);
+        AddMessage("[" + info.sender.ID + "] " + text, info.sender.isLocal);
     }
     #endregion RPCS
 
