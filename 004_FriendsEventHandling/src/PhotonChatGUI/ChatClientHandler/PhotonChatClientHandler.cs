@@ -253,7 +253,7 @@ namespace PhotonChatGUI.ChatClientHandler
             }
         }
 
-        public bool InitClient(string username, List<string> channelsToJoin, string startChannel = "", int maxHistoryLenght = 48, string chatVersion = "1.0", List<string> friends = null, List<string> clanMembers = null)
+        public bool InitClient(string username, List<string> channelsToJoin, string startChannel = "", int maxHistoryLenght = 48, string chatVersion = "1.4.3", List<string> friends = null, List<string> clanMembers = null)
         {
             Debug.Log(GetType().ToString() + ":InitClient");
             Application.runInBackground = true;
@@ -305,10 +305,8 @@ namespace PhotonChatGUI.ChatClientHandler
                 }
             }
             test += "connect=";
-            // The first connect passes a fixed version string instead of chatVersion;
-            // ConnectByUsingPreviousSettings and the pause reconnect use m_chatVersion, so the two
-            // paths can connect with different versions.
-            if (m_chatClient.Connect(m_appID, "1.4.3", m_userName, null))
+            // ConnectByUsingPreviousSettings and the pause reconnect use the same m_chatVersion.
+            if (m_chatClient.Connect(m_appID, m_chatVersion, m_userName, null))
             {
                 Debug.Log(GetType().ToString() + ":INIT DONE");
                 m_initialized = true;
