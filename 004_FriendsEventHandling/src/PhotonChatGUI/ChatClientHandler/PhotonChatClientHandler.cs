@@ -432,7 +432,14 @@ namespace PhotonChatGUI.ChatClientHandler
                 // This shares the list reference, so later changes to m_allChannelUsers also show
                 // up in the backup.
                 m_allChannelUsersBackup = m_allChannelUsers;
-                m_chatClient.SetOnlineStatus(ChatUserStatus.Away);
+                if (m_chatClient != null)
+                {
+                    m_chatClient.SetOnlineStatus(ChatUserStatus.Away);
+                }
+            }
+            else if (m_chatClient != null)
+            {
+                m_chatClient.SetOnlineStatus(ChatUserStatus.Online);
             }
         }
 
