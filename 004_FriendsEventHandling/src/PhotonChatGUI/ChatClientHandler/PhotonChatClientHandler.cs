@@ -751,8 +751,8 @@ namespace PhotonChatGUI.ChatClientHandler
         }
 
         /// <summary>
-        /// Requires m_selectedChannel to be set, or reading its Name throws. The list is rebuilt in
-        /// place, so handlers holding the list from earlier events see the new contents.
+        /// With no selected channel yet the list is left empty. The list is rebuilt in place, so
+        /// handlers holding the list from earlier events see the new contents.
         /// </summary>
         internal void UpdateSelectedChannelUsers(bool sortByName = true)
         {
@@ -761,7 +761,7 @@ namespace PhotonChatGUI.ChatClientHandler
 
             for (int i = 0; i < m_allChannelUsers.Count; i++)
             {
-                if (m_allChannelUsers[i].inChannels.Contains(m_selectedChannel.Name))
+                if (m_selectedChannel != null && m_allChannelUsers[i].inChannels.Contains(m_selectedChannel.Name))
                 {
                     m_selectedChannelUsers.Add(m_allChannelUsers[i]);
                 }
