@@ -23,8 +23,8 @@ public class SoundManager : MonoBehaviour {
     float cleanupTimer;
     public List<AudioClip> soundEffectList;
 
-    private List<SoundClip> soundsPlaying;
-    private List<SoundClip> musicPlaying;
+    private List<SoundClip> soundsPlaying = new List<SoundClip>();
+    private List<SoundClip> musicPlaying = new List<SoundClip>();
 
     /// <summary>
     /// originalVolume is the level asked for by the caller. The level applied is originalVolume
@@ -75,8 +75,6 @@ public class SoundManager : MonoBehaviour {
         soundsMuted = PlayerPrefsX.GetBool("MuteSounds", false);
         soundVolume = PlayerPrefs.GetFloat("SoundVolume", 0.5f);
         musicVolume = PlayerPrefs.GetFloat("MusicVolume", 0.5f);
-        soundsPlaying = new List<SoundClip>();
-        musicPlaying = new List<SoundClip>();
 
         DontDestroyOnLoad(this);
         UpdateVolume();
@@ -126,7 +124,6 @@ public class SoundManager : MonoBehaviour {
         UpdateVolume();
     }
     public void UpdateVolume() {
-        // The lists are created in Start, so a call made before Start finds them null.
         if (soundsPlaying != null) {
             for (int i=0;i<soundsPlaying.Count;i++){
                 if (soundsPlaying[i].source != null)
