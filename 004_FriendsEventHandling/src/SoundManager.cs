@@ -479,15 +479,20 @@ public class SoundManager : MonoBehaviour {
                         // the end of the frame.
                         DestroyImmediate(soundsPlaying[i].source.gameObject.GetComponentInChildren<AudioSource>().gameObject);
                     }
-                    DestroyImmediate(soundsPlaying[i].source.gameObject);
+                    // The lookup above finds the source itself, so its object may be gone already.
+                    if (soundsPlaying[i].source != null) {
+                        DestroyImmediate(soundsPlaying[i].source.gameObject);
+                    }
 
                     soundsPlaying.RemoveAt(i);
                     Debug.Log("soundsPlaying id remove = " + i);
+                    i--;
                 }
 
             }else{
                 soundsPlaying.RemoveAt(i);
                 Debug.Log("soundsPlaying id remove = " + i);
+                i--;
             }
 
         }
