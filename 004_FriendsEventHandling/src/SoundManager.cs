@@ -396,6 +396,8 @@ public class SoundManager : MonoBehaviour {
             if(soundsPlaying[i].source != null){
                 // Sounds that are mid-fade are skipped so this does not fight the fade.
                 if(clipName == soundsPlaying[i].source.name && soundsPlaying[i].fade == false){
+                    // Kept as the asked level, so UpdateVolume goes on applying it.
+                    soundsPlaying[i].originalVolume = volume;
                     soundsPlaying[i].source.volume = volume * soundVolume;
                 }
             }
