@@ -241,6 +241,10 @@ public class SoundManager : MonoBehaviour {
             }
         }
 
+        // With no clip matched, the empty object is destroyed at once, as in Play and Play2DSound.
+        if (source.clip == null) {
+            Destroy(gameObject);
+        }
         UpdateVolume();
     }
 
