@@ -23,8 +23,8 @@ public class SoundManager : MonoBehaviour {
     float cleanupTimer;
     public List<AudioClip> soundEffectList;
 
-    private List<SoundClip> soundsPlaying;
-    private List<SoundClip> musicPlaying;
+    private List<SoundClip> soundsPlaying = new List<SoundClip>();
+    private List<SoundClip> musicPlaying = new List<SoundClip>();
 
     /// <summary>
     /// originalVolume is the level asked for by the caller. The level applied is originalVolume
@@ -75,8 +75,6 @@ public class SoundManager : MonoBehaviour {
         soundsMuted = PlayerPrefsX.GetBool("MuteSounds", false);
         soundVolume = PlayerPrefs.GetFloat("SoundVolume", 0.5f);
         musicVolume = PlayerPrefs.GetFloat("MusicVolume", 0.5f);
-        soundsPlaying = new List<SoundClip>();
-        musicPlaying = new List<SoundClip>();
 
         DontDestroyOnLoad(this);
         UpdateVolume();
@@ -126,7 +124,6 @@ public class SoundManager : MonoBehaviour {
         UpdateVolume();
     }
     public void UpdateVolume() {
-        // The lists are created in Start, so a call made before Start finds them null.
         if (soundsPlaying != null) {
             for (int i=0;i<soundsPlaying.Count;i++){
                 if (soundsPlaying[i].source != null)
@@ -244,6 +241,10 @@ public class SoundManager : MonoBehaviour {
             }
         }
 
+        // With no clip matched, the empty object is destroyed at once, as in Play and Play2DSound.
+        if (source.clip == null) {
+            Destroy(gameObject);
+        }
         UpdateVolume();
     }
 
@@ -399,6 +400,8 @@ public class SoundManager : MonoBehaviour {
             if(soundsPlaying[i].source != null){
                 // Sounds that are mid-fade are skipped so this does not fight the fade.
                 if(clipName == soundsPlaying[i].source.name && soundsPlaying[i].fade == false){
+                    // Kept as the asked level, so UpdateVolume goes on applying it.
+                    soundsPlaying[i].originalVolume = volume;
                     soundsPlaying[i].source.volume = volume * soundVolume;
                 }
             }
@@ -482,15 +485,20 @@ public class SoundManager : MonoBehaviour {
                         // the end of the frame.
                         DestroyImmediate(soundsPlaying[i].source.gameObject.GetComponentInChildren<AudioSource>().gameObject);
                     }
-                    DestroyImmediate(soundsPlaying[i].source.gameObject);
+                    // The lookup above finds the source itself, so its object may be gone already.
+                    if (soundsPlaying[i].source != null) {
+                        DestroyImmediate(soundsPlaying[i].source.gameObject);
+                    }
 
                     soundsPlaying.RemoveAt(i);
                     Debug.Log("soundsPlaying id remove = " + i);
+                    i--;
                 }
 
             }else{
                 soundsPlaying.RemoveAt(i);
                 Debug.Log("soundsPlaying id remove = " + i);
+                i--;
             }
 
         }

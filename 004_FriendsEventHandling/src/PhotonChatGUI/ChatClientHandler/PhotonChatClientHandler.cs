@@ -253,7 +253,7 @@ namespace PhotonChatGUI.ChatClientHandler
             }
         }
 
-        public bool InitClient(string username, List<string> channelsToJoin, string startChannel = "", int maxHistoryLenght = 48, string chatVersion = "1.0", List<string> friends = null, List<string> clanMembers = null)
+        public bool InitClient(string username, List<string> channelsToJoin, string startChannel = "", int maxHistoryLenght = 48, string chatVersion = "1.4.3", List<string> friends = null, List<string> clanMembers = null)
         {
             Debug.Log(GetType().ToString() + ":InitClient");
             Application.runInBackground = true;
@@ -305,10 +305,8 @@ namespace PhotonChatGUI.ChatClientHandler
                 }
             }
             test += "connect=";
-            // The first connect passes a fixed version string instead of chatVersion;
-            // ConnectByUsingPreviousSettings and the pause reconnect use m_chatVersion, so the two
-            // paths can connect with different versions.
-            if (m_chatClient.Connect(m_appID, "1.4.3", m_userName, null))
+            // ConnectByUsingPreviousSettings and the pause reconnect use the same m_chatVersion.
+            if (m_chatClient.Connect(m_appID, m_chatVersion, m_userName, null))
             {
                 Debug.Log(GetType().ToString() + ":INIT DONE");
                 m_initialized = true;
@@ -434,7 +432,14 @@ namespace PhotonChatGUI.ChatClientHandler
                 // This shares the list reference, so later changes to m_allChannelUsers also show
                 // up in the backup.
                 m_allChannelUsersBackup = m_allChannelUsers;
-                m_chatClient.SetOnlineStatus(ChatUserStatus.Away);
+                if (m_chatClient != null)
+                {
+                    m_chatClient.SetOnlineStatus(ChatUserStatus.Away);
+                }
+            }
+            else if (m_chatClient != null)
+            {
+                m_chatClient.SetOnlineStatus(ChatUserStatus.Online);
             }
         }
 
@@ -746,8 +751,8 @@ namespace PhotonChatGUI.ChatClientHandler
         }
 
         /// <summary>
-        /// Requires m_selectedChannel to be set, or reading its Name throws. The list is rebuilt in
-        /// place, so handlers holding the list from earlier events see the new contents.
+        /// With no selected channel yet the list is left empty. The list is rebuilt in place, so
+        /// handlers holding the list from earlier events see the new contents.
         /// </summary>
         internal void UpdateSelectedChannelUsers(bool sortByName = true)
         {
@@ -756,7 +761,7 @@ namespace PhotonChatGUI.ChatClientHandler
 
             for (int i = 0; i < m_allChannelUsers.Count; i++)
             {
-                if (m_allChannelUsers[i].inChannels.Contains(m_selectedChannel.Name))
+                if (m_selectedChannel != null && m_allChannelUsers[i].inChannels.Contains(m_selectedChannel.Name))
                 {
                     m_selectedChannelUsers.Add(m_allChannelUsers[i]);
                 }
