@@ -52,6 +52,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PaidBoosterIsChargedAndLocksTheVideoBooster()
+		{
+			Host host = TestHost.LoggedIn("boosted");
+			host.Run("click ShopButton");
+			host.Run("click StorePanel/WatchAdButton");
+			host.Run("click StorePanel/WatchAdButton");
+			AfterWonMatch(host);
+			host.Run("click SmallBooster");
+			string shown = host.Run("show");
+			Assert.Contains("RewardPanel/EarningsValue (790,270) \"288\"", shown);
+			Assert.Contains("RewardPanel/VideoBooster (240,180) \"Watch a video: +40%\" disabled", shown);
+			host.Run("click VideoBooster");
+			host.Run("click ContinueButton");
+			shown = host.Run("show");
+			Assert.Contains("MoneyPanel/Gold (1040,680) \"5288\"", shown);
+			Assert.Contains("MoneyPanel/Diamonds (1240,680) \"0\"", shown);
+		}
+
+		[Fact]
 		public void StorePurchaseIsRefusedAsUnpaid()
 		{
 			Host host = TestHost.LoggedIn("unpaid");

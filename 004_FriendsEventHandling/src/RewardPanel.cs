@@ -222,7 +222,7 @@ public class RewardPanel : MonoBehaviour {
 		if(!adWatched && !adsAvailable)
 			adsAvailable=GetAdsAvailable();
 
-		if(adsAvailable)
+		if(adsAvailable && !boosterUnlocked)
 		{
 			if(adsButtonCollider)adsButtonCollider.enabled=true;
 			if(adsButtonSprite)adsButtonSprite.color=Color.white;
