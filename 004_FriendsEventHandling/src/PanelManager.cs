@@ -189,7 +189,7 @@ public class PanelManager : MonoBehaviour
                 return;
         }
 
-        if (Account.Instance.GetVersionChecked() && Input.GetKeyDown(KeyCode.Escape))
+        if (Account.Instance.GetVersionChecked() && startPanel.activeSelf && !rating.gameObject.activeSelf && Account.Instance.currentErrorPopUp == null && Input.GetKeyDown(KeyCode.Escape))
             Application.Quit();
 
 		if (Account.Instance.currentErrorPopUp != null)
