@@ -81,6 +81,9 @@ namespace Game.Tests
 			Host host = TestHost.LoggedIn("gar_upgrade");
 			host.Run("click UpgradeButton");
 			Plan(host, "Fire", 1);
+			// One planned reload level previews the level after it: a shorter reload, a longer bar.
+			Plan(host, "Reload", 1);
+			Assert.Contains("ReloadUpgradeSlider (640,360) 0.67", host.Run("show"));
 			host.Run("click CancelButton");
 			Assert.Contains("FireMinus (490,540) \"-\" disabled", host.Run("show"));
 			Plan(host, "Armour", 2);

@@ -771,7 +771,7 @@ public class TankManager : MonoBehaviour
 				this.firePlusButton.isEnabled = false;
 				this.fireMinButton.SetState(UIButtonColor.State.Normal, true);
 				this.firePlusButton.SetState(UIButtonColor.State.Disabled, true);
-				this.reloadUpgradeSlider.value = this.maxFireRate / (num + this.selectedIncrement.GetFireRate());
+				this.reloadUpgradeSlider.value = this.maxFireRate / (num - this.selectedIncrement.GetFireRate());
 			}
 			this.reloadUpgradeLabel.text = Localization.Get("MaxLevel");
 		}
@@ -781,7 +781,7 @@ public class TankManager : MonoBehaviour
 			this.firePlusButton.isEnabled = true;
 			this.fireMinButton.SetState(UIButtonColor.State.Normal, true);
 			this.firePlusButton.SetState(UIButtonColor.State.Normal, true);
-			this.reloadUpgradeSlider.value = this.maxFireRate / (num + this.selectedIncrement.GetFireRate());
+			this.reloadUpgradeSlider.value = this.maxFireRate / (num - this.selectedIncrement.GetFireRate());
 			this.reloadUpgradeLabel.text = this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[2]).ToString();
 		}
 		else
