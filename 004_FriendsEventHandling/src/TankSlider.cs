@@ -115,6 +115,7 @@ public class TankSlider : MonoBehaviour {
 	public void SetPosition(int index) {
 		// Coroutines cannot start on an inactive object, so the call is skipped then.
 		if (gameObject.activeInHierarchy) {
+			select = index;
 			StopCoroutine("SnapToPosition");
 			StartCoroutine("SnapToPosition", -index * 3.0f);
 		}
