@@ -11,6 +11,7 @@ public class TankInfo : MonoBehaviour
 
     public Transform mTrans;
 	private int lastId = -1;
+	private bool lastLocked, lastBuy;
 
     // Tank properties
     public Tank Tank { get { return tank; } set { tank = value; } }
@@ -30,9 +31,9 @@ public class TankInfo : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Repaints only when the skin index changes. While the object is inactive, lastId stays
-		// behind, so the repaint runs once it becomes active.
-		if(currentId!=lastId && gameObject.activeSelf)
+		// Repaints when the skin index or the locked or buyable state changes. While the object is
+		// inactive, the last values stay behind, so the repaint runs once it becomes active.
+		if((currentId!=lastId || locked!=lastLocked || buy!=lastBuy) && gameObject.activeSelf)
 		{
 			MeshRenderer[] renderers = GetComponentsInChildren<MeshRenderer>();
 			for (int i = 0; i < renderers.Length ; i++)
@@ -55,6 +56,8 @@ public class TankInfo : MonoBehaviour
 			}
 			
 			lastId = currentId;
+			lastLocked = locked;
+			lastBuy = buy;
 		}
 	}
     
