@@ -72,11 +72,11 @@ public class MessageFade : MonoBehaviour {
 		//fade
 		if (fadeIN == true){
 			timer += Time.deltaTime;		
-			alpha = fadeInTime/(fadeInTime - timer);
+			alpha = timer/fadeInTime;
 			messageLabel.alpha = alpha;
 			messageBG.alpha = alpha;
 			
-			if (alpha >= 0f){
+			if (alpha >= 1f){
 				timer = 0f;
 				timer2 = 1f;
 				alpha = maxAlpha;
