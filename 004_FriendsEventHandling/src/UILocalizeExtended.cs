@@ -99,7 +99,11 @@ public class UILocalizeExtended : MonoBehaviour
 			if(label == null) return string.Empty;
 		}
 		
+		// The texts are built from the given keys; the component's own keys stay as they were.
+		List<string> ownKeys = this.keys;
+		this.keys = keys;
 		GetTexts();
+		this.keys = ownKeys;
 		
 		// With no texts or an empty format, the label is left unchanged and an empty string is
 		// returned.
