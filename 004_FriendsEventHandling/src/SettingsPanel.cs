@@ -92,7 +92,7 @@ public class SettingsPanel : MonoBehaviour {
 
 		qualitySlider.value = PlayerPrefs.GetFloat("GFXQualityValue", 0.5f);
 		// Maps the 0 to 1 slider to a quality level 1 to 5, e.g. 0.5 shows 3.
-		qualityLabel.text = "" + (qualitySlider.value * 4.0f + 1);
+		qualityLabel.text = "" + ((int)(qualitySlider.value * 4.0f + 1));
 		
 		effectsToggle.value     = PlayerPrefsX.GetBool("EffectsOn", true);
 
@@ -170,7 +170,7 @@ public class SettingsPanel : MonoBehaviour {
 			disableLeaving = PlayerPrefs.GetInt("TutorialCompleted", 0) == 0;
 
 			// Only looks the component up while the score panel is visible.
-			if(scorePanelScript == null && scorePanel.activeSelf) {
+			if(scorePanelScript == null && scorePanel != null && scorePanel.activeSelf) {
 				scorePanelScript = scorePanel.GetComponent<ScorePanel>();
 			}
 			if(scorePanelScript != null) {
