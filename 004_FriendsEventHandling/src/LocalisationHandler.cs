@@ -125,8 +125,9 @@ public class LocalisationHandler : MonoBehaviour {
 			
 			// Start Tutorial, in all levels but Tutorial Mission
 			int tutorialCompleted = PlayerPrefs.GetInt("TutorialCompleted", 0);
-			// A first language choice starts the tutorial, except in the TutorialMission scene.
-			if(tutorialCompleted == 0 && Application.loadedLevelName != "TutorialMission")
+			// A first language choice starts the tutorial, except in the TutorialMission scene or with
+			// no panel manager.
+			if(tutorialCompleted == 0 && Application.loadedLevelName != "TutorialMission" && panelManager != null)
 			{
 				panelManager.StartTutorial();
 			}
