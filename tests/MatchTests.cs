@@ -118,6 +118,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TeammatesBackInRadarRangeShowOnTheRadarAgain()
+		{
+			Host host = StartMatch("TeamBattle");
+			foreach (Bot b in Object.FindObjectsOfType<Bot>())
+				b.enabled = false;
+			Player player = Object.FindObjectOfType<Hud>()._Player;
+			Bot[] mates = Object.FindObjectsOfType<Bot>().Where(b => b.red == player.red).ToArray();
+			System.Action<float> place = distance =>
+			{
+				for (int i = 0; i < mates.Length; i++)
+					mates[i].transform.position = player.transform.position + new Vector3(distance, 0, 10 * i);
+			};
+			place(300);
+			host.Run("wait 0.5");
+			place(20);
+			host.Run("wait 0.5");
+			string friend = "spriteName = \"" + (player.red ? "RadarRedFriend" : "RadarBlueFriend") + "\"";
+			Assert.Equal(mates.Length, host.Run("find HudRadarDot").Split('\n').Count(l => l.Contains(friend)));
+		}
+
+		[Fact]
 		public void EnemyBaseHeldAloneChangesOwnerAndWinsTheBattle()
 		{
 			Host host = StartMatch("TeamBattle");

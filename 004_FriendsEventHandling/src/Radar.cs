@@ -169,6 +169,9 @@ public class Radar : MonoBehaviour {
             // get our own player if missing
             if(this.myPlayer == null && this.game != null) {
                 this.myPlayer = this.game.player;
+                if(this.myPlayer != null) {
+                    this.onRedTeam = this.myPlayer.red;
+                }
             }
 
             // update map material to match our position
@@ -191,7 +194,7 @@ public class Radar : MonoBehaviour {
                     // is dropped. The loop runs backwards over the player list.
                     for(int i = this.game.players.Count-1; i >= 0; --i) {
 
-                        if(radarID.ContainsKey(this.game.players[i].GetPlayerName())) {
+                        if(this.game.players[i].GetPlayerName() != null && radarID.ContainsKey(this.game.players[i].GetPlayerName())) {
                             Destroy(radarID[this.game.players[i].GetPlayerName()].gameObject);
                             radarID.Remove(this.game.players[i].GetPlayerName());
                         }
@@ -347,7 +350,7 @@ public class Radar : MonoBehaviour {
                         }
 
                         /* Update Player Textures*/
-                        if( this.game.players[i].life <= 0 && this.radarID.ContainsKey(this.game.players[i].GetPlayerName())
+                        if( this.game.players[i].life <= 0 && this.game.players[i].GetPlayerName() != null && this.radarID.ContainsKey(this.game.players[i].GetPlayerName())
                                 && !this.radarID[this.game.players[i].GetPlayerName()].GetDeath() )
                         {
                             // The GetDeath check above makes this run once per death. The timer
@@ -397,7 +400,7 @@ public class Radar : MonoBehaviour {
                                 this.radarID[this.game.players[i].GetPlayerName()].transform.localPosition = new Vector3(this.radarID[this.game.players[i].GetPlayerName()].transform.localPosition.x, this.radarID[this.game.players[i].GetPlayerName()].transform.localPosition.y,-2.2f); //Everything is on -2.1;
                                 this.radarID[this.game.players[i].GetPlayerName()].SetDepth(7);
                             }
-                        } else if( this.game.players[i].GetPlayerName() != null && this.radarID.ContainsKey(this.game.players[i].GetPlayerName()) && !this.radarID[this.game.players[i].GetPlayerName()].GetTextureSet()) {
+                        } else if(this.myPlayer != null && this.game.players[i].GetPlayerName() != null && this.radarID.ContainsKey(this.game.players[i].GetPlayerName()) && !this.radarID[this.game.players[i].GetPlayerName()].GetTextureSet()) {
                             if(this.myPlayer.red == this.game.players[i].red) {
                                 if (this.game.players[i].red) {
                                     this.radarID[this.game.players[i].GetPlayerName()].SetTexture("RadarRedFriend");
