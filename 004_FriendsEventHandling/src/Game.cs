@@ -1850,11 +1850,11 @@ public class Game : Bs
       {
         if (dmSpawns[i].GetComponent<Spawn>().SpawnResetTimer <= 0f)
         {
-          blueSpawns.Add(dmSpawns[i].GetComponent<Spawn>());
+          redSpawns.Add(dmSpawns[i].GetComponent<Spawn>());
         }
         else
         {
-          redSpawns.Add(dmSpawns[i].GetComponent<Spawn>());
+          blueSpawns.Add(dmSpawns[i].GetComponent<Spawn>());
         }
       }
       // Sorts the lobby players by spawn time, then the blue spawns by their reset time
@@ -2192,8 +2192,8 @@ public class Game : Bs
       // Count down the lobby player update timer.
       lobbyPlayerUpdateTimer -= Time.deltaTime;
       
-      // Reset the balance timer.
-      balanceTimer = 0f;
+      // Count the balance timer while the teams are uneven, else reset it.
+      balanceTimer = balanceCounter ? balanceTimer + Time.deltaTime : 0f;
       
       if (roundStarted)
       {
@@ -2244,7 +2244,7 @@ public class Game : Bs
         // Handle the account info for this match.
         Account.Instance.SetProgress(tmpProgress);
         Account.Instance.SetPlaytime((float)playTime);
-        Account.Instance.SetGametime(gameJoinTime - Time.timeSinceLevelLoad);
+        Account.Instance.SetGametime(Time.timeSinceLevelLoad - gameJoinTime);
       }
       
       // Spawn cooldowns are managed by the master client, or locally in singleplayer
