@@ -26,6 +26,10 @@ namespace Game.Tests
 			Assert.Contains("    teamBattle = True", host.Run("find Game"));
 			Assert.Contains("label UI Root/Hud/GamePanel/RedScore (560,690) \"0\"", shown);
 			Assert.Contains("tank online_ann/", shown);
+			// Alone in the room, the player's score line is a red team line.
+			host.Run("click MenuButton");
+			host.Run("wait 2");
+			Assert.Contains("    team = 1", host.Run("find RedLine"));
 		}
 
 		[Fact]

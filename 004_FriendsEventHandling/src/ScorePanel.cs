@@ -518,8 +518,8 @@ public class ScorePanel : MonoBehaviour {
                 go.transform.parent = deathMatchGrid.transform;
                 go.GetComponent<UIWidget>().SetDimensions((int)(dRightLine.GetComponent<UIWidget>().localSize.x), areaContainer.height / 6);
                 int calculatedAbsolute = (dCount - maxSide) * (areaContainer.height / 6);
-                go.GetComponent<UIWidget>().bottomAnchor.absolute = -(calculatedAbsolute + (dCount-6) * pixelBetweenElements);
-                go.GetComponent<UIWidget>().topAnchor.absolute = -(calculatedAbsolute + (dCount - 6) * pixelBetweenElements);
+                go.GetComponent<UIWidget>().bottomAnchor.absolute = -(calculatedAbsolute + (dCount - maxSide) * pixelBetweenElements);
+                go.GetComponent<UIWidget>().topAnchor.absolute = -(calculatedAbsolute + (dCount - maxSide) * pixelBetweenElements);
             }
             stats2[0][stats2[0].Count-1].id = dCount;
             dCount++;
@@ -581,7 +581,7 @@ public class ScorePanel : MonoBehaviour {
             int dutyCounter = 0;
             bool firstTime = true;
   
-            if (!game.deathMatch && stats2[0].Count != 0 && stats2[1].Count != 0)
+            if (!game.deathMatch && (stats2[0].Count != 0 || stats2[1].Count != 0))
             {
                 List<LobbyPlayer> sortedPlayers = game.lobbyPlayers;
                 sortedPlayers.Sort((LobbyPlayer a, LobbyPlayer b) =>
@@ -688,7 +688,7 @@ public class ScorePanel : MonoBehaviour {
             int dutyCounter = 0;
             bool firstTime = true;
 
-            if (!game.deathMatch && stats2[0].Count != 0 && stats2[1].Count != 0)
+            if (!game.deathMatch && (stats2[0].Count != 0 || stats2[1].Count != 0))
             {
                 List<BotDummy> sortedPlayers = game.botDummys;
                 sortedPlayers.Sort((BotDummy a, BotDummy b) =>
@@ -719,12 +719,12 @@ public class ScorePanel : MonoBehaviour {
                     {
                         if (firstTime && sortedPlayers[i].GetName() == "Player")
                         {
-                            stats2[0][redCounter].Setup(sortedPlayers[i].GetName(), sortedPlayers[i].GetKills(), sortedPlayers[i].GetDeaths(), -1, true);
+                            stats2[0][redCounter].Setup(sortedPlayers[i].GetName(), sortedPlayers[i].GetKills(), sortedPlayers[i].GetDeaths(), 1, true);
                             firstTime = false;
                         }
                         else
                         {
-                            stats2[0][redCounter].Setup(sortedPlayers[i].GetName(), sortedPlayers[i].GetKills(), sortedPlayers[i].GetDeaths(), -1, false);
+                            stats2[0][redCounter].Setup(sortedPlayers[i].GetName(), sortedPlayers[i].GetKills(), sortedPlayers[i].GetDeaths(), 1, false);
                         }
                         stats2[0][redCounter].petBot = sortedPlayers[i];
                         redCounter++;
@@ -733,12 +733,12 @@ public class ScorePanel : MonoBehaviour {
                     {
                         if (firstTime && sortedPlayers[i].GetName() == "Player")
                         {
-                            stats2[1][blueCounter].Setup(sortedPlayers[i].GetName(), sortedPlayers[i].GetKills(), sortedPlayers[i].GetDeaths(), -1, true);
+                            stats2[1][blueCounter].Setup(sortedPlayers[i].GetName(), sortedPlayers[i].GetKills(), sortedPlayers[i].GetDeaths(), 2, true);
                             firstTime = false;
                         }
                         else
                         {
-                            stats2[1][blueCounter].Setup(sortedPlayers[i].GetName(), sortedPlayers[i].GetKills(), sortedPlayers[i].GetDeaths(), -1, false);
+                            stats2[1][blueCounter].Setup(sortedPlayers[i].GetName(), sortedPlayers[i].GetKills(), sortedPlayers[i].GetDeaths(), 2, false);
                         }
                         stats2[1][blueCounter].petBot = sortedPlayers[i];
                         blueCounter++;
