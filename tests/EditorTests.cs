@@ -32,6 +32,9 @@ namespace Game.Tests
 			host.Run("click DefaultButton");
 			Assert.Contains("FireButton/Label (1163,171)", host.Run("show"));
 			Assert.Contains("width = 222", host.Run("find EditPanel/Layout/MoveButton"));
+			// A pinch whose first finger lands beside the move pad (not selecting it) resizes it too.
+			host.Run("pinch 100 131 160 400 0.5");
+			Assert.Contains("width = 264", host.Run("find EditPanel/Layout/MoveButton"));
 		}
 
 		[Fact]

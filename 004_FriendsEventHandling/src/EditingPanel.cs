@@ -277,6 +277,7 @@ public class EditingPanel : MonoBehaviour {
                 }
                 if (manipObj != null)
                 {
+                    attr = manipObj.GetComponent<EditingAttributes>();
                     point1 = GetTouchPos(0);
                     point2 = GetTouchPos(1);
                     startDist = Vector2.Distance(point1, point2);
