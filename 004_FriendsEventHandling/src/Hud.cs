@@ -599,7 +599,7 @@ public class Hud : Bs
 
         float angle = this.GetAngle(shooterPos);
 
-        hitIndicator.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, -angle));
+        hitIndicator.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, angle));
 
         hitIndicator.SetStartingPosition(shooterPos);
 
@@ -631,7 +631,7 @@ public class Hud : Bs
 
             {
 
-                this.hitIndicatorList.RemoveAt(i);
+                this.hitIndicatorList.RemoveAt(i--);
 
             }
 
