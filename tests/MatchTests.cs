@@ -118,6 +118,43 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABotThatSawThePlayerLosesSightOfItBehindABlock()
+		{
+			Host host = StartMatch("DeathMatch");
+			Bot bot = Object.FindObjectsOfType<Bot>().First();
+			foreach (Bot b in Object.FindObjectsOfType<Bot>())
+				b.enabled = b == bot;
+			Player player = Object.FindObjectOfType<Hud>()._Player;
+			player.life = player.initialHealth = 1000;
+			FieldInfo onSight = typeof(Bot).GetField("enemyOnSight", BindingFlags.NonPublic | BindingFlags.Instance);
+			// The cannon's collider is off, as the game keeps it on a living tank (Player.ResetPlayerTank):
+			// the stand-in's box would lie on the bot's line of sight.
+			bot.GetComponentsInChildren<BoxCollider>().First(c => c.name == "cannon").enabled = false;
+			bot.enemy = player;
+			// The bot holds still at (-20, 0, -45) while the player drives a unit a frame through the
+			// points given and stays at the last; the bot checks its sight within two seconds.
+			System.Func<Vector3[], bool> seesPlayerAfter = route =>
+			{
+				Vector3 at = player.transform.position;
+				foreach (Vector3 to in route)
+					for (int i = 0, frames = 75 + (int)(to - at).magnitude; i < frames; i++)
+					{
+						at = Vector3.MoveTowards(at, to, 1f);
+						bot.transform.position = new Vector3(-20, 0, -45);
+						player.transform.position = at;
+						bot.rigidbody.velocity = player.rigidbody.velocity = Vector3.zero;
+						host.Run("wait 0.03");
+					}
+				return (bool)onSight.GetValue(bot);
+			};
+
+			player.transform.position = new Vector3(0, 0, -45);
+			Assert.True(seesPlayerAfter(new[] { new Vector3(0, 0, -45) }));
+			// Behind the block at (-20, 3, -20).
+			Assert.False(seesPlayerAfter(new[] { new Vector3(0, 0, 5), new Vector3(-20, 0, 5) }));
+		}
+
+		[Fact]
 		public void EnemyBaseHeldAloneChangesOwnerAndWinsTheBattle()
 		{
 			Host host = StartMatch("TeamBattle");

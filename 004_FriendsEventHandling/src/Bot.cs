@@ -480,10 +480,11 @@ public class Bot : Shared, IComparer<Bs>
                 if (enemy != null)
                 {
                     losTimer -= baseTimer;
-                    // A hit on something else leaves enemyOnSight unchanged; it is set false only
-                    // when the line hits nothing.
+                    // The enemy is on sight only when the line's first hit is one of its colliders;
+                    // a hit on anything else, or no hit, sets enemyOnSight false.
                     if (Physics.Linecast(position + new Vector3(0, 1.0f, 0), targetPos + new Vector3(0, 1.0f, 0), out hit))
                     {
+                        enemyOnSight = false;
                         // Loop all the colliders to find out if we have a valid target on sight
                         Collider[] list = enemy.GetComponentsInChildren<Collider>();
                         for (int i = list.Length - 1; i >= 0; --i)
