@@ -812,7 +812,7 @@ public class Bot : Shared, IComparer<Bs>
         List<Vector3> newRoute = new List<Vector3>();
 
         // Calculate Start node F
-        start.CalculateF(end.position.x, end.position.y);
+        start.CalculateF(end.position.x, end.position.z);
         openNodes.Add(start);
 
         // Loop until you have a valid path or no nodes left to test
@@ -858,10 +858,9 @@ public class Bot : Shared, IComparer<Bs>
                     // Ignore if is already closed
                     continue;
 
-                // Edge cost is measured from the bot's position, not from currentNode, and
-                // truncated to an int.
-                float x = adjacentNode.position.x - position.x, y = adjacentNode.position.y - position.y;
-                float tempVal = x * x + y * y;
+                // Edge cost is the squared ground distance from currentNode, truncated to an int.
+                float x = adjacentNode.position.x - currentNode.position.x, z = adjacentNode.position.z - currentNode.position.z;
+                float tempVal = x * x + z * z;
 
                 int cost = (int)tempVal;
 
@@ -885,7 +884,7 @@ public class Bot : Shared, IComparer<Bs>
                 // Set the path linking, G and F values
                 adjacentNode.parentNode = currentNode;
                 adjacentNode.SetG(tempG);
-                adjacentNode.CalculateF(end.position.x, end.position.y);
+                adjacentNode.CalculateF(end.position.x, end.position.z);
             }
         }
 

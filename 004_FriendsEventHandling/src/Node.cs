@@ -65,13 +65,13 @@ public class Node : Bs
 	}
 
 	/// <summary>
-	/// F is G plus the estimate to the goal at (x, y), measured like the step costs of Bot.FindPath:
-	/// the squared distance over x and y.
+	/// F is G plus the estimate to the goal at (x, z), measured like the step costs of Bot.FindPath:
+	/// the squared distance over the ground, x and z.
 	/// </summary>
-	public void CalculateF(float x, float y)
+	public void CalculateF(float x, float z)
 	{
-		float dx = x - position.x, dy = y - position.y;
-		f = g + dx * dx + dy * dy;
+		float dx = x - position.x, dz = z - position.z;
+		f = g + dx * dx + dz * dz;
 	}
 
 	public float GetF()
