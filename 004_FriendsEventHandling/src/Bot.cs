@@ -755,7 +755,7 @@ public class Bot : Shared, IComparer<Bs>
             {
                 // Fires only if no level geometry lies between the points 3 units above, checking
                 // up to 2 units short of the enemy and at least 1 unit.
-                if (!Physics.Raycast(position + new Vector3(0, 3, 0), enemy.position - position + new Vector3(0, 3, 0),
+                if (!Physics.Raycast(position + new Vector3(0, 3, 0), enemy.position - position,
                     Mathf.Max(1.0f, (enemy.position - position).magnitude - 2.0f), LevelMask))
                 {
                     Shoot();

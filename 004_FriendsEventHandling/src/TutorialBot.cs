@@ -268,9 +268,9 @@ public class TutorialBot : Shared {
 			
 			
 			if (Time.time - lastTimeShoot > fireRate && (enemy.position - position).magnitude <= (fireRange * 5)) {
-				// Fires only when nothing on LevelMask lies on a ray from 3 units above the bot
-				// toward the player.
-				if (!Physics.Raycast(position + Vector3.up * 3f, (enemy.position - position) + Vector3.up * 3f, Mathf.Max(1f, (enemy.position - position).magnitude - 2f), LevelMask)) {
+				// Fires only when nothing on LevelMask lies on the line between the points 3 units
+				// above the bot and the player.
+				if (!Physics.Raycast(position + Vector3.up * 3f, (enemy.position - position), Mathf.Max(1f, (enemy.position - position).magnitude - 2f), LevelMask)) {
 					Shoot();
 					PlayerSpotted(GetBotID(), true);
 					// Random.Range with ints 0 and 1 always returns 0, so the next shot waits
