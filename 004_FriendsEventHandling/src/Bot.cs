@@ -677,7 +677,7 @@ public class Bot : Shared, IComparer<Bs>
             float yAngle = 0.0f;
             var aqT = rot.eulerAngles;
             // Rotation
-            yAngle = -Mathf.DeltaAngle(transform.up.y, Mathf.LerpAngle(transform.up.y, aqT.y - Quaternion.LookRotation(targetDirection).eulerAngles.y, (Time.deltaTime * 1f)));
+            yAngle = -Mathf.DeltaAngle(0.0f, Mathf.LerpAngle(0.0f, aqT.y - Quaternion.LookRotation(targetDirection).eulerAngles.y, (Time.deltaTime * 1f)));
 
             this.transform.Rotate(0f, yAngle, 0f);
 
@@ -760,8 +760,8 @@ public class Bot : Shared, IComparer<Bs>
                 {
                     Shoot();
                     PlayerSpotted(GetBotID(), true);
-                    // Random.Range(int, int) excludes the upper bound, so this always adds 0.
-                    lastTimeShoot = Time.time + UnityEngine.Random.Range(0, 1);
+                    // A random delay of up to a second is added to the next reload.
+                    lastTimeShoot = Time.time + UnityEngine.Random.Range(0.0f, 1.0f);
                 }
             }
             else

@@ -216,7 +216,7 @@ public class TutorialBot : Shared {
 			Stabilize();
 			float targetAngle = 0;
 			Vector3 rot1 = this.rot.eulerAngles;
-			targetAngle = -Mathf.DeltaAngle(transform.up.y, Mathf.LerpAngle(transform.up.y, rot1.y - (Quaternion.LookRotation (t).eulerAngles).y, Time.deltaTime * 1f));
+			targetAngle = -Mathf.DeltaAngle(0f, Mathf.LerpAngle(0f, rot1.y - (Quaternion.LookRotation (t).eulerAngles).y, Time.deltaTime * 1f));
 			transform.Rotate(0f, targetAngle, 0f);
 		}
 	}
@@ -273,9 +273,8 @@ public class TutorialBot : Shared {
 				if (!Physics.Raycast(position + Vector3.up * 3f, (enemy.position - position), Mathf.Max(1f, (enemy.position - position).magnitude - 2f), LevelMask)) {
 					Shoot();
 					PlayerSpotted(GetBotID(), true);
-					// Random.Range with ints 0 and 1 always returns 0, so the next shot waits
-					// exactly fireRate.
-					lastTimeShoot = Time.time + Random.Range(0, 1);
+					// The next shot waits fireRate plus a random delay of up to a second.
+					lastTimeShoot = Time.time + Random.Range(0f, 1f);
 				}
 			}
 			else
