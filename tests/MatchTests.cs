@@ -155,6 +155,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AimingAtTheSkyKeepsTheGunFiring()
+		{
+			Host host = StartMatch("DeathMatch");
+			foreach (Bot b in Object.FindObjectsOfType<Bot>())
+				b.enabled = false;
+			Player player = Object.FindObjectOfType<Hud>()._Player;
+			// Looking up over the walls the sight's ray hits nothing.
+			string shown = host.Run("drag 800 300 800 600 1") + host.Run("click FireButton");
+			float shot = player.lastTimeShoot;
+			shown += host.Run("wait " + (player.fireRate + 0.5f).ToString(System.Globalization.CultureInfo.InvariantCulture)) + host.Run("click FireButton");
+			Assert.DoesNotContain("Exception", shown);
+			Assert.True(player.lastTimeShoot > shot);
+		}
+
+		[Fact]
 		public void EnemyBaseHeldAloneChangesOwnerAndWinsTheBattle()
 		{
 			Host host = StartMatch("TeamBattle");

@@ -791,12 +791,12 @@ public class Player : Shared
 		
 		
 		Shared	targ = null;
-		if(hit.collider != null && hit.collider.transform.root.GetComponent<Shared>() != null && hit.collider.transform.root.GetComponent<Shared>() != targetedTank || targetedTank == null)
+		if(hit.collider != null && (hit.collider.transform.root.GetComponent<Shared>() != null && hit.collider.transform.root.GetComponent<Shared>() != targetedTank || targetedTank == null))
 		{
 			targetedTank = hit.collider.transform.root.GetComponent<Shared>();
 			targ = targetedTank;
 		}
-		else
+		else if(hit.collider != null)
 		{
 			targ = hit.collider.transform.root.GetComponent<Shared>();
 		}
@@ -810,7 +810,7 @@ public class Player : Shared
 			hit.collider.GetComponent<TutorialObject>().engaged = true;
 		}
 
-		if(targetedTank != null && targetedTank != this && hit.collider.name != "Camera")
+		if(targetedTank != null && targetedTank != this && (hit.collider == null || hit.collider.name != "Camera"))
 		{
 			if(targ != null)
 			{
@@ -818,7 +818,7 @@ public class Player : Shared
 				{
 					photonView.RPC ("PlayerSpotted", PhotonTargets.All, targetedTank.photonView.viewID, true);
 				}
-				else
+				else if(!PhotonNetwork.connected)
 				{
 					PlayerSpotted (targetedTank.GetBotID(), true);
 				}
