@@ -170,6 +170,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCameraMovedOutOfABlockStaysOut()
+		{
+			Host host = StartMatch("DeathMatch");
+			foreach (Bot b in Object.FindObjectsOfType<Bot>())
+				b.enabled = false;
+			Player player = Object.FindObjectOfType<Hud>()._Player;
+			CameraTrigger trigger = player.GetComponentInChildren<CameraTrigger>();
+			// The tank looks north just right of the block at (20, 3, 20) (x 15 to 25): the third-person
+			// camera, 11 units behind, runs into the block's edge and moves out towards the tank.
+			player.SetCamRot(Vector3.zero);
+			player.transform.position = new Vector3(25.1f, 0, 33);
+			host.Run("wait 1");
+			// Out again, it looks back one unit towards the block's side, finds the block and stays out.
+			for (int i = 0; i < 30; i++)
+			{
+				host.Run("wait 0.03");
+				Assert.False(trigger.colliding);
+			}
+		}
+
+		[Fact]
 		public void EnemyBaseHeldAloneChangesOwnerAndWinsTheBattle()
 		{
 			Host host = StartMatch("TeamBattle");

@@ -82,7 +82,7 @@ public class CameraTrigger : MonoBehaviour
                 if (hit.collider == null || hit.collider != otherCollider ||
                     hit.distance * hit.distance >= (transform.position - transform.parent.position).sqrMagnitude)
                 {
-                    colliderLocalPos = transform.InverseTransformPoint(collider.transform.position);
+                    colliderLocalPos = transform.InverseTransformPoint(otherCollider.transform.position);
                     lastCollider = otherCollider;
                     colliding = false;
                     movingToOriginal = true;
