@@ -19,9 +19,7 @@ public class CenterCamera : MonoBehaviour {
     {
         player = (Player)FindObjectOfType(typeof(Player));
         originalRotation = player.camT.GetChild(0).transform.localRotation;
-        // Writes the Euler Y in degrees into the quaternion's y, so originalRotation is not a true
-        // rotation until SetStartingRotation replaces it.
-        originalRotation.y = player.camT.GetChild(0).transform.localRotation.eulerAngles.y;
+        originalRotationY = player.camT.GetChild(0).transform.localRotation.eulerAngles.y;
         hud = (Hud)FindObjectOfType(typeof(Hud));
 	}
 	
@@ -50,7 +48,7 @@ public class CenterCamera : MonoBehaviour {
             fraction += Time.deltaTime;
             // Lerp from the start rotation to identity over fraction from 0 to 1.
             player.thirdRotPoint.parent.transform.rotation = Quaternion.Lerp(originalRotation, Quaternion.Euler(new Vector3(0, 0, 0)),fraction);
-            player.SetCamRot(new Vector3(player.GetCamRot().x, player.thirdRotPoint.parent.transform.localRotation.y, player.GetCamRot().z));
+            player.SetCamRot(new Vector3(player.GetCamRot().x, player.thirdRotPoint.parent.transform.localRotation.eulerAngles.y, player.GetCamRot().z));
         }
 	}
 
