@@ -48,7 +48,9 @@ public class MoveTrack : Bs {
 				if (currentTTIdx<0) {
 					currentTTIdx = _Game.trackTextures.Length-1;
 				}
-				renderer.material.mainTexture = _Game.trackTextures[currentTTIdx];
+				if (renderer != null) {
+					renderer.material.mainTexture = _Game.trackTextures[currentTTIdx];
+				}
 				float tt = 0.3f/speed;
 				if (tt>0.8f) {
 					tt = 0.8f;
