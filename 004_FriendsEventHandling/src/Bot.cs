@@ -480,10 +480,11 @@ public class Bot : Shared, IComparer<Bs>
                 if (enemy != null)
                 {
                     losTimer -= baseTimer;
-                    // A hit on something else leaves enemyOnSight unchanged; it is set false only
-                    // when the line hits nothing.
+                    // The enemy is on sight only when the line's first hit is one of its colliders;
+                    // a hit on anything else, or no hit, sets enemyOnSight false.
                     if (Physics.Linecast(position + new Vector3(0, 1.0f, 0), targetPos + new Vector3(0, 1.0f, 0), out hit))
                     {
+                        enemyOnSight = false;
                         // Loop all the colliders to find out if we have a valid target on sight
                         Collider[] list = enemy.GetComponentsInChildren<Collider>();
                         for (int i = list.Length - 1; i >= 0; --i)
@@ -676,7 +677,7 @@ public class Bot : Shared, IComparer<Bs>
             float yAngle = 0.0f;
             var aqT = rot.eulerAngles;
             // Rotation
-            yAngle = -Mathf.DeltaAngle(transform.up.y, Mathf.LerpAngle(transform.up.y, aqT.y - Quaternion.LookRotation(targetDirection).eulerAngles.y, (Time.deltaTime * 1f)));
+            yAngle = -Mathf.DeltaAngle(0.0f, Mathf.LerpAngle(0.0f, aqT.y - Quaternion.LookRotation(targetDirection).eulerAngles.y, (Time.deltaTime * 1f)));
 
             this.transform.Rotate(0f, yAngle, 0f);
 
@@ -754,13 +755,13 @@ public class Bot : Shared, IComparer<Bs>
             {
                 // Fires only if no level geometry lies between the points 3 units above, checking
                 // up to 2 units short of the enemy and at least 1 unit.
-                if (!Physics.Raycast(position + new Vector3(0, 3, 0), enemy.position - position + new Vector3(0, 3, 0),
+                if (!Physics.Raycast(position + new Vector3(0, 3, 0), enemy.position - position,
                     Mathf.Max(1.0f, (enemy.position - position).magnitude - 2.0f), LevelMask))
                 {
                     Shoot();
                     PlayerSpotted(GetBotID(), true);
-                    // Random.Range(int, int) excludes the upper bound, so this always adds 0.
-                    lastTimeShoot = Time.time + UnityEngine.Random.Range(0, 1);
+                    // A random delay of up to a second is added to the next reload.
+                    lastTimeShoot = Time.time + UnityEngine.Random.Range(0.0f, 1.0f);
                 }
             }
             else
@@ -811,7 +812,7 @@ public class Bot : Shared, IComparer<Bs>
         List<Vector3> newRoute = new List<Vector3>();
 
         // Calculate Start node F
-        start.CalculateF(end.position.x, end.position.y);
+        start.CalculateF(end.position.x, end.position.z);
         openNodes.Add(start);
 
         // Loop until you have a valid path or no nodes left to test
@@ -857,10 +858,9 @@ public class Bot : Shared, IComparer<Bs>
                     // Ignore if is already closed
                     continue;
 
-                // Edge cost is measured from the bot's position, not from currentNode, and
-                // truncated to an int.
-                float x = adjacentNode.position.x - position.x, y = adjacentNode.position.y - position.y;
-                float tempVal = x * x + y * y;
+                // Edge cost is the squared ground distance from currentNode, truncated to an int.
+                float x = adjacentNode.position.x - currentNode.position.x, z = adjacentNode.position.z - currentNode.position.z;
+                float tempVal = x * x + z * z;
 
                 int cost = (int)tempVal;
 
@@ -884,7 +884,7 @@ public class Bot : Shared, IComparer<Bs>
                 // Set the path linking, G and F values
                 adjacentNode.parentNode = currentNode;
                 adjacentNode.SetG(tempG);
-                adjacentNode.CalculateF(end.position.x, end.position.y);
+                adjacentNode.CalculateF(end.position.x, end.position.z);
             }
         }
 

@@ -216,7 +216,7 @@ public class TutorialBot : Shared {
 			Stabilize();
 			float targetAngle = 0;
 			Vector3 rot1 = this.rot.eulerAngles;
-			targetAngle = -Mathf.DeltaAngle(transform.up.y, Mathf.LerpAngle(transform.up.y, rot1.y - (Quaternion.LookRotation (t).eulerAngles).y, Time.deltaTime * 1f));
+			targetAngle = -Mathf.DeltaAngle(0f, Mathf.LerpAngle(0f, rot1.y - (Quaternion.LookRotation (t).eulerAngles).y, Time.deltaTime * 1f));
 			transform.Rotate(0f, targetAngle, 0f);
 		}
 	}
@@ -268,14 +268,13 @@ public class TutorialBot : Shared {
 			
 			
 			if (Time.time - lastTimeShoot > fireRate && (enemy.position - position).magnitude <= (fireRange * 5)) {
-				// Fires only when nothing on LevelMask lies on a ray from 3 units above the bot
-				// toward the player.
-				if (!Physics.Raycast(position + Vector3.up * 3f, (enemy.position - position) + Vector3.up * 3f, Mathf.Max(1f, (enemy.position - position).magnitude - 2f), LevelMask)) {
+				// Fires only when nothing on LevelMask lies on the line between the points 3 units
+				// above the bot and the player.
+				if (!Physics.Raycast(position + Vector3.up * 3f, (enemy.position - position), Mathf.Max(1f, (enemy.position - position).magnitude - 2f), LevelMask)) {
 					Shoot();
 					PlayerSpotted(GetBotID(), true);
-					// Random.Range with ints 0 and 1 always returns 0, so the next shot waits
-					// exactly fireRate.
-					lastTimeShoot = Time.time + Random.Range(0, 1);
+					// The next shot waits fireRate plus a random delay of up to a second.
+					lastTimeShoot = Time.time + Random.Range(0f, 1f);
 				}
 			}
 			else
