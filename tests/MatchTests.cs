@@ -14,6 +14,15 @@ namespace Game.Tests
 			return TestHost.StartMatch(TestHost.Start(TestHost.EnglishTutorialDone), mode);
 		}
 
+		/// <summary>A match whose bots all stand still; its player.</summary>
+		static Player StillBotsMatch(string mode, out Host host)
+		{
+			host = StartMatch(mode);
+			foreach (Bot b in Object.FindObjectsOfType<Bot>())
+				b.enabled = false;
+			return Object.FindObjectOfType<Hud>()._Player;
+		}
+
 		/// <summary>Runs the match frame by frame until it is decided (Game.win).</summary>
 		static void WaitForResult(Host host, System.Func<bool> won)
 		{
@@ -120,10 +129,8 @@ namespace Game.Tests
 		[Fact]
 		public void TeammatesBackInRadarRangeShowOnTheRadarAgain()
 		{
-			Host host = StartMatch("TeamBattle");
-			foreach (Bot b in Object.FindObjectsOfType<Bot>())
-				b.enabled = false;
-			Player player = Object.FindObjectOfType<Hud>()._Player;
+			Host host;
+			Player player = StillBotsMatch("TeamBattle", out host);
 			Bot[] mates = Object.FindObjectsOfType<Bot>().Where(b => b.red == player.red).ToArray();
 			System.Action<float> place = distance =>
 			{
@@ -178,10 +185,8 @@ namespace Game.Tests
 		[Fact]
 		public void AimingAtTheSkyKeepsTheGunFiring()
 		{
-			Host host = StartMatch("DeathMatch");
-			foreach (Bot b in Object.FindObjectsOfType<Bot>())
-				b.enabled = false;
-			Player player = Object.FindObjectOfType<Hud>()._Player;
+			Host host;
+			Player player = StillBotsMatch("DeathMatch", out host);
 			// Looking up over the walls the sight's ray hits nothing.
 			string shown = host.Run("drag 800 300 800 600 1") + host.Run("click FireButton");
 			float shot = player.lastTimeShoot;
@@ -193,10 +198,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheCameraMovedOutOfABlockStaysOut()
 		{
-			Host host = StartMatch("DeathMatch");
-			foreach (Bot b in Object.FindObjectsOfType<Bot>())
-				b.enabled = false;
-			Player player = Object.FindObjectOfType<Hud>()._Player;
+			Host host;
+			Player player = StillBotsMatch("DeathMatch", out host);
 			CameraTrigger trigger = player.GetComponentInChildren<CameraTrigger>();
 			// The tank looks north just right of the block at (20, 3, 20) (x 15 to 25): the third-person
 			// camera, 11 units behind, runs into the block's edge and moves out towards the tank.
