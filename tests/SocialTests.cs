@@ -134,8 +134,10 @@ namespace Game.Tests
 		{
 			Host host = Friends("soc_una", "soc_val");
 			host.Run("click Notification0");
+			// A later friends update (the friend blocked) keeps the notification.
+			host.Run("click 2soc_una/BlockButton");
 			Assert.Contains("FriendNotifications/Notification0 (840,610) \"soc_una is your friend now.\"", host.Run("show"));
-			host.Run("click Notification0/RemoveButton");
+			Assert.DoesNotContain("[exception]", host.Run("click Notification0/RemoveButton"));
 			Assert.DoesNotContain("FriendNotifications/Notification0", host.Run("show"));
 		}
 

@@ -15,6 +15,8 @@ public class FRNotificationHandler : MonoBehaviour
     List<FRNotificationPopUp> m_popUps = new StackList<FRNotificationPopUp>();
 
     bool m_ReadingState;
+    // The user whose answers the list holds.
+    string m_user;
 
     [SerializeField]
     UIGrid m_grid;
@@ -49,11 +51,14 @@ public class FRNotificationHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// The answers to the player's requests in the friends update become the notifications.
+    /// The answers to the player's requests in the friends update become the notifications. The
+    /// server gives each answer once, so the player's earlier ones stay until removed, and the
+    /// pop-ups shown are laid out again to match the list.
     /// </summary>
     void ListenFriendsUpdated(ref AccountFriendsUpdatedEvent e)
     {
-        List<FriendNotification> answers = new List<FriendNotification>();
+        List<FriendNotification> answers = m_user == Account.Instance.userName ? m_notificationInfos : new List<FriendNotification>();
+        m_user = Account.Instance.userName;
         for (int i = 0; i < e.notifications.Count; i++)
         {
             FriendNotification notification = e.notifications[i] as FriendNotification;
@@ -63,6 +68,10 @@ public class FRNotificationHandler : MonoBehaviour
             }
         }
         SetNotificationInfo(answers);
+        if (m_popUps.Count > 0)
+        {
+            SetReadingView();
+        }
     }
     #endregion Unity Methods
 
