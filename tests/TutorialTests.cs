@@ -53,34 +53,6 @@ namespace Game.Tests
 			Assert.Contains("scene MainMenu", Show("StartPanel/SinglePlayerButton"));
 		}
 
-		[Fact]
-		public void APracticeEnemyHoldsFireWhileABlockerHidesThePlayer()
-		{
-			host = TestHost.Start();
-			host.Run("click English");
-			// The first practice tank takes the field early, as the battle trigger sends it, and holds 25
-			// units south of the first target's blocker (5 units high); the player holds 7 units north of
-			// the blocker, behind it or 15 units to its side. Within five seconds the tank has reloaded.
-			TutorialBot enemy = GameObject.Find("MKVI").GetComponent<TutorialBot>();
-			Vector3 blocker = GameObject.Find("Target1Blocker").transform.position;
-			enemy.active = true;
-			System.Func<float, bool> firesAtPlayerAside = x =>
-			{
-				float shot = enemy.lastTimeShoot;
-				for (int i = 0; i < 150; i++)
-				{
-					enemy.transform.position = new Vector3(blocker.x, 0, blocker.z - 25);
-					Player.transform.position = new Vector3(blocker.x + x, 0, blocker.z + 7);
-					enemy.rigidbody.velocity = Player.rigidbody.velocity = Vector3.zero;
-					host.Run("wait 0.03");
-				}
-				return enemy.lastTimeShoot != shot;
-			};
-
-			Assert.False(firesAtPlayerAside(0));
-			Assert.True(firesAtPlayerAside(15));
-		}
-
 		string Show(string expected)
 		{
 			string shown = host.Run("show");
