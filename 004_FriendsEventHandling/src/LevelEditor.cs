@@ -25,12 +25,11 @@ public class LevelEditor : Bs {
                         , out hit                               ,
                         1000f                          
         )                                                       ) {
-            // The patch stays inside the maps, so at the border it is no longer centred.
-            int cx = Mathf.Clamp((int) (hit.textureCoord.x * data.heightmapWidth), sz/2, data.heightmapWidth - sz + sz/2)    ;
-            int cy = Mathf.Clamp((int) (hit.textureCoord.y * data.heightmapHeight), sz/2, data.heightmapHeight - sz + sz/2) ;
+            int cx = Centre(hit.textureCoord.x, data.heightmapWidth, sz)   ;
+            int cy = Centre(hit.textureCoord.y, data.heightmapHeight, sz)  ;
             // The alphamap has a resolution of its own, so the same spot has other samples there.
-            int ax = Mathf.Clamp((int) (hit.textureCoord.x * data.alphamapWidth), sz/2, data.alphamapWidth - sz + sz/2)     ;
-            int ay = Mathf.Clamp((int) (hit.textureCoord.y * data.alphamapHeight), sz/2, data.alphamapHeight - sz + sz/2)   ;
+            int ax = Centre(hit.textureCoord.x, data.alphamapWidth, sz)    ;
+            int ay = Centre(hit.textureCoord.y, data.alphamapHeight, sz)   ;
 
             // The patch is centred on the hit sample; with sz 4 it covers cx-2 to cx+1.
             float[,] holt = data.GetHeights(cx-sz/2, cy-sz/2, sz, sz)     ;
@@ -56,6 +55,13 @@ public class LevelEditor : Bs {
             data.SetAlphamaps(ax-sz/2, ay-sz/2, texts);
             FixDirty(data) ;
         }
+    }
+    /// <summary>
+    /// The sample under coord (0 to 1) of a map of that resolution, kept so that the sz by sz patch
+    /// around it stays inside the map; at the border the patch is no longer centred.
+    /// </summary>
+    static int Centre(float coord, int resolution, int sz)           {
+        return Mathf.Clamp((int) (coord * resolution), sz/2, resolution - sz + sz/2);
     }
     /// <summary>
     /// Calls the non-public SetBasemapDirty through reflection so the basemap reflects the new
