@@ -574,12 +574,12 @@ public class TankManager : MonoBehaviour
 		this.tankPurchaseLabel.text = string.Empty + this.selectedTank.Cost;
 		if (!Account.Instance.GetSinglePlayer() && !this.selected.Buy)
 		{
-			this.damagePrevSlider.value = (this.selected.Tank.FireDamage + (float)this.selectedTank.DamageUpgrade * this.selectedIncrement.GetDamage()) / this.maxFireDamage;
-			this.armourPrevSlider.value = (this.selected.Tank.Armor + (float)this.selectedTank.ArmorUpgrade * this.selectedIncrement.GetArmor()) / this.maxArmor;
-			this.reloadPrevSlider.value = this.maxFireRate / (this.selected.Tank.FireRate - (float)this.selectedTank.FireRateUpgrade * this.selectedIncrement.GetFireRate());
-			this.speedPrevSlider.value = (this.selected.Tank.MaxSpeed + (float)this.selectedTank.SpeedUpgrade * this.selectedIncrement.GetSpeed()) / this.maxMaxSpeed;
-			float num = this.selected.Tank.Power / this.selected.Tank.Weight * 2f * this.selected.Tank.TankRotationSpeed;
-			this.mobilityPrevSlider.value = (num + (float)this.selectedTank.MobilityUpgrade * this.selectedIncrement.GetMobility()) / this.maxMobility;
+			this.damagePrevSlider.value = (this.selected.Tank.FireDamage + this.selectedTank.DamageUpgrade * this.selectedIncrement.GetDamage()) / this.maxFireDamage;
+			this.armourPrevSlider.value = (this.selected.Tank.Armor + this.selectedTank.ArmorUpgrade * this.selectedIncrement.GetArmor()) / this.maxArmor;
+			this.reloadPrevSlider.value = this.maxFireRate / (this.selected.Tank.FireRate - this.selectedTank.FireRateUpgrade * this.selectedIncrement.GetFireRate());
+			this.speedPrevSlider.value = (this.selected.Tank.MaxSpeed + this.selectedTank.SpeedUpgrade * this.selectedIncrement.GetSpeed()) / this.maxMaxSpeed;
+			float mobility = this.selected.Tank.Power / this.selected.Tank.Weight * 2f * this.selected.Tank.TankRotationSpeed;
+			this.mobilityPrevSlider.value = (mobility + this.selectedTank.MobilityUpgrade * this.selectedIncrement.GetMobility()) / this.maxMobility;
 		}
 		else
 		{
@@ -587,8 +587,8 @@ public class TankManager : MonoBehaviour
 			this.armourPrevSlider.value = this.selected.Tank.Armor / this.maxArmor;
 			this.reloadPrevSlider.value = this.maxFireRate / this.selected.Tank.FireRate;
 			this.speedPrevSlider.value = this.selected.Tank.MaxSpeed / this.maxMaxSpeed;
-			float num2 = this.selected.Tank.Power / this.selected.Tank.Weight * 2f * this.selected.Tank.TankRotationSpeed;
-			this.mobilityPrevSlider.value = num2 / this.maxMobility;
+			float mobility = this.selected.Tank.Power / this.selected.Tank.Weight * 2f * this.selected.Tank.TankRotationSpeed;
+			this.mobilityPrevSlider.value = mobility / this.maxMobility;
 		}
 	}
 
@@ -609,10 +609,10 @@ public class TankManager : MonoBehaviour
 		{
 			return;
 		}
-		float num = this.selected.Tank.FireDamage + (float)this.startUpgrades[0] * this.selectedIncrement.GetDamage();
+		float damage = this.selected.Tank.FireDamage + this.startUpgrades[0] * this.selectedIncrement.GetDamage();
 		if (checkout)
 		{
-			this.fireSlider.value = num / this.maxFireDamage;
+			this.fireSlider.value = damage / this.maxFireDamage;
 		}
 		// At planned level 5, the minus button stays enabled only if level 5 is not already owned
 		// (dmgMaxLevel is false).
@@ -632,7 +632,7 @@ public class TankManager : MonoBehaviour
 				this.dmgPlusButton.isEnabled = false;
 				this.dmgMinButton.SetState(UIButtonColor.State.Normal, true);
 				this.dmgPlusButton.SetState(UIButtonColor.State.Disabled, true);
-				this.fireUpgradeSlider.value = (num + this.selectedIncrement.GetDamage()) / this.maxFireDamage;
+				this.fireUpgradeSlider.value = (damage + this.selectedIncrement.GetDamage()) / this.maxFireDamage;
 			}
 			this.fireUpgradeLabel.text = Localization.Get("MaxLevel");
 		}
@@ -642,7 +642,7 @@ public class TankManager : MonoBehaviour
 			this.dmgPlusButton.isEnabled = true;
 			this.dmgMinButton.SetState(UIButtonColor.State.Normal, true);
 			this.dmgPlusButton.SetState(UIButtonColor.State.Normal, true);
-			this.fireUpgradeSlider.value = (num + this.selectedIncrement.GetDamage()) / this.maxFireDamage;
+			this.fireUpgradeSlider.value = (damage + this.selectedIncrement.GetDamage()) / this.maxFireDamage;
 			this.fireUpgradeLabel.text = this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[0]).ToString();
 		}
 		else
@@ -658,8 +658,8 @@ public class TankManager : MonoBehaviour
 		// money.
 		if (this.startUpgrades[0] != 5)
 		{
-			int num2 = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[0]);
-			if (Account.Instance.GetPlayerMoney() >= num2)
+			int totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[0]);
+			if (Account.Instance.GetPlayerMoney() >= totalCost)
 			{
 				this.dmgPlusButton.isEnabled = true;
 				this.dmgPlusButton.SetState(UIButtonColor.State.Normal, true);
@@ -670,7 +670,7 @@ public class TankManager : MonoBehaviour
 				this.dmgPlusButton.SetState(UIButtonColor.State.Disabled, true);
 			}
 		}
-		this.fireDmgLabel.text = num.ToString("F2", CultureInfo.InvariantCulture) + " / " + this.maxFireDamage.ToString("F2", CultureInfo.InvariantCulture);
+		this.fireDmgLabel.text = damage.ToString("F2", CultureInfo.InvariantCulture) + " / " + this.maxFireDamage.ToString("F2", CultureInfo.InvariantCulture);
 	}
 
 	public void UpdateArmour(bool checkout = false)
@@ -679,10 +679,10 @@ public class TankManager : MonoBehaviour
 		{
 			return;
 		}
-		float num = this.selected.Tank.Armor + (float)this.startUpgrades[1] * this.selectedIncrement.GetArmor();
+		float armour = this.selected.Tank.Armor + this.startUpgrades[1] * this.selectedIncrement.GetArmor();
 		if (checkout)
 		{
-			this.armourSlider.value = num / this.maxArmor;
+			this.armourSlider.value = armour / this.maxArmor;
 		}
 		if (this.startUpgrades[1] == 5)
 		{
@@ -700,7 +700,7 @@ public class TankManager : MonoBehaviour
 				this.armPlusButton.isEnabled = false;
 				this.armMinButton.SetState(UIButtonColor.State.Normal, true);
 				this.armPlusButton.SetState(UIButtonColor.State.Disabled, true);
-				this.armourUpgradeSlider.value = (num + this.selectedIncrement.GetArmor()) / this.maxArmor;
+				this.armourUpgradeSlider.value = (armour + this.selectedIncrement.GetArmor()) / this.maxArmor;
 			}
 			this.armourUpgradeLabel.text = Localization.Get("MaxLevel");
 		}
@@ -711,7 +711,7 @@ public class TankManager : MonoBehaviour
 			this.armMinButton.SetState(UIButtonColor.State.Normal, true);
 			this.armPlusButton.SetState(UIButtonColor.State.Normal, true);
 			this.armourUpgradeLabel.text = this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[1]).ToString();
-			this.armourUpgradeSlider.value = (num + this.selectedIncrement.GetArmor()) / this.maxArmor;
+			this.armourUpgradeSlider.value = (armour + this.selectedIncrement.GetArmor()) / this.maxArmor;
 		}
 		else
 		{
@@ -724,8 +724,8 @@ public class TankManager : MonoBehaviour
 		}
 		if (this.startUpgrades[1] != 5)
 		{
-			int num2 = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[1]);
-			if (Account.Instance.GetPlayerMoney() >= num2)
+			int totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[1]);
+			if (Account.Instance.GetPlayerMoney() >= totalCost)
 			{
 				this.armPlusButton.isEnabled = true;
 				this.armPlusButton.SetState(UIButtonColor.State.Normal, true);
@@ -736,7 +736,7 @@ public class TankManager : MonoBehaviour
 				this.armPlusButton.SetState(UIButtonColor.State.Disabled, true);
 			}
 		}
-		this.armourLabel.text = num.ToString("F2", CultureInfo.InvariantCulture) + " / " + this.maxArmor.ToString("F2", CultureInfo.InvariantCulture);
+		this.armourLabel.text = armour.ToString("F2", CultureInfo.InvariantCulture) + " / " + this.maxArmor.ToString("F2", CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
@@ -750,10 +750,10 @@ public class TankManager : MonoBehaviour
 		{
 			return;
 		}
-		float num = this.selected.Tank.FireRate - (float)this.startUpgrades[2] * this.selectedIncrement.GetFireRate();
+		float reloadTime = this.selected.Tank.FireRate - this.startUpgrades[2] * this.selectedIncrement.GetFireRate();
 		if (checkout)
 		{
-			this.reloadSlider.value = this.maxFireRate / num;
+			this.reloadSlider.value = this.maxFireRate / reloadTime;
 		}
 		if (this.startUpgrades[2] == 5)
 		{
@@ -771,7 +771,7 @@ public class TankManager : MonoBehaviour
 				this.firePlusButton.isEnabled = false;
 				this.fireMinButton.SetState(UIButtonColor.State.Normal, true);
 				this.firePlusButton.SetState(UIButtonColor.State.Disabled, true);
-				this.reloadUpgradeSlider.value = this.maxFireRate / (num - this.selectedIncrement.GetFireRate());
+				this.reloadUpgradeSlider.value = this.maxFireRate / (reloadTime - this.selectedIncrement.GetFireRate());
 			}
 			this.reloadUpgradeLabel.text = Localization.Get("MaxLevel");
 		}
@@ -781,7 +781,7 @@ public class TankManager : MonoBehaviour
 			this.firePlusButton.isEnabled = true;
 			this.fireMinButton.SetState(UIButtonColor.State.Normal, true);
 			this.firePlusButton.SetState(UIButtonColor.State.Normal, true);
-			this.reloadUpgradeSlider.value = this.maxFireRate / (num - this.selectedIncrement.GetFireRate());
+			this.reloadUpgradeSlider.value = this.maxFireRate / (reloadTime - this.selectedIncrement.GetFireRate());
 			this.reloadUpgradeLabel.text = this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[2]).ToString();
 		}
 		else
@@ -795,8 +795,8 @@ public class TankManager : MonoBehaviour
 		}
 		if (this.startUpgrades[2] != 5)
 		{
-			int num2 = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[2]);
-			if (Account.Instance.GetPlayerMoney() >= num2)
+			int totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[2]);
+			if (Account.Instance.GetPlayerMoney() >= totalCost)
 			{
 				this.firePlusButton.isEnabled = true;
 				this.firePlusButton.SetState(UIButtonColor.State.Normal, true);
@@ -807,7 +807,7 @@ public class TankManager : MonoBehaviour
 				this.firePlusButton.SetState(UIButtonColor.State.Disabled, true);
 			}
 		}
-		this.reloadLabel.text = num.ToString("F2", CultureInfo.InvariantCulture);
+		this.reloadLabel.text = reloadTime.ToString("F2", CultureInfo.InvariantCulture);
 	}
 
 	public void UpdateSpeed(bool checkout = false)
@@ -816,10 +816,10 @@ public class TankManager : MonoBehaviour
 		{
 			return;
 		}
-		float num = this.selected.Tank.MaxSpeed + (float)this.startUpgrades[3] * this.selectedIncrement.GetSpeed();
+		float speed = this.selected.Tank.MaxSpeed + this.startUpgrades[3] * this.selectedIncrement.GetSpeed();
 		if (checkout)
 		{
-			this.speedSlider.value = num / this.maxMaxSpeed;
+			this.speedSlider.value = speed / this.maxMaxSpeed;
 		}
 		if (this.startUpgrades[3] == 5)
 		{
@@ -837,7 +837,7 @@ public class TankManager : MonoBehaviour
 				this.speedPlusButton.isEnabled = false;
 				this.speedMinButton.SetState(UIButtonColor.State.Normal, true);
 				this.speedPlusButton.SetState(UIButtonColor.State.Disabled, true);
-				this.speedUpgradeSlider.value = (num + this.selectedIncrement.GetSpeed()) / this.maxMaxSpeed;
+				this.speedUpgradeSlider.value = (speed + this.selectedIncrement.GetSpeed()) / this.maxMaxSpeed;
 			}
 			this.speedUpgradeLabel.text = Localization.Get("MaxLevel");
 		}
@@ -847,7 +847,7 @@ public class TankManager : MonoBehaviour
 			this.speedPlusButton.isEnabled = true;
 			this.speedMinButton.SetState(UIButtonColor.State.Normal, true);
 			this.speedPlusButton.SetState(UIButtonColor.State.Normal, true);
-			this.speedUpgradeSlider.value = (num + this.selectedIncrement.GetSpeed()) / this.maxMaxSpeed;
+			this.speedUpgradeSlider.value = (speed + this.selectedIncrement.GetSpeed()) / this.maxMaxSpeed;
 			this.speedUpgradeLabel.text = this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[3]).ToString();
 		}
 		else
@@ -861,8 +861,8 @@ public class TankManager : MonoBehaviour
 		}
 		if (this.startUpgrades[3] != 5)
 		{
-			int num2 = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[3]);
-			if (Account.Instance.GetPlayerMoney() >= num2)
+			int totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[3]);
+			if (Account.Instance.GetPlayerMoney() >= totalCost)
 			{
 				this.speedPlusButton.isEnabled = true;
 				this.speedPlusButton.SetState(UIButtonColor.State.Normal, true);
@@ -873,7 +873,7 @@ public class TankManager : MonoBehaviour
 				this.speedPlusButton.SetState(UIButtonColor.State.Disabled, true);
 			}
 		}
-		this.speedLabel.text = num.ToString("F2", CultureInfo.InvariantCulture) + " / " + this.maxMaxSpeed.ToString("F2", CultureInfo.InvariantCulture);
+		this.speedLabel.text = speed.ToString("F2", CultureInfo.InvariantCulture) + " / " + this.maxMaxSpeed.ToString("F2", CultureInfo.InvariantCulture);
 	}
 
 	public void UpdateMobility(bool checkout = false)
@@ -884,10 +884,10 @@ public class TankManager : MonoBehaviour
 		}
 		// Mobility comes from a power-to-weight ratio: power / weight * 2 * rotation speed.
 		// Example: 500 / 50 * 2 * 1 = 20, then each upgrade level adds the class increment on top.
-		float num = this.selected.Tank.Power / this.selected.Tank.Weight * 2f * this.selected.Tank.TankRotationSpeed + (float)this.startUpgrades[4] * this.selectedIncrement.GetMobility();
+		float mobility = this.selected.Tank.Power / this.selected.Tank.Weight * 2f * this.selected.Tank.TankRotationSpeed + this.startUpgrades[4] * this.selectedIncrement.GetMobility();
 		if (checkout)
 		{
-			this.mobilitySlider.value = num / this.maxMobility;
+			this.mobilitySlider.value = mobility / this.maxMobility;
 		}
 		if (this.startUpgrades[4] == 5)
 		{
@@ -905,7 +905,7 @@ public class TankManager : MonoBehaviour
 				this.mobPlusButton.isEnabled = false;
 				this.mobMinButton.SetState(UIButtonColor.State.Normal, true);
 				this.mobPlusButton.SetState(UIButtonColor.State.Disabled, true);
-				this.mobilityUpgradeSlider.value = (num + this.selectedIncrement.GetMobility()) / this.maxMobility;
+				this.mobilityUpgradeSlider.value = (mobility + this.selectedIncrement.GetMobility()) / this.maxMobility;
 			}
 			this.mobilityUpgradeLabel.text = Localization.Get("MaxLevel");
 		}
@@ -915,7 +915,7 @@ public class TankManager : MonoBehaviour
 			this.mobPlusButton.isEnabled = true;
 			this.mobMinButton.SetState(UIButtonColor.State.Normal, true);
 			this.mobPlusButton.SetState(UIButtonColor.State.Normal, true);
-			this.mobilityUpgradeSlider.value = (num + this.selectedIncrement.GetMobility()) / this.maxMobility;
+			this.mobilityUpgradeSlider.value = (mobility + this.selectedIncrement.GetMobility()) / this.maxMobility;
 			this.mobilityUpgradeLabel.text = this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[4]).ToString();
 		}
 		else
@@ -929,8 +929,8 @@ public class TankManager : MonoBehaviour
 		}
 		if (this.startUpgrades[4] != 5)
 		{
-			int num2 = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[4]);
-			if (Account.Instance.GetPlayerMoney() >= num2)
+			int totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[4]);
+			if (Account.Instance.GetPlayerMoney() >= totalCost)
 			{
 				this.mobPlusButton.isEnabled = true;
 				this.mobPlusButton.SetState(UIButtonColor.State.Normal, true);
@@ -941,7 +941,7 @@ public class TankManager : MonoBehaviour
 				this.mobPlusButton.SetState(UIButtonColor.State.Disabled, true);
 			}
 		}
-		this.mobilityLabel.text = num.ToString("F2", CultureInfo.InvariantCulture) + " / " + this.maxMobility.ToString("F2", CultureInfo.InvariantCulture);
+		this.mobilityLabel.text = mobility.ToString("F2", CultureInfo.InvariantCulture) + " / " + this.maxMobility.ToString("F2", CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
@@ -1167,9 +1167,9 @@ public class TankManager : MonoBehaviour
 			{
 				for (int l = 0; l < this.allTanks[k].TankSkins.Count; l++)
 				{
-					string text = this.allTanks[k].TankSkins[l].skinName;
-					text = text.Substring(text.Length - 1, 1);
-					if (text == "t")
+					string suffix = this.allTanks[k].TankSkins[l].skinName;
+					suffix = suffix.Substring(suffix.Length - 1, 1);
+					if (suffix == "t")
 					{
 						this.defaultSkinButton.normalSprite = this.selected.Tank.TankName + "_Basic";
 					}
@@ -1185,17 +1185,17 @@ public class TankManager : MonoBehaviour
 								break;
 							}
 						}
-						GameObject gameObject = UnityEngine.Object.Instantiate(this.defaultSkinButton.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
-						UIButton component = gameObject.GetComponent<UIButton>();
-						component.transform.parent = this.defaultSkinButton.transform.parent;
-						component.transform.localScale = Vector3.one;
-						component.transform.rotation = Quaternion.identity;
-						component.normalSprite = this.selected.Tank.TankName + "_P0" + text;
-						component.GetComponentInChildren<UISprite>().spriteName = component.normalSprite;
-						component.name = "0" + l + "Premium";
-						int iD = int.Parse(this.allTanks[k].TankSkins[l].skinName.Replace("Premium", string.Empty));
-						component.GetComponent<SkinButtonAttr>().ID = iD;
-						this.skinButtons.Add(component);
+						GameObject skinButtonObject = UnityEngine.Object.Instantiate(this.defaultSkinButton.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+						UIButton skinButton = skinButtonObject.GetComponent<UIButton>();
+						skinButton.transform.parent = this.defaultSkinButton.transform.parent;
+						skinButton.transform.localScale = Vector3.one;
+						skinButton.transform.rotation = Quaternion.identity;
+						skinButton.normalSprite = this.selected.Tank.TankName + "_P0" + suffix;
+						skinButton.GetComponentInChildren<UISprite>().spriteName = skinButton.normalSprite;
+						skinButton.name = "0" + l + "Premium";
+						int skinId = int.Parse(this.allTanks[k].TankSkins[l].skinName.Replace("Premium", string.Empty));
+						skinButton.GetComponent<SkinButtonAttr>().ID = skinId;
+						this.skinButtons.Add(skinButton);
 					}
 				}
 			}
@@ -1420,46 +1420,46 @@ public class TankManager : MonoBehaviour
 		}
 		for (int j = 0; j < this.allTanks.Count; j++)
 		{
-			GameObject original = Resources.Load(this.allTanks[j].TankName) as GameObject;
-			GameObject gameObject = UnityEngine.Object.Instantiate(original, this.tankTransforms[j].position, this.tankTransforms[j].rotation) as GameObject;
-			gameObject.transform.parent = this.tankSlider.slider.transform;
-			gameObject.transform.localScale = this.tankTransforms[j].localScale;
-			gameObject.transform.position = this.tankTransforms[j].position;
-			gameObject.AddComponent<TankInfo>();
-			this.tankInfos.Add(gameObject.GetComponent<TankInfo>());
+			GameObject prefab = Resources.Load(this.allTanks[j].TankName) as GameObject;
+			GameObject tankObject = UnityEngine.Object.Instantiate(prefab, this.tankTransforms[j].position, this.tankTransforms[j].rotation) as GameObject;
+			tankObject.transform.parent = this.tankSlider.slider.transform;
+			tankObject.transform.localScale = this.tankTransforms[j].localScale;
+			tankObject.transform.position = this.tankTransforms[j].position;
+			tankObject.AddComponent<TankInfo>();
+			this.tankInfos.Add(tankObject.GetComponent<TankInfo>());
 			Tank tank = this.allTanks[j];
 			this.tankTransforms[j].gameObject.SetActive(false);
 			this.tankInfos[j].Tank = tank;
-			gameObject.gameObject.name = tank.TankName;
+			tankObject.gameObject.name = tank.TankName;
 			this.tankInfos[j].UpgradeCount = this.CalcUpgradeCount(this.FindUserTank(tank));
 		}
 		for (int k = 0; k < this.tankInfos.Count; k++)
 		{
-			bool flag = false;
-			TankInfo value = this.tankInfos[k];
+			bool unlocked = false;
+			TankInfo info = this.tankInfos[k];
 			// Tier 1 light and medium tanks are always unlocked without a purchase.
-			if (value.Tank.Tier == 1 && (value.Tank.ClassType.Equals("Light Tank") || value.Tank.ClassType.Equals("Medium Tank")))
+			if (info.Tank.Tier == 1 && (info.Tank.ClassType.Equals("Light Tank") || info.Tank.ClassType.Equals("Medium Tank")))
 			{
-				flag = true;
-				value.Locked = false;
-				value.Buy = false;
-				this.tankInfos[k] = value;
+				unlocked = true;
+				info.Locked = false;
+				info.Buy = false;
+				this.tankInfos[k] = info;
 			}
 			else
 			{
 				for (int l = 0; l < this.userTanks.Count; l++)
 				{
-					if (value.Tank.ID == this.userTanks[l].ID)
+					if (info.Tank.ID == this.userTanks[l].ID)
 					{
-						flag = true;
-						value.Locked = false;
-						value.Buy = false;
-						this.tankInfos[k] = value;
+						unlocked = true;
+						info.Locked = false;
+						info.Buy = false;
+						this.tankInfos[k] = info;
 						break;
 					}
 				}
 			}
-			if (!flag)
+			if (!unlocked)
 			{
 				for (int m = 0; m < this.tankInfos.Count; m++)
 				{
@@ -1469,22 +1469,22 @@ public class TankManager : MonoBehaviour
 						// An unowned tank whose required tank has 15 or more upgrade levels can be
 						// bought and is shown greyscale. Otherwise it stays locked and is shown
 						// black. A tank with no matching required tank keeps its default flags.
-						if (value.Tank.RequiredTank == tankInfo.Tank.ID)
+						if (info.Tank.RequiredTank == tankInfo.Tank.ID)
 						{
 							if (tankInfo.UpgradeCount >= 15)
 							{
-								value.Locked = true;
-								value.Buy = true;
-								this.tankInfos[k] = value;
-								this.SetTankMaterialsToGreyscale(value.gameObject);
+								info.Locked = true;
+								info.Buy = true;
+								this.tankInfos[k] = info;
+								this.SetTankMaterialsToGreyscale(info.gameObject);
 								break;
 							}
 							else
 							{
-								value.Locked = true;
-								value.Buy = false;
-								this.tankInfos[k] = value;
-								this.SetTankMaterialsToBlack(value.gameObject);
+								info.Locked = true;
+								info.Buy = false;
+								this.tankInfos[k] = info;
+								this.SetTankMaterialsToBlack(info.gameObject);
 								break;
 							}
 						}
@@ -1511,19 +1511,19 @@ public class TankManager : MonoBehaviour
 		Tank tank = null;
 		for (int j = 0; j < this.singleplayerTanks.Count; j++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load(this.singleplayerTanks[j]), this.tankTransforms[j].position, this.tankTransforms[j].rotation) as GameObject;
-			tank = gameObject.GetComponent<Tank>();
-			gameObject.transform.parent = this.tankSlider.slider.transform;
-			gameObject.transform.localScale = this.tankTransforms[j].localScale;
-			gameObject.AddComponent<TankInfo>();
-			TankInfo component = gameObject.GetComponent<TankInfo>();
-			component.Tank = tank;
+			GameObject tankObject = UnityEngine.Object.Instantiate(Resources.Load(this.singleplayerTanks[j]), this.tankTransforms[j].position, this.tankTransforms[j].rotation) as GameObject;
+			tank = tankObject.GetComponent<Tank>();
+			tankObject.transform.parent = this.tankSlider.slider.transform;
+			tankObject.transform.localScale = this.tankTransforms[j].localScale;
+			tankObject.AddComponent<TankInfo>();
+			TankInfo info = tankObject.GetComponent<TankInfo>();
+			info.Tank = tank;
 			tank.TankName = this.singleplayerTanks[j];
 			tank.Tier = 3;
-			gameObject.gameObject.name = tank.TankName;
-			component.Buy = false;
-			component.Locked = false;
-			this.tankInfos.Add(component);
+			tankObject.gameObject.name = tank.TankName;
+			info.Buy = false;
+			info.Locked = false;
+			this.tankInfos.Add(info);
 		}
 	}
 
@@ -1534,56 +1534,56 @@ public class TankManager : MonoBehaviour
 	/// </summary>
 	public void SortTanks()
 	{
-		List<TankInfo> list = new List<TankInfo>();
-		List<TankInfo> list2 = new List<TankInfo>();
-		List<TankInfo> list3 = new List<TankInfo>();
+		List<TankInfo> ownedTanks = new List<TankInfo>();
+		List<TankInfo> buyableTanks = new List<TankInfo>();
+		List<TankInfo> lockedTanks = new List<TankInfo>();
 		for (int i = 0; i < this.tankInfos.Count; i++)
 		{
-			bool flag = false;
+			bool owned = false;
 			for (int j = 0; j < this.userTanks.Count; j++)
 			{
 				if (this.tankInfos[i].Tank.TankName == this.userTanks[j].TankName)
 				{
-					list.Add(this.tankInfos[i]);
-					flag = true;
+					ownedTanks.Add(this.tankInfos[i]);
+					owned = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!owned)
 			{
 				if (this.tankInfos[i].Buy)
 				{
-					list2.Add(this.tankInfos[i]);
+					buyableTanks.Add(this.tankInfos[i]);
 				}
 				else
 				{
-					list3.Add(this.tankInfos[i]);
+					lockedTanks.Add(this.tankInfos[i]);
 				}
 			}
 		}
-		list.Sort(new Comparison<TankInfo>(TankManager.CompareListByID));
-		list2.Sort(new Comparison<TankInfo>(TankManager.CompareListByID));
-		list3.Sort(new Comparison<TankInfo>(TankManager.CompareListByID));
+		ownedTanks.Sort(new Comparison<TankInfo>(TankManager.CompareListByID));
+		buyableTanks.Sort(new Comparison<TankInfo>(TankManager.CompareListByID));
+		lockedTanks.Sort(new Comparison<TankInfo>(TankManager.CompareListByID));
 		this.tankInfos.Clear();
-		for (int k = 0; k < list.Count; k++)
+		for (int k = 0; k < ownedTanks.Count; k++)
 		{
-			this.tankInfos.Add(list[k]);
+			this.tankInfos.Add(ownedTanks[k]);
 		}
-		for (int l = 0; l < list2.Count; l++)
+		for (int l = 0; l < buyableTanks.Count; l++)
 		{
-			this.tankInfos.Add(list2[l]);
+			this.tankInfos.Add(buyableTanks[l]);
 		}
-		for (int m = 0; m < list3.Count; m++)
+		for (int m = 0; m < lockedTanks.Count; m++)
 		{
-			this.tankInfos.Add(list3[m]);
+			this.tankInfos.Add(lockedTanks[m]);
 		}
-		List<Tank> list4 = new List<Tank>();
+		List<Tank> sortedTanks = new List<Tank>();
 		for (int n = 0; n < this.tankInfos.Count; n++)
 		{
 			this.tankInfos[n].gameObject.transform.localPosition = this.tankTransforms[n].localPosition;
-			for (int num = 0; num < this.allTanks.Count; num++)
+			for (int j = 0; j < this.allTanks.Count; j++)
 			{
-				if (this.tankInfos[n].Tank.ID == this.allTanks[num].ID)
+				if (this.tankInfos[n].Tank.ID == this.allTanks[j].ID)
 				{
 					// Records the slot the current selection moved to. Init uses it as snapToID
 					// after a purchase.
@@ -1591,7 +1591,7 @@ public class TankManager : MonoBehaviour
 					{
 						this.snapToID = n;
 					}
-					list4.Add(this.allTanks[num]);
+					sortedTanks.Add(this.allTanks[j]);
 				}
 			}
 		}
@@ -1599,7 +1599,7 @@ public class TankManager : MonoBehaviour
 		{
 			this.snapToID = 0;
 		}
-		this.allTanks = list4;
+		this.allTanks = sortedTanks;
 	}
 
 	/// <summary>
@@ -1609,9 +1609,9 @@ public class TankManager : MonoBehaviour
 	/// </summary>
 	public void CheckUpgradePrices()
 	{
-		int num = 0;
-		num = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.DamageUpgrade);
-		if (num < Account.Instance.GetPlayerMoney())
+		int totalCost = 0;
+		totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.DamageUpgrade);
+		if (totalCost < Account.Instance.GetPlayerMoney())
 		{
 			this.currentCost += this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.DamageUpgrade);
 			this.dmgPlusButton.isEnabled = true;
@@ -1620,8 +1620,8 @@ public class TankManager : MonoBehaviour
 		{
 			this.dmgPlusButton.isEnabled = false;
 		}
-		num = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.ArmorUpgrade);
-		if (num < Account.Instance.GetPlayerMoney())
+		totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.ArmorUpgrade);
+		if (totalCost < Account.Instance.GetPlayerMoney())
 		{
 			this.currentCost += this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.ArmorUpgrade);
 			this.armPlusButton.isEnabled = true;
@@ -1630,8 +1630,8 @@ public class TankManager : MonoBehaviour
 		{
 			this.armPlusButton.isEnabled = false;
 		}
-		num = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.FireRateUpgrade);
-		if (num < Account.Instance.GetPlayerMoney())
+		totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.FireRateUpgrade);
+		if (totalCost < Account.Instance.GetPlayerMoney())
 		{
 			this.currentCost += this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.FireRateUpgrade);
 			this.firePlusButton.isEnabled = true;
@@ -1640,8 +1640,8 @@ public class TankManager : MonoBehaviour
 		{
 			this.firePlusButton.isEnabled = false;
 		}
-		num = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.SpeedUpgrade);
-		if (num < Account.Instance.GetPlayerMoney())
+		totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.SpeedUpgrade);
+		if (totalCost < Account.Instance.GetPlayerMoney())
 		{
 			this.currentCost += this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.SpeedUpgrade);
 			this.speedPlusButton.isEnabled = true;
@@ -1650,8 +1650,8 @@ public class TankManager : MonoBehaviour
 		{
 			this.speedPlusButton.isEnabled = false;
 		}
-		num = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.MobilityUpgrade);
-		if (num < Account.Instance.GetPlayerMoney())
+		totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.MobilityUpgrade);
+		if (totalCost < Account.Instance.GetPlayerMoney())
 		{
 			this.currentCost += this.costInfos[this.selectedTank.ID - 1].Cost(this.selectedTank.MobilityUpgrade);
 			this.mobPlusButton.isEnabled = true;
@@ -1670,24 +1670,24 @@ public class TankManager : MonoBehaviour
 	/// </summary>
 	public void UpgradeTank()
 	{
-		UpgradeAttribute component = UIButton.current.GetComponent<UpgradeAttribute>();
-		bool flag = true;
-		switch (component.skill)
+		UpgradeAttribute attribute = UIButton.current.GetComponent<UpgradeAttribute>();
+		bool affordable = true;
+		switch (attribute.skill)
 		{
 		case UpgradeSkills.Damage:
-			if (component.up)
+			if (attribute.up)
 			{
 				if (this.startUpgrades[0] < 5)
 				{
-					int num = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[0]);
-					if (num <= Account.Instance.GetPlayerMoney())
+					int totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[0]);
+					if (totalCost <= Account.Instance.GetPlayerMoney())
 					{
 						this.currentCost += this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[0]);
 						this.startUpgrades[0]++;
 					}
 					else
 					{
-						flag = false;
+						affordable = false;
 					}
 				}
 				else
@@ -1701,25 +1701,25 @@ public class TankManager : MonoBehaviour
 				this.currentCost -= this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[0]);
 			}
 			this.completeCostLabel.text = this.currentCost.ToString();
-			if (flag)
+			if (affordable)
 			{
 				this.UpdateDamage(false);
 			}
 			break;
 		case UpgradeSkills.Armour:
-			if (component.up)
+			if (attribute.up)
 			{
 				if (this.startUpgrades[1] < 5)
 				{
-					int num2 = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[1]);
-					if (num2 <= Account.Instance.GetPlayerMoney())
+					int totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[1]);
+					if (totalCost <= Account.Instance.GetPlayerMoney())
 					{
 						this.currentCost += this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[1]);
 						this.startUpgrades[1]++;
 					}
 					else
 					{
-						flag = false;
+						affordable = false;
 					}
 				}
 				else
@@ -1733,25 +1733,25 @@ public class TankManager : MonoBehaviour
 				this.currentCost -= this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[1]);
 			}
 			this.completeCostLabel.text = this.currentCost.ToString();
-			if (flag)
+			if (affordable)
 			{
 				this.UpdateArmour(false);
 			}
 			break;
 		case UpgradeSkills.FireRate:
-			if (component.up)
+			if (attribute.up)
 			{
 				if (this.startUpgrades[2] < 5)
 				{
-					int num3 = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[2]);
-					if (num3 <= Account.Instance.GetPlayerMoney())
+					int totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[2]);
+					if (totalCost <= Account.Instance.GetPlayerMoney())
 					{
 						this.currentCost += this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[2]);
 						this.startUpgrades[2]++;
 					}
 					else
 					{
-						flag = false;
+						affordable = false;
 					}
 				}
 				else
@@ -1765,25 +1765,25 @@ public class TankManager : MonoBehaviour
 				this.currentCost -= this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[2]);
 			}
 			this.completeCostLabel.text = this.currentCost.ToString();
-			if (flag)
+			if (affordable)
 			{
 				this.UpdateFireRate(false);
 			}
 			break;
 		case UpgradeSkills.Speed:
-			if (component.up)
+			if (attribute.up)
 			{
 				if (this.startUpgrades[3] < 5)
 				{
-					int num4 = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[3]);
-					if (num4 <= Account.Instance.GetPlayerMoney())
+					int totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[3]);
+					if (totalCost <= Account.Instance.GetPlayerMoney())
 					{
 						this.currentCost += this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[3]);
 						this.startUpgrades[3]++;
 					}
 					else
 					{
-						flag = false;
+						affordable = false;
 					}
 				}
 				else
@@ -1797,25 +1797,25 @@ public class TankManager : MonoBehaviour
 				this.currentCost -= this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[3]);
 			}
 			this.completeCostLabel.text = this.currentCost.ToString();
-			if (flag)
+			if (affordable)
 			{
 				this.UpdateSpeed(false);
 			}
 			break;
 		case UpgradeSkills.Mobility:
-			if (component.up)
+			if (attribute.up)
 			{
 				if (this.startUpgrades[4] < 5)
 				{
-					int num5 = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[4]);
-					if (num5 <= Account.Instance.GetPlayerMoney())
+					int totalCost = this.currentCost + this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[4]);
+					if (totalCost <= Account.Instance.GetPlayerMoney())
 					{
 						this.currentCost += this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[4]);
 						this.startUpgrades[4]++;
 					}
 					else
 					{
-						flag = false;
+						affordable = false;
 					}
 				}
 				else
@@ -1829,7 +1829,7 @@ public class TankManager : MonoBehaviour
 				this.currentCost -= this.costInfos[this.selectedTank.ID - 1].Cost(this.startUpgrades[4]);
 			}
 			this.completeCostLabel.text = this.currentCost.ToString();
-			if (flag)
+			if (affordable)
 			{
 				this.UpdateMobility(false);
 			}
@@ -1900,9 +1900,9 @@ public class TankManager : MonoBehaviour
 
 	public void ChangeSkin()
 	{
-		int iD = UIButton.current.GetComponent<SkinButtonAttr>().ID;
-		this.turnTable.ChangeSkin(iD);
-		this.SetSkinInfo(iD);
+		int skinId = UIButton.current.GetComponent<SkinButtonAttr>().ID;
+		this.turnTable.ChangeSkin(skinId);
+		this.SetSkinInfo(skinId);
 	}
 
 	/// <summary>
@@ -1976,12 +1976,12 @@ public class TankManager : MonoBehaviour
 		{
 			return 0;
 		}
-		int num = 0;
-		num += tank.ArmorUpgrade;
-		num += tank.DamageUpgrade;
-		num += tank.SpeedUpgrade;
-		num += tank.FireRateUpgrade;
-		return num + tank.MobilityUpgrade;
+		int count = 0;
+		count += tank.ArmorUpgrade;
+		count += tank.DamageUpgrade;
+		count += tank.SpeedUpgrade;
+		count += tank.FireRateUpgrade;
+		return count + tank.MobilityUpgrade;
 	}
 
 	public void SetTankMaterialsToBlack(GameObject tank)
@@ -2020,15 +2020,15 @@ public class TankManager : MonoBehaviour
 	public void SetBoughtSkin()
 	{
 		this.userTanks = Account.Instance.GetUserTanksInfo();
-		foreach (TankInfo current in this.tankInfos)
+		foreach (TankInfo info in this.tankInfos)
 		{
-			if (current.Tank.ID == this.selected.Tank.ID)
+			if (info.Tank.ID == this.selected.Tank.ID)
 			{
-				foreach (Tank current2 in this.userTanks)
+				foreach (Tank userTank in this.userTanks)
 				{
-					if (current2.ID == current.Tank.ID)
+					if (userTank.ID == info.Tank.ID)
 					{
-						current.Tank = current2;
+						info.Tank = userTank;
 						return;
 					}
 				}
@@ -2073,9 +2073,9 @@ public class TankManager : MonoBehaviour
 	/// <summary>
 	/// Sorts ascending by tank ID.
 	/// </summary>
-	private static int CompareListByID(TankInfo i2, TankInfo i1)
+	private static int CompareListByID(TankInfo a, TankInfo b)
 	{
-		return i2.Tank.ID.CompareTo(i1.Tank.ID);
+		return a.Tank.ID.CompareTo(b.Tank.ID);
 	}
 
 	public void PrepareForGame()
@@ -2190,9 +2190,9 @@ public class TankManager : MonoBehaviour
 		/// No bounds check. Every caller tests that the level is below 5 before asking for its
 		/// price, and that check has to stay in place.
 		/// </summary>
-		public int Cost(int _number)
+		public int Cost(int level)
 		{
-			return this.costs[_number];
+			return this.costs[level];
 		}
 	}
 }
