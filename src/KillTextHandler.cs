@@ -14,7 +14,7 @@ public class KillTextHandler : MonoBehaviour {
 		killTextPrefab.SetActive(false);
 	}
 	
-	public void AddText(string killer, string killed, int KillerWasRed, int KilledWasRed)
+	public void AddText(string killer, string killed, int killerColorIndex, int killedColorIndex)
 	{
 		GameObject t = Instantiate(killTextPrefab) as GameObject;
 		t.SetActive(true);
@@ -26,30 +26,30 @@ public class KillTextHandler : MonoBehaviour {
 		
 		string finalText = "";
 		// Add killer and coloring if needed
-		if (KillerWasRed == 0)
+		if (killerColorIndex == 0)
 		{
 			finalText+="[b22222]";
 		}
-		else if (KillerWasRed == 1)
+		else if (killerColorIndex == 1)
 		{
 			finalText+="[4682b4]";
 		}
-		else if (KillerWasRed == 2)
+		else if (killerColorIndex == 2)
 		{
 			finalText+="[7cfc00]";
 		}
 		finalText+=killer+"[ffffff] destroyed ";
 		
 		// Add killed and coloring if needed
-		if (KilledWasRed == 0)
+		if (killedColorIndex == 0)
 		{
 			finalText+="[b22222]";
 		}
-		else if (KilledWasRed == 1)
+		else if (killedColorIndex == 1)
 		{
 			finalText+="[4682b4]";
 		}
-		else if (KilledWasRed == 2)
+		else if (killedColorIndex == 2)
 		{
 			finalText+="[7cfc00]";
 		}

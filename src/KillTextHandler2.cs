@@ -55,9 +55,9 @@ public class KillTextHandler2 : MonoBehaviour {
     /// </summary>
     /// <param name="killer">Killer.</param>
     /// <param name="killed">Killed.</param>
-    /// <param name="KillerWasRed">Colour of the killer: 0 red, 1 blue, 2 green.</param>
-    /// <param name="KilledWasRed">Colour of the killed: 0 red, 1 blue, 2 green.</param>
-    public void AddText(string killer, string killed, int KillerWasRed, int KilledWasRed)
+    /// <param name="killerColorIndex">Colour of the killer: 0 red, 1 blue, 2 green.</param>
+    /// <param name="killedColorIndex">Colour of the killed: 0 red, 1 blue, 2 green.</param>
+    public void AddText(string killer, string killed, int killerColorIndex, int killedColorIndex)
     {
         // Parent is set after Instantiate, and localScale is reset to one so the clone is not
         // scaled by its new parent.
@@ -69,7 +69,7 @@ public class KillTextHandler2 : MonoBehaviour {
         string killText = string.Empty;
         // Colour codes are NGUI colour tags; values other than 0, 1 or 2 add no tag, so the
         // previous text colour carries on.
-        switch (KillerWasRed)
+        switch (killerColorIndex)
         {
             case 0:
                 killText += "[b22222]";
@@ -84,7 +84,7 @@ public class KillTextHandler2 : MonoBehaviour {
                 break;
         }
         killText += (killer + "[ffffff] destroyed ");
-        switch (KilledWasRed)
+        switch (killedColorIndex)
         {
             case 0:
                 killText += "[b22222]";

@@ -255,25 +255,25 @@ public class TextHandler : MonoBehaviour
     /// </summary>
     /// <param name="killer">Killer.</param>
     /// <param name="killed">Killed.</param>
-    /// <param name="KillerWasRed">Colour of the killer: 0 red, 1 blue, 2 green.</param>
-    /// <param name="KilledWasRed">Colour of the killed: 0 red, 1 blue, 2 green.</param>
-    public void AddText(string killer, string killed, int KillerWasRed, int KilledWasRed)
+    /// <param name="killerColorIndex">Colour of the killer: 0 red, 1 blue, 2 green.</param>
+    /// <param name="killedColorIndex">Colour of the killed: 0 red, 1 blue, 2 green.</param>
+    public void AddText(string killer, string killed, int killerColorIndex, int killedColorIndex)
     {
         if (!initialized)
         {
             Init();
         }
         
-        GameObject text = (GameObject)Instantiate(killTextPrefab, Vector3.one, Quaternion.identity);
-        text.transform.parent = this.transform;
-        text.transform.localScale = Vector3.one;
-        text.SetActive(true);
+        GameObject textObject = (GameObject)Instantiate(killTextPrefab, Vector3.one, Quaternion.identity);
+        textObject.transform.parent = this.transform;
+        textObject.transform.localScale = Vector3.one;
+        textObject.SetActive(true);
         // Width and height come from Init, not from the prefab.
-        text.GetComponent<UIWidget>().width = width;
-        text.GetComponent<UIWidget>().height = height;
+        textObject.GetComponent<UIWidget>().width = width;
+        textObject.GetComponent<UIWidget>().height = height;
 
         string killText = string.Empty;
-        switch (KillerWasRed)
+        switch (killerColorIndex)
         {
             case 0:
                 killText += "[b22222]";//red
@@ -289,7 +289,7 @@ public class TextHandler : MonoBehaviour
         }
 
         killText += killer + "[ffffff] " + Localization.Get("Destroyed") + " ";
-        switch (KilledWasRed)
+        switch (killedColorIndex)
         {
             case 0:
                 killText += "[b22222]";
@@ -305,11 +305,11 @@ public class TextHandler : MonoBehaviour
         }
         killText += killed;
 
-        if (text.GetComponentInChildren<UILabel>() != null)
+        if (textObject.GetComponentInChildren<UILabel>() != null)
         {
-            text.GetComponentInChildren<UILabel>().enabled = true;
-            text.GetComponentInChildren<UILabel>().text = killText;
-            killTexts.Add(text.GetComponent<KillTextItem>());
+            textObject.GetComponentInChildren<UILabel>().enabled = true;
+            textObject.GetComponentInChildren<UILabel>().text = killText;
+            killTexts.Add(textObject.GetComponent<KillTextItem>());
             ReverseList();
             killTextGrid.Reposition();
             killTextGrid.enabled = true;
@@ -317,7 +317,7 @@ public class TextHandler : MonoBehaviour
         }
         else
         {
-            Destroy(text);
+            Destroy(textObject);
         }
     }
 
