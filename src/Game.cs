@@ -467,7 +467,7 @@ public class Game : Bs
           else
             blueSpawns.Add(spawns[i].GetComponent<Spawn>());
         }
-        int tmpDebug = 0;
+        int modelIndex = 0;
         for(int i = 0; i < redTeamCount; i++){
           BotDummy tmpDummy = (BotDummy)Instantiate(botDummyPrefab, Vector3.zero, Quaternion.identity);
           tmpDummy.red = true;
@@ -480,7 +480,7 @@ public class Game : Bs
             {
               if(Account.Instance.GetTankName() == botModelNames[k])
               {
-                tmpDebug = k;
+                modelIndex = k;
                 break;
               }
               if(k == botModelNames.Length - 1)
@@ -491,7 +491,7 @@ public class Game : Bs
             tmpDummy.isPlayer = true;
             tmpDummy.name = "Player";
           }
-          tmpDummy.modelName = botModelNames[tmpDebug];
+          tmpDummy.modelName = botModelNames[modelIndex];
 
           tmpDummy.teamSet = true;
           tmpDummy.spawning = false;
@@ -512,12 +512,12 @@ public class Game : Bs
           
           // Add the dummy to the list
           botDummys.Add(tmpDummy);
-          tmpDebug++;
-          if(tmpDebug > 2){ 
-            tmpDebug = 0;
+          modelIndex++;
+          if(modelIndex > 2){ 
+            modelIndex = 0;
           }
         }
-        tmpDebug = 0;
+        modelIndex = 0;
         for(int i = 0; i < blueTeamCount; i++){
           BotDummy tmpDummy = (BotDummy)Instantiate(botDummyPrefab, Vector3.zero, Quaternion.identity);
           tmpDummy.red = false;
@@ -529,7 +529,7 @@ public class Game : Bs
             {
               if(Account.Instance.GetTankName() == botModelNames[k])
               {
-                tmpDebug = k;
+                modelIndex = k;
                 break;
               }
               if(k == botModelNames.Length - 1)
@@ -540,7 +540,7 @@ public class Game : Bs
             tmpDummy.isPlayer = true;
             tmpDummy.name = "Player";
           }
-          tmpDummy.modelName = botModelNames[tmpDebug];
+          tmpDummy.modelName = botModelNames[modelIndex];
           tmpDummy.teamSet = true;
           tmpDummy.spawning = false;
           
@@ -559,9 +559,9 @@ public class Game : Bs
           }
           
           botDummys.Add(tmpDummy);
-          tmpDebug++;
-          if(tmpDebug > 2){
-            tmpDebug = 0;
+          modelIndex++;
+          if(modelIndex > 2){
+            modelIndex = 0;
           }
         }
       }
@@ -572,7 +572,7 @@ public class Game : Bs
           redSpawns.Add(dmSpawns[i].GetComponent<Spawn>());
         }
         
-        int tmpDebug = 0;
+        int modelIndex = 0;
         for(int i = 0; i < playersCount; i++){
           BotDummy tmpDummy = (BotDummy)Instantiate(botDummyPrefab, Vector3.zero, Quaternion.identity);
           tmpDummy.red = true;
@@ -584,7 +584,7 @@ public class Game : Bs
             {
               if(Account.Instance.GetTankName() == botModelNames[k])
               {
-                tmpDebug = k;
+                modelIndex = k;
                 break;
               }
               if(k == botModelNames.Length - 1)
@@ -596,7 +596,7 @@ public class Game : Bs
             tmpDummy.name = "Player";
           }
           
-          tmpDummy.modelName = botModelNames[tmpDebug];
+          tmpDummy.modelName = botModelNames[modelIndex];
           tmpDummy.teamSet = true;
           tmpDummy.spawning = false;
 
@@ -617,9 +617,9 @@ public class Game : Bs
           botDummys.Add(tmpDummy);
           
           // Model preview determination, load via normal preview style.
-          tmpDebug++;
-          if(tmpDebug > 2){
-            tmpDebug = 0;
+          modelIndex++;
+          if(modelIndex > 2){
+            modelIndex = 0;
           }
         }
       }
@@ -2110,7 +2110,7 @@ public class Game : Bs
           Camera current;
           if(spectatorModeOn)
           {
-            current = cameraObject.GetComponent<Camera>() as Camera;
+            current = cameraObject.GetComponent<Camera>();
           }
           else
           {
@@ -2168,16 +2168,16 @@ public class Game : Bs
       // Sets the gamestart value when all players are finished loading
       if (PhotonNetwork.connected && PhotonNetwork.isMasterClient && !gameStart)
       {
-        int lobbyPlayerLoaded = 0;
+        int playersLoading = 0;
         // Check if any lobby players are still loading.
         for (int i = 0; i < lobbyPlayers.Count; i++)
         {
           if (!lobbyPlayers[i].joinedGame)
           {
-            lobbyPlayerLoaded++;
+            playersLoading++;
           }
         }
-        if (lobbyPlayerLoaded == 0) // All loaded
+        if (playersLoading == 0) // All loaded
         {
           gameStart = true;
         }
@@ -2404,7 +2404,7 @@ public class Game : Bs
           if(PhotonNetwork.connected)
           {
             bool m_balance = false;
-            bool m_bool = true;
+            bool assignRed = true;
             redTeamCount = 0;
             blueTeamCount = 0;
             
@@ -2431,10 +2431,10 @@ public class Game : Bs
             // Sorts so its fair on equal sides
             if(redTeamCount <= blueTeamCount)
             {
-              m_bool = true;
+              assignRed = true;
             }
             else{
-              m_bool = false;
+              assignRed = false;
             }
             
             // This timer is a balancing measure, when this happens the reamianing variables have been set to do balancing on both sides
@@ -2465,12 +2465,12 @@ public class Game : Bs
                   // Ensures the logic only runs on subsequent loops
                   if(loops != 0)
                   {
-                    if(m_bool == true)
+                    if(assignRed == true)
                     {
                       dummySpawns.Add(redSpawns[spawnIndex]);
                       redSpawns.RemoveAt(spawnIndex);
                     }
-                    else if(m_bool == false)
+                    else if(assignRed == false)
                     {
                       dummySpawns.Add(blueSpawns[spawnIndex]);
                       blueSpawns.RemoveAt(spawnIndex);
@@ -2478,7 +2478,7 @@ public class Game : Bs
                   }
                   
                   // Assign a random spot
-                  if(m_bool == true)
+                  if(assignRed == true)
                   {
                     // Don't spawn if there is no spawn
                     if(redSpawns.Count != 0)
@@ -2486,7 +2486,7 @@ public class Game : Bs
                       spawnIndex = UnityEngine.Random.Range(0, redSpawns.Count);
                     }
                   }
-                  else if(m_bool == false)
+                  else if(assignRed == false)
                   {
                     // Don't spawn if there is no spawn
                     if(blueSpawns.Count != 0)
@@ -2496,21 +2496,21 @@ public class Game : Bs
                   }
                   loops++;
                 }
-                while(m_bool == true ? redSpawns.Count != 0 && (redSpawns[spawnIndex].spawnerId != -1 || !IsEnemyFreeSpot(redSpawns[spawnIndex], spawnIndex))
+                while(assignRed == true ? redSpawns.Count != 0 && (redSpawns[spawnIndex].spawnerId != -1 || !IsEnemyFreeSpot(redSpawns[spawnIndex], spawnIndex))
                   : blueSpawns.Count != 0 && (blueSpawns[spawnIndex].spawnerId != -1 || !IsEnemyFreeSpot(blueSpawns[spawnIndex], spawnIndex)));
                 
                 // While the number of balanced spots since game start has not completed, assign the list available spots of one side to the other each loop
                 if(i < balanceNum)
                 {
                   // RPC call to see the newly assigned players team and spawn position
-                  lobbyPlayers[i].photonView.RPC("SetTeam", PhotonTargets.All, m_bool);
-                  lobbyPlayers[i].photonView.RPC("SetSpawnPoint", PhotonTargets.All, m_bool == true ? redSpawns[spawnIndex].gameObject.transform.position : 
+                  lobbyPlayers[i].photonView.RPC("SetTeam", PhotonTargets.All, assignRed);
+                  lobbyPlayers[i].photonView.RPC("SetSpawnPoint", PhotonTargets.All, assignRed == true ? redSpawns[spawnIndex].gameObject.transform.position : 
                     blueSpawns[spawnIndex].gameObject.transform.position,
-                  m_bool == true ? redSpawns[spawnIndex].gameObject.transform.rotation :
+                  assignRed == true ? redSpawns[spawnIndex].gameObject.transform.rotation :
                   blueSpawns[spawnIndex].gameObject.transform.rotation);
                   
                   // Give the balanced player a spawn timer, update the count balance, lock down the spawn to this player for 2 seconds.
-                  if(m_bool == true)
+                  if(assignRed == true)
                   {
                     redSpawns[spawnIndex].SpawnResetTimer = (2f);
                     redSpawns[spawnIndex].spawnerId = lobbyPlayers[i].photonView.viewID;
@@ -2532,7 +2532,7 @@ public class Game : Bs
                   // if it is time to end this cycle, invert the spawning behavior to balance all the player counts
                   if(i == (balanceNum - 1))
                   {
-                    m_bool = !m_bool;
+                    assignRed = !assignRed;
                   }
                 }
                 else
@@ -2543,7 +2543,7 @@ public class Game : Bs
                   lobbyPlayers[i].GetTeam() == true ? redSpawns[spawnIndex].gameObject.transform.rotation :
                   blueSpawns[spawnIndex].gameObject.transform.rotation);
                   
-                  if(m_bool == true)
+                  if(assignRed == true)
                   {
                     redSpawns[spawnIndex].SpawnResetTimer = (2f);
                     redSpawns[spawnIndex].spawnerId = lobbyPlayers[i].photonView.viewID;
@@ -2559,7 +2559,7 @@ public class Game : Bs
                 }
                 
                 // Revert the spawn list back to its original state
-                if((lobbyPlayers[i].GetTeamAssigned() && lobbyPlayers[i].GetTeam() == true) || m_bool == true)
+                if((lobbyPlayers[i].GetTeamAssigned() && lobbyPlayers[i].GetTeam() == true) || assignRed == true)
                 {
                   for(int k = dummySpawns.Count - 1; k >= 0; k--)
                   {
@@ -2567,7 +2567,7 @@ public class Game : Bs
                     dummySpawns.RemoveAt(k);
                   }
                 }
-                else if((lobbyPlayers[i].GetTeamAssigned() && lobbyPlayers[i].GetTeam() == false) || m_bool == false)
+                else if((lobbyPlayers[i].GetTeamAssigned() && lobbyPlayers[i].GetTeam() == false) || assignRed == false)
                 {
                   for(int k = dummySpawns.Count - 1; k >= 0; k--)
                   {
@@ -2594,13 +2594,13 @@ public class Game : Bs
                   if(redTeamCount <= blueTeamCount || (!balance && lobbyPlayers[i].GetTeamAssigned() && lobbyPlayers[i].GetTeam() == true))
                   {
                     // ...give this player the red team.
-                    m_bool = true;
+                    assignRed = true;
                   }
                   // If red is greater than blue+1, or the player is already on blue...
                   if((blueTeamCount < (redTeamCount - 1)) || (!balance && lobbyPlayers[i].GetTeamAssigned() && lobbyPlayers[i].GetTeam() == false))
                   {
                     // ...give this player the blue team.
-                    m_bool = false;
+                    assignRed = false;
                   }
                   
                   if(balanceNum == 0){
@@ -2616,12 +2616,12 @@ public class Game : Bs
                     // Assigns the dummySpawn to the other appropriate list
                     if(loops != 0)
                     {
-                      if(m_bool == true)
+                      if(assignRed == true)
                       {
                         dummySpawns.Add(redSpawns[spawnIndex]);
                         redSpawns.RemoveAt(spawnIndex);
                       }
-                      else if(m_bool == false)
+                      else if(assignRed == false)
                       {
                         dummySpawns.Add(blueSpawns[spawnIndex]);
                         blueSpawns.RemoveAt(spawnIndex);
@@ -2629,14 +2629,14 @@ public class Game : Bs
                     }
                     
                     // Assign a random spot (only the appropriate team spawn list can be spawned in)
-                    if(m_bool == true)
+                    if(assignRed == true)
                     {
                       if(redSpawns.Count != 0)
                       {
                         spawnIndex = UnityEngine.Random.Range(0, redSpawns.Count);
                       }
                     }
-                    else if(m_bool == false)
+                    else if(assignRed == false)
                     {
                       if(blueSpawns.Count != 0)
                       {
@@ -2646,20 +2646,20 @@ public class Game : Bs
                     
                     loops++;
                   }
-                  while(m_bool == true ? redSpawns.Count != 0 && (redSpawns[spawnIndex].spawnerId != -1 || !IsEnemyFreeSpot(redSpawns[spawnIndex], spawnIndex))
+                  while(assignRed == true ? redSpawns.Count != 0 && (redSpawns[spawnIndex].spawnerId != -1 || !IsEnemyFreeSpot(redSpawns[spawnIndex], spawnIndex))
                     : blueSpawns.Count != 0 && (blueSpawns[spawnIndex].spawnerId != -1 || !IsEnemyFreeSpot(blueSpawns[spawnIndex], spawnIndex)));
                   
                   // Used for blance if a new player joins and already has a team, but --balanceNum is still allowed to be used since they were not in
                   // the 1st or 2nd phase of spawn logic.
-                  if(balance && balanceNum > 0 && lobbyPlayers[i].GetTeam() != m_bool)
+                  if(balance && balanceNum > 0 && lobbyPlayers[i].GetTeam() != assignRed)
                   {
-                    lobbyPlayers[i].photonView.RPC("SetTeam", PhotonTargets.All, m_bool);
-                    lobbyPlayers[i].photonView.RPC("SetSpawnPoint", PhotonTargets.All, m_bool == true ? redSpawns[spawnIndex].gameObject.transform.position : 
+                    lobbyPlayers[i].photonView.RPC("SetTeam", PhotonTargets.All, assignRed);
+                    lobbyPlayers[i].photonView.RPC("SetSpawnPoint", PhotonTargets.All, assignRed == true ? redSpawns[spawnIndex].gameObject.transform.position : 
                       blueSpawns[spawnIndex].gameObject.transform.position,
-                    m_bool == true ? redSpawns[spawnIndex].gameObject.transform.rotation :
+                    assignRed == true ? redSpawns[spawnIndex].gameObject.transform.rotation :
                     blueSpawns[spawnIndex].gameObject.transform.rotation);
                     
-                    if(m_bool == true)
+                    if(assignRed == true)
                     {
                       redSpawns[spawnIndex].SpawnResetTimer = (2f);
                       redSpawns[spawnIndex].spawnerId = lobbyPlayers[i].photonView.viewID;
@@ -2677,16 +2677,16 @@ public class Game : Bs
                     spawnpointsAreFree = true;
                   }
                   // Set the team and use a free spot of that team
-                  else if((!lobbyPlayers[i].GetTeamAssigned() && m_bool == true) ? redSpawns.Count != 0 : blueSpawns.Count != 0)
+                  else if((!lobbyPlayers[i].GetTeamAssigned() && assignRed == true) ? redSpawns.Count != 0 : blueSpawns.Count != 0)
                   {
-                    lobbyPlayers[i].photonView.RPC("SetTeam", PhotonTargets.All, m_bool);
-                    lobbyPlayers[i].photonView.RPC("SetSpawnPoint", PhotonTargets.All, m_bool == true ? redSpawns[spawnIndex].gameObject.transform.position : 
+                    lobbyPlayers[i].photonView.RPC("SetTeam", PhotonTargets.All, assignRed);
+                    lobbyPlayers[i].photonView.RPC("SetSpawnPoint", PhotonTargets.All, assignRed == true ? redSpawns[spawnIndex].gameObject.transform.position : 
                       blueSpawns[spawnIndex].gameObject.transform.position,
-                    m_bool == true ? redSpawns[spawnIndex].gameObject.transform.rotation :
+                    assignRed == true ? redSpawns[spawnIndex].gameObject.transform.rotation :
                     blueSpawns[spawnIndex].gameObject.transform.rotation);
                     
                     // Ensures a 2 second lock down for this spawn point.
-                    if(m_bool == true)
+                    if(assignRed == true)
                     {
                       redSpawns[spawnIndex].SpawnResetTimer = (2f);
                       redSpawns[spawnIndex].spawnerId = lobbyPlayers[i].photonView.viewID;
@@ -2699,7 +2699,7 @@ public class Game : Bs
                     spawnpointsAreFree = true;
                   }
                   // The team is assigned, use an open team spawn
-                  else if((lobbyPlayers[i].GetTeamAssigned() && m_bool == true) ? redSpawns.Count != 0 : blueSpawns.Count != 0)
+                  else if((lobbyPlayers[i].GetTeamAssigned() && assignRed == true) ? redSpawns.Count != 0 : blueSpawns.Count != 0)
                   {
                     lobbyPlayers[i].photonView.RPC("SetSpawnPoint", PhotonTargets.All, lobbyPlayers[i].GetTeam() == true ? redSpawns[spawnIndex].gameObject.transform.position : 
                       blueSpawns[spawnIndex].gameObject.transform.position,
@@ -2720,7 +2720,7 @@ public class Game : Bs
                   }
                   
                   // Adding the dummy spawns back to the main list
-                  if((lobbyPlayers[i].GetTeamAssigned() && lobbyPlayers[i].GetTeam() == true) || m_bool == true)
+                  if((lobbyPlayers[i].GetTeamAssigned() && lobbyPlayers[i].GetTeam() == true) || assignRed == true)
                   {
                     for(int k = dummySpawns.Count - 1; k >= 0; k--)
                     {
@@ -2728,7 +2728,7 @@ public class Game : Bs
                       dummySpawns.RemoveAt(k);
                     }
                   }
-                  else if((lobbyPlayers[i].GetTeamAssigned() && lobbyPlayers[i].GetTeam() == false) || m_bool == false)
+                  else if((lobbyPlayers[i].GetTeamAssigned() && lobbyPlayers[i].GetTeam() == false) || assignRed == false)
                   {
                     for(int k = dummySpawns.Count - 1; k >= 0; k--)
                     {

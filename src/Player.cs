@@ -192,9 +192,9 @@ public class Player : Shared
 			isControllable = true;
 		else
 			isControllable = false;
-		UnityEngine.Object	i = Resources.Load(prefabName);
+		UnityEngine.Object	prefab = Resources.Load(prefabName);
 
-		model = (GameObject)Instantiate (i, transform.position, transform.rotation);
+		model = (GameObject)Instantiate (prefab, transform.position, transform.rotation);
 		model.transform.parent = transform;
 		if(PhotonNetwork.connected)
 		{
@@ -211,33 +211,33 @@ public class Player : Shared
 				
 				_Game.cameraObject.GetComponent<Camera>().enabled = false;
 				
-				for (int i2 = transforms.Length - 1; i2 >= 0; i2 --)		//Change all of the children of the model to the proper layer; Player is able to see all other objects except his own tank
-					transforms[i2].gameObject.layer = LayerMask.NameToLayer("LocalPlayer");
+				for (int i = transforms.Length - 1; i >= 0; i --)		//Change all of the children of the model to the proper layer; Player is able to see all other objects except his own tank
+					transforms[i].gameObject.layer = LayerMask.NameToLayer("LocalPlayer");
 			}
 			_Game.playerFound = false;
 		}
 		renderers = model.GetComponentsInChildren<Renderer> ();
 		if(isControllable)
 		{
-			for(int i2 = 0; i2 < renderers.Length; i2 ++)
+			for(int i = 0; i < renderers.Length; i ++)
 			{
-				if(!renderers[i2].name.Equals("Lefttrack") && !renderers[i2].name.Equals("Righttrack") && !renderers[i2].name.Equals("LefttrackLOD") && !renderers[i2].name.Equals("RighttrackLOD") && !renderers[i2].name.Equals("TankShadow"))
+				if(!renderers[i].name.Equals("Lefttrack") && !renderers[i].name.Equals("Righttrack") && !renderers[i].name.Equals("LefttrackLOD") && !renderers[i].name.Equals("RighttrackLOD") && !renderers[i].name.Equals("TankShadow"))
 				{
-					renderers[i2].sharedMaterial = Account.Instance.skins[Account.Instance.skinId];
+					renderers[i].sharedMaterial = Account.Instance.skins[Account.Instance.skinId];
 				}
 			}
 		}
 		else if(!isControllable && PhotonNetwork.connected)
 		{
-			for(int i2 = 0; i2 < _Game.lobbyPlayers.Count; i2 ++)
+			for(int i = 0; i < _Game.lobbyPlayers.Count; i ++)
 			{
-				if(_Game.lobbyPlayers[i2].photonView.owner.name == photonView.owner.name)
+				if(_Game.lobbyPlayers[i].photonView.owner.name == photonView.owner.name)
 				{
-					for(int j2 = 0; j2 < renderers.Length; j2 ++)
+					for(int j = 0; j < renderers.Length; j ++)
 					{
-						if(!renderers[j2].name.Equals("Lefttrack") && !renderers[j2].name.Equals("Righttrack") && !renderers[j2].name.Equals("LefttrackLOD") && !renderers[j2].name.Equals("RighttrackLOD") && !renderers[j2].name.Equals("TankShadow"))
+						if(!renderers[j].name.Equals("Lefttrack") && !renderers[j].name.Equals("Righttrack") && !renderers[j].name.Equals("LefttrackLOD") && !renderers[j].name.Equals("RighttrackLOD") && !renderers[j].name.Equals("TankShadow"))
 						{
-							renderers[j2].sharedMaterial = Account.Instance.skins[_Game.lobbyPlayers[i2].GetSkinId()];
+							renderers[j].sharedMaterial = Account.Instance.skins[_Game.lobbyPlayers[i].GetSkinId()];
 						}
 					}
 					break;
@@ -245,8 +245,8 @@ public class Player : Shared
 			}
 		}
 		rand = UnityEngine.Random.value;
-		for (int i2 = transforms.Length - 1; i2 >= 0; i2 --) 
-			transforms[i2].gameObject.layer = LayerMask.NameToLayer("Player");
+		for (int i = transforms.Length - 1; i >= 0; i --) 
+			transforms[i].gameObject.layer = LayerMask.NameToLayer("Player");
 
 		firePoint 		= Find ("Firepoint");
 		turret			= Find ("turret");
@@ -269,24 +269,24 @@ public class Player : Shared
 		{
 			List<Tank> ownedTanks = Account.Instance.GetUserTanksInfo();
 			
-			for(int i3 = 0; i3 < ownedTanks.Count; i3 ++)
+			for(int i = 0; i < ownedTanks.Count; i ++)
 			{
-				if(Account.Instance.selectedTank == ownedTanks[i3].TankName)
+				if(Account.Instance.selectedTank == ownedTanks[i].TankName)
 				{
-					damage 			= ownedTanks[i3].FireDamage;
-					maxVel 			= ownedTanks[i3].MaxSpeed / 80f * 16;
-					force 			= ownedTanks[i3].Power;
-					life 			= initialHealth = ownedTanks[i3].Armor;
-					rigidbody.mass 	= ownedTanks[i3].Weight;
-					fireSpeed 		= ownedTanks[i3].FireSpeed;
-					fireRate 		= ownedTanks[i3].FireRate;
-					fireRange 		= ownedTanks[i3].FireRange;
+					damage 			= ownedTanks[i].FireDamage;
+					maxVel 			= ownedTanks[i].MaxSpeed / 80f * 16;
+					force 			= ownedTanks[i].Power;
+					life 			= initialHealth = ownedTanks[i].Armor;
+					rigidbody.mass 	= ownedTanks[i].Weight;
+					fireSpeed 		= ownedTanks[i].FireSpeed;
+					fireRate 		= ownedTanks[i].FireRate;
+					fireRange 		= ownedTanks[i].FireRange;
 
 					leftTrackArmor 	= life / 2;
 					rightTrackArmor 	= life / 2;
 
-					turretRotationSpeed = ownedTanks[i3].TurretRotationSpeed;
-					tankRotationSpeed = ownedTanks[i3].TankRotationSpeed;
+					turretRotationSpeed = ownedTanks[i].TurretRotationSpeed;
+					tankRotationSpeed = ownedTanks[i].TankRotationSpeed;
 					break;
 				}
 			}
@@ -534,8 +534,7 @@ public class Player : Shared
 			{
 				alisteners[i].enabled = false;
 			}
-			AudioListener	p = _Game.player.GetComponent<AudioListener>();
-			p.enabled = true;
+			_Game.player.GetComponent<AudioListener>().enabled = true;
 		}
 
 	}
@@ -864,15 +863,14 @@ public class Player : Shared
 				{
 					float			healthBarFilledAmount = targetedTank.life / targetedTank.initialHealth;
 					enemyHealthbar.value = healthBarFilledAmount;
-					float val = healthBarFilledAmount;
 					
-					if(val > 0.75f)
+					if(healthBarFilledAmount > 0.75f)
 						enemyHealthBarFilled.color = new Color(0f, 1f, 0f, enemyHealthBarFilled.color.a);
 					
-					else if(val > 0.5f)
+					else if(healthBarFilledAmount > 0.5f)
 						enemyHealthBarFilled.color = new Color(1, 1, 0f, enemyHealthBarFilled.color.a);
 					
-					else if(val > 0.25)
+					else if(healthBarFilledAmount > 0.25)
 						enemyHealthBarFilled.color = new Color(1, 0.50f, 0f, enemyHealthBarFilled.color.a);
 					
 					else
@@ -900,15 +898,14 @@ public class Player : Shared
 				{
 					float			healthBarFilledAmount = targetedTank.life / targetedTank.initialHealth;
 					enemyHealthbar.value = healthBarFilledAmount;
-					float val = healthBarFilledAmount;
 					
-					if(val > 0.75f)
+					if(healthBarFilledAmount > 0.75f)
 						enemyHealthBarFilled.color = new Color(0f, 1f, 0f, enemyHealthBarFilled.color.a);
 					
-					else if(val > 0.5f)
+					else if(healthBarFilledAmount > 0.5f)
 						enemyHealthBarFilled.color = new Color(1, 1, 0f, enemyHealthBarFilled.color.a);
 					
-					else if(val > 0.25)
+					else if(healthBarFilledAmount > 0.25)
 						enemyHealthBarFilled.color = new Color(1, 0.50f, 0f, enemyHealthBarFilled.color.a);
 					
 					else
@@ -1090,9 +1087,9 @@ public class Player : Shared
 				}
 			}
 			
-			float maxVel2 = maxVel / 2 + ((maxVel / 2) * ((leftTrackArmor + rightTrackArmor) / initialHealth));
+			float currentMaxVel = maxVel / 2 + ((maxVel / 2) * ((leftTrackArmor + rightTrackArmor) / initialHealth));
 			Vector3 velocityProj = Vector3.Project(ZeroY(rigidbody.velocity), up.normalized);
-			velocityProj = Vector3.Slerp(Vector3.ClampMagnitude(ZeroY(rigidbody.velocity), maxVel2), velocityProj, friq);
+			velocityProj = Vector3.Slerp(Vector3.ClampMagnitude(ZeroY(rigidbody.velocity), currentMaxVel), velocityProj, friq);
 			
 			if(!rigidbody.isKinematic)			//Check whether kinematic rigidbody is activated, if so then execute below code line
 			{
@@ -1287,9 +1284,9 @@ public class Player : Shared
 	/// </summary>
 	public void ResetPlayerTank()
 	{
-		((BoxCollider)Find ("body").GetComponent<BoxCollider>()).isTrigger = true;
-		((BoxCollider)turret.GetComponent<BoxCollider>()).isTrigger = true;
-		((BoxCollider)cannon.GetComponent<BoxCollider>()).enabled = false;
+		Find ("body").GetComponent<BoxCollider>().isTrigger = true;
+		turret.GetComponent<BoxCollider>().isTrigger = true;
+		cannon.GetComponent<BoxCollider>().enabled = false;
 		
 		if(turret.rigidbody != null)
 		{
