@@ -332,7 +332,7 @@ public class EditingPanel : MonoBehaviour {
                     size.x = Mathf.Clamp(size.x, attr.minWidth, attr.maxWidth);
 
                     // Finally, we already have the dimensions, so we use the helper method NGUIMath's ResizeWidget to finish the job
-                    NGUIMath.ResizeWidget(manipObj, UIWidget.Pivot.Center, size.x, size.y, (int) attr.minWidth, (int)attr.minHeight, (int)attr.maxWidth, (int)attr.maxHeight);
+                    NGUIMath.ResizeWidget(manipObj, UIWidget.Pivot.Center, size.x, size.y, attr.minWidth, attr.minHeight, attr.maxWidth, attr.maxHeight);
 
                     // A grown widget may cross the parent edge, and this shifts it back inside.
                     ClampAndResetAnchors(manipObj);

@@ -51,9 +51,9 @@ public class Hud : Bs
     /// Screen coordinates start bottom-left, so both pad rects cover the lower 70% of the screen
     /// height. This rect is the left half, and dynamicPadRect2 is the right half.
     /// </summary>
-    private Rect dynamicPadRect = new Rect(0f, 0f, Screen.width / 2f, (float)Screen.height / 10f * 7f);
+    private Rect dynamicPadRect = new Rect(0f, 0f, Screen.width / 2f, Screen.height / 10f * 7f);
 
-    private Rect dynamicPadRect2 = new Rect(Screen.width / 2f, 0f, Screen.width / 2f, (float)Screen.height / 10f * 7f);
+    private Rect dynamicPadRect2 = new Rect(Screen.width / 2f, 0f, Screen.width / 2f, Screen.height / 10f * 7f);
 
     public Camera uiCamera;
 
@@ -267,7 +267,7 @@ public class Hud : Bs
         this.movementRestricted = false;
 
         // Scale is relative to a 900-pixel-wide reference. A 1800-pixel-wide screen gives 2.
-        this.screenScale = (float)Screen.width / 900f;
+        this.screenScale = Screen.width / 900f;
 
         this.LastDown = false;
 
@@ -401,17 +401,17 @@ public class Hud : Bs
 
         {
 
-            string text = "[FFFFFF]Spawning in 10 seconds[-]";
+            string spawnText = "[FFFFFF]Spawning in 10 seconds[-]";
 
-            string text2 = "[FF0000]Red base under attack![-]";
+            string redBaseText = "[FF0000]Red base under attack![-]";
 
-            string text3 = "[1000FF]Blue base under attack![-]";
+            string blueBaseText = "[1000FF]Blue base under attack![-]";
 
-            notificationHandler.AddText(text, out spawnTimeCounter);
+            notificationHandler.AddText(spawnText, out spawnTimeCounter);
 
-            notificationHandler.AddText(text2, out redCapturePoint);
+            notificationHandler.AddText(redBaseText, out redCapturePoint);
 
-            notificationHandler.AddText(text3, out blueCapturePoint);
+            notificationHandler.AddText(blueBaseText, out blueCapturePoint);
 
             notificationTextsInstantiated = true;
 
@@ -494,9 +494,7 @@ public class Hud : Bs
 
             float radius = 128f;
 
-            Vector2 result = new Vector2(Mathf.Cos(angleRad) * radius, Mathf.Sin(angleRad) * radius);
-
-            return result;
+            return new Vector2(Mathf.Cos(angleRad) * radius, Mathf.Sin(angleRad) * radius);
 
         }
 
@@ -728,9 +726,7 @@ public class Hud : Bs
 
             this.playerHealthBar.value = healthRatio;
 
-            float value = healthRatio;
-
-            if (value > 0.75f)
+            if (healthRatio > 0.75f)
 
             {
 
@@ -738,7 +734,7 @@ public class Hud : Bs
 
             }
 
-            else if (value > 0.5f)
+            else if (healthRatio > 0.5f)
 
             {
 
@@ -746,7 +742,7 @@ public class Hud : Bs
 
             }
 
-            else if ((double)value > 0.25)
+            else if (healthRatio > 0.25)
 
             {
 
@@ -1333,9 +1329,9 @@ public class Hud : Bs
 
                     // Converts touch pixels into UI-root local units with the origin at screen
                     // centre. At 800×480 and adjustment 1, touch (100, 100) becomes (-300, -140).
-                    float halfWidth = this.uiRoot.pixelSizeAdjustment * (float)Screen.width / 2f;
+                    float halfWidth = this.uiRoot.pixelSizeAdjustment * Screen.width / 2f;
 
-                    float halfHeight = this.uiRoot.pixelSizeAdjustment * (float)Screen.height / 2f;
+                    float halfHeight = this.uiRoot.pixelSizeAdjustment * Screen.height / 2f;
 
                     Vector2 touchLocal = this.touches[i].position * this.uiRoot.pixelSizeAdjustment - new Vector2(halfWidth, halfHeight);
 
@@ -1508,9 +1504,9 @@ public class Hud : Bs
 
                     }
 
-                    float halfWidth = this.uiRoot.pixelSizeAdjustment * (float)Screen.width / 2f;
+                    float halfWidth = this.uiRoot.pixelSizeAdjustment * Screen.width / 2f;
 
-                    float halfHeight = this.uiRoot.pixelSizeAdjustment * (float)Screen.height / 2f;
+                    float halfHeight = this.uiRoot.pixelSizeAdjustment * Screen.height / 2f;
 
                     Vector2 touchLocal = this.touches[i].position * this.uiRoot.pixelSizeAdjustment - new Vector2(halfWidth, halfHeight);
 
@@ -1853,7 +1849,7 @@ public class Hud : Bs
             // Look touches must be outside the pad's third of the screen and must not be the move
             // finger. On a 900-pixel-wide screen with the pad on the left, only touches with x >
             // 300 count.
-            if (((this.padOnLeft ? ((float)this.touches[i].position.x > (float)Screen.width / 3f) : ((float)this.touches[i].position.x < (float)Screen.width - (float)Screen.width / 3f))
+            if (((this.padOnLeft ? (this.touches[i].position.x > Screen.width / 3f) : (this.touches[i].position.x < Screen.width - Screen.width / 3f))
 
                  ) && this.touches[i].fingerId != this.moveFingerId)
 

@@ -8,7 +8,6 @@ public class RememberCheckBox : MonoBehaviour
     void Start()
     {
         mChecked = PlayerPrefsX.GetBool("AccountRememberMe", false);
-        UIToggle component = GetComponent<UIToggle>();
-        component.value = mChecked;
+        GetComponent<UIToggle>().value = mChecked;
     }
 }

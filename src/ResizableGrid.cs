@@ -25,8 +25,8 @@ public class ResizableGrid : UIGrid {
             // Cells scale with the panel's size against the size they were last fitted to: panel
             // width 640, originWidth 320 and cellWidth 100 give 200, and a later call scales from
             // there.
-            cellWidth = (float)panel.width / originWidth * cellWidth;
-            cellHeight = (float)panel.height / originHeight * cellHeight;
+            cellWidth = panel.width / originWidth * cellWidth;
+            cellHeight = panel.height / originHeight * cellHeight;
             originWidth = panel.width;
             originHeight = panel.height;
         }

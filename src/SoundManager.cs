@@ -204,7 +204,7 @@ public class SoundManager : MonoBehaviour {
         gameObject.transform.position = parentObject.position;
         gameObject.transform.parent = parentObject;
 
-        AudioSource source = (AudioSource)gameObject.AddComponent<AudioSource>();
+        AudioSource source = gameObject.AddComponent<AudioSource>();
         SoundClip soundClip = new SoundClip();
         soundClip.source = source;
         soundClip.originalVolume = volume;
@@ -259,7 +259,7 @@ public class SoundManager : MonoBehaviour {
         stringBuilder.Remove(0, stringBuilder.Length);
         gameObject.transform.position = soundOrigin;
 
-        AudioSource source = (AudioSource)gameObject.AddComponent<AudioSource>();
+        AudioSource source = gameObject.AddComponent<AudioSource>();
         SoundClip soundClip = new SoundClip();
         soundClip.source = source;
         soundClip.originalVolume = volume;
@@ -314,7 +314,7 @@ public class SoundManager : MonoBehaviour {
 
         GameObject gameObject = new GameObject("Audio: " + clipName);
 
-        AudioSource source = (AudioSource)gameObject.AddComponent<AudioSource>();
+        AudioSource source = gameObject.AddComponent<AudioSource>();
         SoundClip soundClip = new SoundClip();
         soundClip.source = source;
         soundClip.originalVolume = volume;
@@ -361,7 +361,7 @@ public class SoundManager : MonoBehaviour {
             DontDestroyOnLoad(gameObject);
         }
 
-        AudioSource source = (AudioSource)gameObject.AddComponent<AudioSource>();
+        AudioSource source = gameObject.AddComponent<AudioSource>();
         SoundClip soundClip = new SoundClip();
         soundClip.source = source;
         soundClip.originalVolume = volume;

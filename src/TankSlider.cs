@@ -80,7 +80,7 @@ public class TankSlider : MonoBehaviour {
 				
 				// A new release replaces any snap still running.
 				StopCoroutine("SnapToPosition");
-				StartCoroutine("SnapToPosition", (float)(snap * 3.0f));
+				StartCoroutine("SnapToPosition", snap * 3.0f);
 			}
 		}
 	}

@@ -38,7 +38,7 @@ public static class Utility{
 				}
 			}
 				catch(System.Exception) {
-				return (object)response;
+				return response;
 			}
 	}
 

@@ -139,7 +139,7 @@ namespace FriendsEventHandling
 
                 // Three items per line less 8 units each, in integer width: a grid 300 wide gives
                 // 300 / 3 - 8 = 92.
-                c.GetComponent<UIWidget>().width = (int)(m_grid.GetComponent<UIWidget>().width / 3 - 8);
+                c.GetComponent<UIWidget>().width = m_grid.GetComponent<UIWidget>().width / 3 - 8;
 
                 // The sized copy stays in the grid, inactive, as the template of the items.
                 prefab_blockedUserItem = c;
