@@ -11,9 +11,9 @@ public class MoveTrack : Bs {
 	
 	void Update () {
 		switch(GearStatus) {
-		case 0: //stop
+		case GearState.STEADY: //stop
 			break;
-		case 1: //foward
+		case GearState.TRACK: //foward
 			// A speed below 1 is tripled every frame until it reaches at least 1.
 			if (speed<1) { //this is a cheat, I dont know why speed is low on Network Client
 				speed = speed * 3;

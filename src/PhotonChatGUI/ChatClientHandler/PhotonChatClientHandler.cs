@@ -802,7 +802,7 @@ namespace PhotonChatGUI.ChatClientHandler
             test += "OnPhotonPlayerDisconnected=" + player.name + " ";
             // A player leaving the Photon room is handled as an offline chat status, which removes
             // them from the user lists.
-            OnStatusUpdate(player.name, (int)ChatUserStatus.Offline, false, string.Empty);
+            OnStatusUpdate(player.name, ChatUserStatus.Offline, false, string.Empty);
         }
 
         public void OnStatusUpdate(string user, int status, bool gotMessage, object message)
@@ -815,7 +815,7 @@ namespace PhotonChatGUI.ChatClientHandler
                 test += "OnStatusUpdate=" + user + "=" + status + " ";
 
             // update buddylist
-            if (status == 0)
+            if (status == ChatUserStatus.Offline)
             {
                 // The loop runs backwards so RemoveAt does not skip the element that moves into
                 // the removed slot.
