@@ -675,9 +675,9 @@ public class Bot : Shared, IComparer<Bs>
             Stabilize();
 
             float yAngle = 0.0f;
-            var aqT = rot.eulerAngles;
+            var rotEuler = rot.eulerAngles;
             // Rotation
-            yAngle = -Mathf.DeltaAngle(0.0f, Mathf.LerpAngle(0.0f, aqT.y - Quaternion.LookRotation(targetDirection).eulerAngles.y, (Time.deltaTime * 1f)));
+            yAngle = -Mathf.DeltaAngle(0.0f, Mathf.LerpAngle(0.0f, rotEuler.y - Quaternion.LookRotation(targetDirection).eulerAngles.y, (Time.deltaTime * 1f)));
 
             this.transform.Rotate(0f, yAngle, 0f);
 
@@ -860,9 +860,9 @@ public class Bot : Shared, IComparer<Bs>
 
                 // Edge cost is the squared ground distance from currentNode, truncated to an int.
                 float x = adjacentNode.position.x - currentNode.position.x, z = adjacentNode.position.z - currentNode.position.z;
-                float tempVal = x * x + z * z;
+                float sqrDistance = x * x + z * z;
 
-                int cost = (int)tempVal;
+                int cost = (int)sqrDistance;
 
                 // Calculate temp G - if less than current bests G, choose current. Note that the current G will be > 0
                 int tempG = currentNode.GetG() + cost;

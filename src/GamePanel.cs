@@ -134,7 +134,7 @@ public class GamePanel : MonoBehaviour
 		// The length check guards the index reads of entries 8 to 11.
 		if (this.moveButton != null && this.presetValues.Length >= 16)
 		{
-			bool start = this.moveButton.gameObject.activeSelf;
+			bool wasActive = this.moveButton.gameObject.activeSelf;
 			// Activated briefly so the anchor change applies, then restored to its earlier active
 			// state.
 			this.moveButton.gameObject.SetActive(true);
@@ -146,7 +146,7 @@ public class GamePanel : MonoBehaviour
 			this.moveButton.rightAnchor.relative = presetValues[9];
 			this.moveButton.bottomAnchor.relative = presetValues[10];
 			this.moveButton.topAnchor.relative = presetValues[11];				
-			this.moveButton.gameObject.SetActive(start);
+			this.moveButton.gameObject.SetActive(wasActive);
 		}
 	}
 	
@@ -154,12 +154,12 @@ public class GamePanel : MonoBehaviour
 	{
 		if (this.moveButton != null)
 		{
-			bool start = this.moveButton.gameObject.activeSelf;
+			bool wasActive = this.moveButton.gameObject.activeSelf;
 			this.moveButton.gameObject.SetActive(true);
 			// Detaches the move button from its parent anchor so it keeps its current placement.
 			this.moveButton.SetAnchor((Transform)null);
 			this.moveButton.ResetAnchors();
-			this.moveButton.gameObject.SetActive(start);
+			this.moveButton.gameObject.SetActive(wasActive);
 		}
 	}
 }

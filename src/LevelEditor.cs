@@ -32,27 +32,27 @@ public class LevelEditor : Bs {
             int ay = Centre(hit.textureCoord.y, data.alphamapHeight, sz)   ;
 
             // The patch is centred on the hit sample; with sz 4 it covers cx-2 to cx+1.
-            float[,] holt = data.GetHeights(cx-sz/2, cy-sz/2, sz, sz)     ;
-            var texts     = data.GetAlphamaps(ax-sz/2, ay-sz/2, sz, sz)   ;
+            float[,] heights = data.GetHeights(cx-sz/2, cy-sz/2, sz, sz)     ;
+            var alphamaps = data.GetAlphamaps(ax-sz/2, ay-sz/2, sz, sz)   ;
             for (int ox = 0; ox < sz; ox++) { for (int oy = 0; oy < sz; oy++) {
 
                 // Falloff is 0.6 at the centre and drops to zero where distance/sz reaches 0.6.
-                // For sz 4, the corner (0,0) lies 2.83 away, giving 0.71, so il is 0.
-                float il   = Mathf.Max(0f, 0.6f - Vector2.Distance(new Vector2(ox,oy),new Vector2(sz,sz)/2)/sz);
+                // For sz 4, the corner (0,0) lies 2.83 away, giving 0.71, so falloff is 0.
+                float falloff = Mathf.Max(0f, 0.6f - Vector2.Distance(new Vector2(ox,oy),new Vector2(sz,sz)/2)/sz);
                 for (int c=0;c <5;c++) {
-                    texts[ ox , oy , c ]   -= il;
+                    alphamaps[ ox , oy , c ]   -= falloff;
                 }
 
-                // Heights are normalised, so dividing by heightmapScale.y turns il*sz world units
+                // Heights are normalised, so dividing by heightmapScale.y turns falloff*sz world units
                 // into that scale.
-                holt[ox,oy]              -= il / data.heightmapScale.y * sz;
-                // Runs after the loop above, so layer 4 ends up equal to il rather than reduced by
+                heights[ox,oy]              -= falloff / data.heightmapScale.y * sz;
+                // Runs after the loop above, so layer 4 ends up equal to falloff rather than reduced by
                 // it.
-                texts[ox , oy , 4]        = il;
+                alphamaps[ox , oy , 4]        = falloff;
 
             }}
-            data.SetHeights(cx-sz/2, cy-sz/2, holt);
-            data.SetAlphamaps(ax-sz/2, ay-sz/2, texts);
+            data.SetHeights(cx-sz/2, cy-sz/2, heights);
+            data.SetAlphamaps(ax-sz/2, ay-sz/2, alphamaps);
             FixDirty(data) ;
         }
     }

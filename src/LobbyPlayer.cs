@@ -216,7 +216,7 @@ public class LobbyPlayer : Photon.MonoBehaviour {
 	}
 	
 	[RPC]
-	public void AddKill(string userName, double m_lastKillTime)
+	public void AddKill(string userName, double killTime)
 	{
 		if (userName == photonView.owner.name)
 		{
@@ -225,7 +225,7 @@ public class LobbyPlayer : Photon.MonoBehaviour {
 			{
 				game.UpdateStats();
 			}
-			lastKillTime = m_lastKillTime;
+			lastKillTime = killTime;
 		}
 	}
 	

@@ -121,13 +121,13 @@ public class NavigationArrowHandler : MonoBehaviour {
 	/// </summary>
 	private float GetAngle (Vector3 target)
 	{
-		Vector2 CamPositionV2 = new Vector2(mTrans.forward.x, mTrans.forward.z);
-		Vector2 CamPositionV22 = new Vector2(mTrans.position.x, mTrans.position.z);
+		Vector2 camForwardV2 = new Vector2(mTrans.forward.x, mTrans.forward.z);
+		Vector2 camPositionV2 = new Vector2(mTrans.position.x, mTrans.position.z);
 		Vector2 targetV2 = new Vector2(target.x, target.z);
 		
-		float angle = Vector2.Angle(CamPositionV2, targetV2 - CamPositionV22);
+		float angle = Vector2.Angle(camForwardV2, targetV2 - camPositionV2);
 
-		Vector3 cross = Vector3.Cross(CamPositionV2, targetV2 - CamPositionV22);
+		Vector3 cross = Vector3.Cross(camForwardV2, targetV2 - camPositionV2);
 
 		// The sign of the cross product's z tells which side the target is on, so a target 40
 		// degrees to one side becomes 320.

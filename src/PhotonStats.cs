@@ -17,13 +17,13 @@ public class PhotonStats : MonoBehaviour {
 	/// </summary>
 	void OnGUI(){
 		
-		float width = Screen.width-100;
-		float height = 10;
+		float x = Screen.width-100;
+		float y = 10;
 
-		GUI.Label(new Rect(width, height, 100, 100), "Photon:" +PhotonNetwork.connected);
-		GUI.Label(new Rect(width, height+25, 100, 100), "Ping:" +PhotonNetwork.GetPing());
-		GUI.Label(new Rect(width, height+50, 100, 100), "Amount of rooms:" +PhotonNetwork.countOfRooms);
-		GUI.Label(new Rect(width, height+75, 100, 100), "Amount of Players:" +PhotonNetwork.countOfPlayers);
+		GUI.Label(new Rect(x, y, 100, 100), "Photon:" +PhotonNetwork.connected);
+		GUI.Label(new Rect(x, y+25, 100, 100), "Ping:" +PhotonNetwork.GetPing());
+		GUI.Label(new Rect(x, y+50, 100, 100), "Amount of rooms:" +PhotonNetwork.countOfRooms);
+		GUI.Label(new Rect(x, y+75, 100, 100), "Amount of Players:" +PhotonNetwork.countOfPlayers);
 		
 	}
 }

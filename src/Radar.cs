@@ -255,8 +255,8 @@ public class Radar : MonoBehaviour {
                                     // Quaternion.AngleAxis takes degrees, and the value here is
                                     // rounded to whole degrees, which keeps small heading jitter
                                     // from rotating the arrow.
-                                    float angleInRadians = Mathf.RoundToInt(this.GetRotationAngle(this.game.players[i].cannon.forward));
-                                    Quaternion rotation = Quaternion.AngleAxis(angleInRadians, Vector3.forward);
+                                    float angleInDegrees = Mathf.RoundToInt(this.GetRotationAngle(this.game.players[i].cannon.forward));
+                                    Quaternion rotation = Quaternion.AngleAxis(angleInDegrees, Vector3.forward);
                                     this.radarID[this.game.players[i].GetPlayerName()].transform.rotation = rotation;
 
                                     Vector2 newPos = this.FindRadarPosition(this.game.players[i].position);
@@ -272,8 +272,8 @@ public class Radar : MonoBehaviour {
                                         this.deadPlayerNames.Remove(this.game.players[i].GetPlayerName());
                                     }
                                 } else {
-                                    float angleInRadians = 0;
-                                    Quaternion rotation = Quaternion.AngleAxis(angleInRadians, Vector3.forward);
+                                    float angleInDegrees = 0;
+                                    Quaternion rotation = Quaternion.AngleAxis(angleInDegrees, Vector3.forward);
                                     this.radarID[this.game.players[i].GetPlayerName()].transform.rotation = rotation;
 
                                     // The death position is captured only once per death. This
@@ -299,8 +299,8 @@ public class Radar : MonoBehaviour {
                                 // every tick as the local player moves and turns.
                                 for(int k = 0; k < this.deadPlayerNames.Count; ++k) {
                                     if(this.radarID.ContainsKey(this.deadPlayerNames[k])) {
-                                        float angleInRadians = 0;
-                                        Quaternion rotation = Quaternion.AngleAxis(angleInRadians, Vector3.forward);
+                                        float angleInDegrees = 0;
+                                        Quaternion rotation = Quaternion.AngleAxis(angleInDegrees, Vector3.forward);
                                         this.radarID[this.deadPlayerNames[k]].transform.rotation = rotation;
 
                                         Vector2 newPos = this.FindRadarPosition(this.radarID[this.deadPlayerNames[k]].GetLastPosition());

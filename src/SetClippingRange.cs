@@ -23,8 +23,8 @@ public class SetClippingRange : MonoBehaviour {
 		// Runs once on the first frame, even if there is no UIPanel.
 		if(init)
 		{
-			UIPanel temp = GetComponent<UIPanel>();
-			if(temp != null)
+			UIPanel panel = GetComponent<UIPanel>();
+			if(panel != null)
 			{
 				if(!justResize)
 				{			
@@ -101,7 +101,7 @@ public class SetClippingRange : MonoBehaviour {
 				// The clip size is the unscaled area even when targetScale is set.
 				_x = clippingArea.localScale.x;
 				_y = clippingArea.localScale.y;							
-				temp.clipRange = new Vector4(_posX, _posY, _x, _y);
+				panel.clipRange = new Vector4(_posX, _posY, _x, _y);
 				}
 				else
 				{
@@ -118,7 +118,7 @@ public class SetClippingRange : MonoBehaviour {
 						_y = clippingArea.localScale.y * targetScale.localScale.y;
 					}
 					// Centred clip, shrunk by offSet on each axis.
-					temp.clipRange = new Vector4(0, 0, _x - offSet.x, _y - offSet.y);
+					panel.clipRange = new Vector4(0, 0, _x - offSet.x, _y - offSet.y);
 				}
 			}
 			init = false;

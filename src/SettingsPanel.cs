@@ -123,11 +123,11 @@ public class SettingsPanel : MonoBehaviour {
 			SetControlPanel();
 		}
 
-		string str = PlayerPrefs.GetString("SelectedLanguage", "English");
-		if (str == "English"){
+		string language = PlayerPrefs.GetString("SelectedLanguage", "English");
+		if (language == "English"){
 			englishButton.StartAsChecked();
 		}
-		else if (str == "Russian"){
+		else if (language == "Russian"){
 			russianButton.StartAsChecked();
 		}
 	}

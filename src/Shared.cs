@@ -392,12 +392,12 @@ public class Shared : Bs
 			if (renderers != null)
 			{
 				// Iterate on the list of renderer.
-				for (int renderer = renderers.Length - 1; renderer >= 0; renderer--)
+				for (int i = renderers.Length - 1; i >= 0; i--)
 				{
 					// If this mesh is not one of the following.
-					if (!renderers[renderer].name.Equals("TankShadow") && !renderers[renderer].name.Equals("Plane") && !renderers[renderer].gameObject.name.Equals("HudPointingArrow"))
+					if (!renderers[i].name.Equals("TankShadow") && !renderers[i].name.Equals("Plane") && !renderers[i].gameObject.name.Equals("HudPointingArrow"))
 						// Set this matereial to black.
-						renderers[renderer].material = blackMaterial;
+						renderers[i].material = blackMaterial;
 				}
 			}
 			

@@ -42,9 +42,9 @@ public class TestEventHandler : MonoBehaviour
         get {
             if (instance == null)
             {
-                TestEventHandler sbs = (TestEventHandler)FindObjectOfType(typeof(TestEventHandler));
+                TestEventHandler handler = (TestEventHandler)FindObjectOfType(typeof(TestEventHandler));
 
-                if (sbs == null)
+                if (handler == null)
                 {
                     GameObject go = new GameObject();
                     go.name = "TestEventHandler";
@@ -52,7 +52,7 @@ public class TestEventHandler : MonoBehaviour
                 }
                 else
                 {
-                    instance = sbs;
+                    instance = handler;
                 }
             }
             return instance;
@@ -66,12 +66,12 @@ public class TestEventHandler : MonoBehaviour
     {
         Debug.Log(GetType().ToString() + ":RaiseTheTestEvent");
 
-        TestEvent sbe = new TestEvent();
-        sbe.message = "Update Request Plz";
+        TestEvent testEvent = new TestEvent();
+        testEvent.message = "Update Request Plz";
         // Raising with no subscribers only logs; it does not throw.
         if (onTestEvent != null)
         {
-            onTestEvent(this, sbe);
+            onTestEvent(this, testEvent);
         }
         else
         {

@@ -215,8 +215,8 @@ public class TutorialBot : Shared {
 			velocity = rigidbody.velocity;
 			Stabilize();
 			float targetAngle = 0;
-			Vector3 rot1 = this.rot.eulerAngles;
-			targetAngle = -Mathf.DeltaAngle(0f, Mathf.LerpAngle(0f, rot1.y - (Quaternion.LookRotation (t).eulerAngles).y, Time.deltaTime * 1f));
+			Vector3 euler = this.rot.eulerAngles;
+			targetAngle = -Mathf.DeltaAngle(0f, Mathf.LerpAngle(0f, euler.y - (Quaternion.LookRotation (t).eulerAngles).y, Time.deltaTime * 1f));
 			transform.Rotate(0f, targetAngle, 0f);
 		}
 	}

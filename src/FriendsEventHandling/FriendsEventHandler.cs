@@ -27,16 +27,16 @@ namespace FriendsEventHandling
 			{
 				if(instance == null)
 				{
-					FriendsEventHandler friend = (FriendsEventHandler)GameObject.FindObjectOfType(typeof(FriendsEventHandler));
+					FriendsEventHandler existing = (FriendsEventHandler)GameObject.FindObjectOfType(typeof(FriendsEventHandler));
 	
-					if(friend == null)
+					if(existing == null)
 					{
 						var go = new GameObject("FriendsControlPanel");
 						instance = go.AddComponent<FriendsEventHandler>();
 					}
 					else 
 					{
-						instance = friend;
+						instance = existing;
 					}
 				}
 
